@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class ObsCave : BaseObstacle
+{
+    protected override void Init( )
+	{
+		m_objParent = gameObject;
+		// This is a solid obstacle: it uses collisions rather than triggers and is never knocked
+		// flying.
+		m_bCanCollideFly = false;
+    }
+
+    void OnCollisionEnter( Collision other )
+	{
+		if( other.gameObject.layer == 14 )
+		{
+			DealCollision( other.collider );
+		}
+    }
+	
+	protected override void InactiveMyself( )
+	{
+		// Only the collider is disabled, so the cave stays visible after a hit.
+		Collider oColl = gameObject.GetComponent<Collider>( );
+		if( oColl != null )
+		{
+			oColl.enabled = false;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder with no behaviour. Its Start and Update are empty.
+/// </summary>
+public class QTEFlyEnter : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update()
+	{
+	
+	}
+}

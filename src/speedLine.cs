@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class speedLine : MonoBehaviour {
+
+	private float random;
+	private float xx;
+	public float speed ;
+	public Renderer wave;
+	
+	private Player player;
+	public float aph;
+	private Color  colorWave;
+	
+	private float fOffSet;
+
+	private float dmp;
+	// Use this for initialization
+	void Start () {
+		player = Player.GetInstance();
+		wave = gameObject.renderer;
+		colorWave = wave.material.color;
+		
+	}
+	private static bool bPlayWind = true;
+	// Update is called once per frame
+	void Update () {
+		
+		if(player.m_oControlSlide.m_fSpeed > 12)
+		{
+
+			if(bPlayWind)
+			{
+				bPlayWind = false;
+			}
+			// Alpha is zero until speed reaches 90% of max, then rises to 1 at max speed; Lerp
+			// clamps below. Example: max 20, speed 19 gives 1-(0.05*10)=0.5.
+			dmp = 1 -( (1-player.m_oControlSlide.m_fSpeed/player.GetMaxSpeed()) * 10);
+			aph = Mathf.Lerp(0,1,dmp);
+			colorWave.a = aph;
+			wave.material.color = colorWave;
+	
+			random = player.m_oControlSlide.m_fSpeed/15*Time.deltaTime;
+			// Offset scrolls in the negative direction at speed/15 per second and is wrapped back
+			// into -1..1 to keep it small.
+			xx += -random;
+			if (xx > 1.0){
+				xx --;
+			}
+			else if (xx < -1.0){
+				xx ++;
+			}
+			wave.material.mainTextureOffset = new Vector2 (xx, 0);
+		}else{
+				bPlayWind = true;
+		}
+	}
+	
+}
