@@ -161,7 +161,7 @@ public class FirstUI : UILogic {
         Vector3 v3FingerPos = objStart.transform.localPosition;
         TutorialUI.Instance.ActiveFinger(v3FingerPos, objStart.transform);
 
-        if (m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialStep.eu_enter_level) {
+        if (m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_enter_level) {
             m_oGameData.m_oTutorialControl.EnableToNextStepTask();
         }
     }
@@ -229,7 +229,7 @@ public class FirstUI : UILogic {
         switch (obj.iSign) {
             case 790:
                 if (!m_oGameData.IsFinishTutorial()) {
-                    if (m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialStep.eu_enter_level) {   // 转到选关卡界面
+                    if (m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_enter_level) {   // 转到选关卡界面
                         TutorialUI.Instance.InactiveFinger();
                         m_oGameData.m_oTutorialControl.SetNextStepTask();
                     }

@@ -118,7 +118,7 @@ public class StartSceneGameMgr : MonoBehaviour
         m_oLoadingUI = LoadingUI.Instance;
 
         // The loading path plays this music later, in DelayActiveFirstUI.
-        if (g_euShowUIType != EuUIType.enum_first_ui)
+        if (g_euShowUIType != EuUIType.enum_loading_ui)
         {
             UISceneAudio oUISceneAudio = UISceneAudio.Instance;
             oUISceneAudio.PlayAudio(EuAudioType.eu_main_background);

@@ -1,0 +1,96 @@
+// Plays the Unity player: loads a scene, steps frames of 1/30 s, hands the taps and keys given on
+// the command line to the stand-in engine at their times, and prints the log.
+//
+//   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name ...] [key=T:Escape ...]
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string scene = args.Length > 0 ? args[0] : "start";
+        float fSeconds = 6f;
+        var events = new List<KeyValuePair<float, string>>();
+        foreach (string arg in args)
+        {
+            string[] kv = arg.Split(new[] { '=' }, 2);
+            if (kv.Length < 2) continue;
+            switch (kv[0])
+            {
+                case "ui": StartSceneGameMgr.g_euShowUIType = UIType(kv[1]); break;
+                case "seconds": fSeconds = Num(kv[1]); break;
+                case "tap":
+                case "key":
+                    string[] tv = kv[1].Split(new[] { ':' }, 2);
+                    events.Add(new KeyValuePair<float, string>(Num(tv[0]), kv[0] + ":" + tv[1]));
+                    break;
+            }
+        }
+        events.Sort((a, b) => a.Key.CompareTo(b.Key));
+
+        Host.RegisterScenes();
+        if (scene != "start") { Console.WriteLine("unknown scene " + scene); return 2; }
+        Application.LoadLevel(CommonData.START_SCENE_NAME);
+
+        string strScreens = "";
+        float fNextBar = 0f;
+        int iEvent = 0;
+        while (Time.time < fSeconds)
+        {
+            while (iEvent < events.Count && events[iEvent].Key <= Time.time)
+            {
+                string[] ev = events[iEvent++].Value.Split(':');
+                Console.WriteLine(string.Format("[host] {0:F2}s {1} {2}", Time.time, ev[0], ev[1]));
+                if (ev[0] == "tap") { if (!Host.Tap(ev[1])) Console.WriteLine("[host] no " + ev[1] + " to tap"); }
+                else Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), ev[1]));
+            }
+            Engine.Step(Host.FRAME);
+
+            string strNow = Screens();
+            if (strNow != strScreens)
+            {
+                Console.WriteLine(string.Format("[host] {0:F2}s screens: {1}", Time.time, strNow));
+                strScreens = strNow;
+            }
+            if (LoadingUI.Instance != null && Time.time >= fNextBar)
+            {
+                Console.WriteLine(string.Format("[host] {0:F2}s loading bar {1:P0}", Time.time, LoadingUI.Instance.m_fPercent));
+                fNextBar = Time.time + 0.5f;
+            }
+        }
+        return 0;
+    }
+
+    // The UI root's screens, with the buttons each shows.
+    static string Screens()
+    {
+        GameObject root = GameObject.Find(CommonData.UI_ROOT_NAME);
+        if (root == null) return "";
+        var names = new List<string>();
+        foreach (Transform trs in root.transform)
+        {
+            if (!trs.gameObject.activeInHierarchy) continue;
+            var buttons = new List<string>();
+            foreach (BaseButton btn in trs.GetComponentsInChildren<BaseButton>()) buttons.Add(btn.name);
+            names.Add(trs.name + (buttons.Count > 0 ? " [" + string.Join(" ", buttons) + "]" : ""));
+        }
+        return string.Join(", ", names);
+    }
+
+    static EuUIType UIType(string name)
+    {
+        switch (name)
+        {
+            case "select": return EuUIType.enum_select_level;
+            case "loading": return EuUIType.enum_loading_ui;
+            case "shop": return EuUIType.enum_shop_not_currency;
+            case "entry": return EuUIType.enum_entry_level;
+            default: return EuUIType.enum_first_ui;
+        }
+    }
+
+    static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+}

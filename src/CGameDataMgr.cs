@@ -1,0 +1,113 @@
+using System;
+using UnityEngine;
+
+// The player's progress, kept in PlayerPrefs: energy, the tutorial, the daily bonus, the more
+// games hint and the first launch.
+public class CGameDataMgr
+{
+    const string KEY_FIRST_OPEN = "FirstOpenGame";
+    const string KEY_ENERGY = "Energy";
+    const string KEY_MORE_GAME = "EnterMoreGame";
+    const string KEY_SIGN_DATE = "SignDate";
+    const string KEY_SPECIAL_DATE = "SpecialLevelDate";
+    const string KEY_SPECIAL_PLAYED = "SpecialLevelPlayed";
+
+    static CGameDataMgr g_oInstance;
+    public static CGameDataMgr Instance {
+        get {
+            if (g_oInstance == null) {
+                g_oInstance = new CGameDataMgr();
+            }
+            return g_oInstance;
+        }
+    }
+
+    public static EuPhoneConfiguration g_euPhoneConfig = EuPhoneConfiguration.eu_config_normal;
+
+    public TutorialControl m_oTutorialControl;
+    public int m_iCurVRLevelIndex;
+
+    bool m_bFirstOpenGame;
+    bool m_bStatistics;
+    int m_iEnergy;
+    int m_iRecoverSeconds;
+    string m_strSignDate;
+
+    CGameDataMgr()
+    {
+        m_bFirstOpenGame = !PlayerPrefs.HasKey(KEY_FIRST_OPEN);
+        PlayerPrefs.SetInt(KEY_FIRST_OPEN, 1);
+        m_iEnergy = PlayerPrefs.GetInt(KEY_ENERGY, CommonData.MAX_ENERGY);
+        m_oTutorialControl = new TutorialControl();
+    }
+
+    public bool IsFirstOpenGame {
+        get { return m_bFirstOpenGame; }
+    }
+
+    public bool IsFinishTutorial()
+    {
+        return m_oTutorialControl.IsFinish();
+    }
+
+    public bool IsCompleteEnterOnceMoreGame()
+    {
+        return PlayerPrefs.GetInt(KEY_MORE_GAME) == 1;
+    }
+
+    public void SetEnterMoreGameHint()
+    {
+        PlayerPrefs.SetInt(KEY_MORE_GAME, 1);
+    }
+
+    // Sends the launch's statistics once a run.
+    public void StatisticsOnceWithFlurry()
+    {
+        if (m_bStatistics) {
+            return;
+        }
+        m_bStatistics = true;
+        Debug.Log("[flurry] launch: first open " + m_bFirstOpenGame + ", tutorial finished " + IsFinishTutorial());
+    }
+
+    // Called once a second: below the maximum, one energy point comes back every
+    // ENERGY_RECOVER_SECONDS.
+    public void RecoveryEnergy()
+    {
+        if (m_iEnergy >= CommonData.MAX_ENERGY) {
+            m_iRecoverSeconds = 0;
+            return;
+        }
+        m_iRecoverSeconds++;
+        if (m_iRecoverSeconds >= CommonData.ENERGY_RECOVER_SECONDS) {
+            m_iRecoverSeconds = 0;
+            m_iEnergy++;
+            PlayerPrefs.SetInt(KEY_ENERGY, m_iEnergy);
+        }
+    }
+
+    static string Today()
+    {
+        return DateTime.Now.ToString("yyyyMMdd");
+    }
+
+    public void InitDailyBonus()
+    {
+        m_strSignDate = PlayerPrefs.GetString(KEY_SIGN_DATE, "");
+    }
+
+    // True once today's daily bonus has been taken.
+    public bool IsSignComplete()
+    {
+        return m_strSignDate == Today();
+    }
+
+    // The special levels' plays start again each day.
+    public void InitSpecialLevelData()
+    {
+        if (PlayerPrefs.GetString(KEY_SPECIAL_DATE, "") != Today()) {
+            PlayerPrefs.SetString(KEY_SPECIAL_DATE, Today());
+            PlayerPrefs.SetInt(KEY_SPECIAL_PLAYED, 0);
+        }
+    }
+}

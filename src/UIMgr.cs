@@ -1,0 +1,87 @@
+using UnityEngine;
+
+// Opens and closes the menu screens: ActiveXUI instantiates the screen's view from Resources/UI
+// under the UI root, which sets its Instance; InactiveXUI removes it.
+public class UIMgr
+{
+    static UIMgr g_oInstance;
+    public static UIMgr Instance {
+        get {
+            if (g_oInstance == null) {
+                g_oInstance = new UIMgr();
+            }
+            return g_oInstance;
+        }
+    }
+
+    // The screen that takes the taps now.
+    public EuUIType m_euTopUI;
+
+    Transform m_trsUIParent;
+
+    // The scene's UI root holds every screen; a scene without one gets it here.
+    public void InitUIParent()
+    {
+        GameObject obj = GameObject.Find(CommonData.UI_ROOT_NAME);
+        if (obj == null) {
+            obj = new GameObject(CommonData.UI_ROOT_NAME);
+        }
+        m_trsUIParent = obj.transform;
+    }
+
+    public void SetToChildObject(Transform trs)
+    {
+        trs.parent = m_trsUIParent;
+    }
+
+    GameObject ActiveUI(string strName)
+    {
+        GameObject obj = (GameObject)Object.Instantiate(Resources.Load("UI/" + strName, typeof(GameObject)));
+        obj.name = strName;
+        SetToChildObject(obj.transform);
+        return obj;
+    }
+
+    void InactiveUI(MonoBehaviour ui)
+    {
+        if (ui != null) {
+            Object.Destroy(ui.gameObject);
+        }
+    }
+
+    public void ActiveFirstUI() { ActiveUI("FirstUI"); }
+    public void InactiveFirstUI() { InactiveUI(FirstUI.Instance); }
+
+    public void ActiveLoadingUI() { ActiveUI("LoadingUI"); }
+    public void InactiveLoadingUI() { InactiveUI(LoadingUI.Instance); }
+
+    public void ActiveSelectLevelUI() { ActiveUI("SelectLevelUI"); }
+    public void ActiveEntryLevelUI() { ActiveUI("EntryLevelUI"); }
+    public void ActiveShopUI() { ActiveUI("ShopUI"); }
+    public void ActiveDailyBonusUI() { ActiveUI("DailyBonusUI"); }
+    public void ActiveTutorialUI() { ActiveUI("TutorialUI"); }
+
+    public void ActiveSettingUI()
+    {
+        m_euTopUI = EuUIType.enum_setting;
+        ActiveUI("SettingUI");
+    }
+
+    public void ActiveExitUI()
+    {
+        m_euTopUI = EuUIType.enum_exit;
+        ActiveUI("ExitUI");
+    }
+
+    public void ActiveVRNoSupportHintUI()
+    {
+        m_euTopUI = EuUIType.enum_vr_no_support_hint;
+        ActiveUI("VRNoSupportHintUI");
+    }
+
+    // iLevelIndex counts from 0; the selection is kept 1-based.
+    public void SetSelectLevelData(int iLevelIndex)
+    {
+        SelectLevelUI.g_SelectLevelId = iLevelIndex + 1;
+    }
+}
