@@ -2,6 +2,8 @@
 // the command line to the stand-in engine at their times, and prints the log.
 //
 //   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name ...] [key=T:Escape ...]
+//   game [scene=forest|glacier|desert|city] [level=N] [seconds=S] [key=T:A[:held seconds] ...]
+//        [tap=T:BtnPause|BtnResume|BtnQuit ...] [tutorial=done]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +24,10 @@ public static class Program
             {
                 case "ui": StartSceneGameMgr.g_euShowUIType = UIType(kv[1]); break;
                 case "seconds": fSeconds = Num(kv[1]); break;
+                case "scene": GameMgr.g_euSceneType = (EuSceneType)Enum.Parse(typeof(EuSceneType), "eu_scene_" + (kv[1] == "glacier" ? "glacier_jokul" : kv[1])); break;
+                case "level": SelectLevelUI.g_SelectLevelId = int.Parse(kv[1]); break;
+                // A player who has been through the tutorial (the pause dialog's Quit is off before).
+                case "tutorial": if (kv[1] == "done") PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish); break;
                 case "tap":
                 case "key":
                     string[] tv = kv[1].Split(new[] { ':' }, 2);
@@ -32,19 +38,22 @@ public static class Program
         events.Sort((a, b) => a.Key.CompareTo(b.Key));
 
         Host.RegisterScenes();
-        if (scene != "start") { Console.WriteLine("unknown scene " + scene); return 2; }
-        Application.LoadLevel(CommonData.START_SCENE_NAME);
+        if (scene != "start" && scene != "game") { Console.WriteLine("unknown scene " + scene); return 2; }
+        // In the game the keyboard steers, as in the editor.
+        if (scene == "game") Application.platform = RuntimePlatform.WindowsEditor;
+        Application.LoadLevel(scene == "game" ? Host.GAME_SCENE_NAME : CommonData.START_SCENE_NAME);
 
         string strScreens = "";
         float fNextBar = 0f;
         int iEvent = 0;
-        while (Time.time < fSeconds)
+        while (Time.realtimeSinceStartup < fSeconds)
         {
-            while (iEvent < events.Count && events[iEvent].Key <= Time.time)
+            while (iEvent < events.Count && events[iEvent].Key <= Time.realtimeSinceStartup)
             {
                 string[] ev = events[iEvent++].Value.Split(':');
-                Console.WriteLine(string.Format("[host] {0:F2}s {1} {2}", Time.time, ev[0], ev[1]));
+                Console.WriteLine(string.Format("[host] {0:F2}s {1} {2}", Time.realtimeSinceStartup, ev[0], ev[1]));
                 if (ev[0] == "tap") { if (!Host.Tap(ev[1])) Console.WriteLine("[host] no " + ev[1] + " to tap"); }
+                else if (ev.Length > 2) Host.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), ev[1]), Num(ev[2]));
                 else Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), ev[1]));
             }
             Engine.Step(Host.FRAME);
@@ -52,16 +61,28 @@ public static class Program
             string strNow = Screens();
             if (strNow != strScreens)
             {
-                Console.WriteLine(string.Format("[host] {0:F2}s screens: {1}", Time.time, strNow));
+                Console.WriteLine(string.Format("[host] {0:F2}s screens: {1}", Time.realtimeSinceStartup, strNow));
                 strScreens = strNow;
+                GameObject objPause = Engine.Find("PauseUI");
+                if (objPause != null) Console.WriteLine("[host] pause dialog: " + Texts(objPause));
             }
-            if (LoadingUI.Instance != null && Time.time >= fNextBar)
+            if (scene == "game") Host.GameFrame();
+            if (LoadingUI.Instance != null && Time.realtimeSinceStartup >= fNextBar)
             {
-                Console.WriteLine(string.Format("[host] {0:F2}s loading bar {1:P0}", Time.time, LoadingUI.Instance.m_fPercent));
-                fNextBar = Time.time + 0.5f;
+                Console.WriteLine(string.Format("[host] {0:F2}s loading bar {1:P0}", Time.realtimeSinceStartup, LoadingUI.Instance.m_fPercent));
+                fNextBar = Time.realtimeSinceStartup + 0.5f;
             }
         }
         return 0;
+    }
+
+    // A dialog's labels and sprites, as the player reads them.
+    static string Texts(GameObject obj)
+    {
+        var texts = new List<string>();
+        foreach (UIWidget w in obj.GetComponentsInChildren<UIWidget>())
+            texts.Add(w.name + "=" + (w is UILabel ? ((UILabel)w).text : ((UISprite)w).spriteName));
+        return string.Join(" ", texts);
     }
 
     // The UI root's screens, with the buttons each shows.

@@ -25,11 +25,10 @@ public class BallTrigger : MonoBehaviour {
     {
         if (other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer)
         {
-            GameMgr.Instance.AddEventDelegate(Reset);
             GameControlUI.Instance.ActiveBallWarning();
             m_objBall.transform.localPosition = Vector3.zero;
-            // The two second delay gives the warning time to show; Reset, registered above, clears
-            // the run flag so the next entry can fire again.
+            // The two second delay gives the warning time to show; Reset, registered when the ball
+            // drops, clears the run flag so the next entry can fire again.
             Invoke("ActiveBall", 2f);
         }
     }
@@ -50,6 +49,8 @@ public class BallTrigger : MonoBehaviour {
         m_bTriggerRun = true;
         m_objBall.SetActiveRecursively(true);
         m_oBall.Trigger();
+        // Only now is the ball awake and holding the camera, which its Reset needs.
+        GameMgr.Instance.AddEventDelegate(Reset);
     }
 
 

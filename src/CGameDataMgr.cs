@@ -50,6 +50,37 @@ public class CGameDataMgr
         return m_oTutorialControl.IsFinish();
     }
 
+    public string GetEnergyCount()
+    {
+        return m_iEnergy.ToString();
+    }
+
+    public int CoinCount {
+        get { return PlayerPrefs.GetInt("Coin"); }
+    }
+
+    public int DiamondCount {
+        get { return PlayerPrefs.GetInt("Diamond"); }
+    }
+
+    // A level's best score and best time (seconds), and its three tasks done as the bits 1, 2, 4;
+    // iLevelIndex counts from 0.
+    public int GetLevelScore(int iLevelIndex)
+    {
+        return PlayerPrefs.GetInt("LevelScore" + iLevelIndex);
+    }
+
+    public int GetLevelTime(int iLevelIndex)
+    {
+        return PlayerPrefs.GetInt("LevelTime" + iLevelIndex);
+    }
+
+    public bool[] GetLevelTaskState(int iLevelIndex)
+    {
+        int iState = PlayerPrefs.GetInt("LevelTaskState" + iLevelIndex);
+        return new bool[] { (iState & 1) != 0, (iState & 2) != 0, (iState & 4) != 0 };
+    }
+
     public bool IsCompleteEnterOnceMoreGame()
     {
         return PlayerPrefs.GetInt(KEY_MORE_GAME) == 1;
@@ -109,5 +140,54 @@ public class CGameDataMgr
             PlayerPrefs.SetString(KEY_SPECIAL_DATE, Today());
             PlayerPrefs.SetInt(KEY_SPECIAL_PLAYED, 0);
         }
+    }
+
+    // The level bought for a vehicle or accessory (index from 0), 1 to 3.
+    public int GetVehicleLevel(int iVehicleIndex)
+    {
+        return PlayerPrefs.GetInt("VehicleLevel" + iVehicleIndex, 1);
+    }
+
+    public int GetOrnamentLevel(int iOrnamentIndex)
+    {
+        return PlayerPrefs.GetInt("OrnamentLevel" + iOrnamentIndex, 1);
+    }
+
+    // Statistics over all runs.
+    public int UseTools {
+        get { return PlayerPrefs.GetInt("UseTools"); }
+        set { PlayerPrefs.SetInt("UseTools", value); }
+    }
+
+    public int DiedTimes {
+        get { return PlayerPrefs.GetInt("DiedTimes"); }
+        set { PlayerPrefs.SetInt("DiedTimes", value); }
+    }
+
+    public int SlideMeters {
+        get { return PlayerPrefs.GetInt("SlideMeters"); }
+        set { PlayerPrefs.SetInt("SlideMeters", value); }
+    }
+
+    // Tilt steering unless the settings chose the touch buttons.
+    public bool IsGravityControl()
+    {
+        return PlayerPrefs.GetInt("GravityControl", 1) == 1;
+    }
+
+    // The camera view the player chose last; until the first change the camera tutorial is due.
+    public bool IsFirstFollow()
+    {
+        return PlayerPrefs.GetInt("FirstFollow") == 1;
+    }
+
+    public void SaveFollowType(bool bFirstPerson)
+    {
+        PlayerPrefs.SetInt("FirstFollow", bFirstPerson ? 1 : 0);
+    }
+
+    public bool IsNoFinishShiftViewFlag()
+    {
+        return !PlayerPrefs.HasKey("FirstFollow");
     }
 }

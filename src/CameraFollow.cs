@@ -832,7 +832,7 @@ public class CameraFollow : MonoBehaviour
             if (m_oMainCamera.fieldOfView >= MAIN_CAMERA_SLIDE_VIEW)
             {
 				m_oMainCamera.fieldOfView = MAIN_CAMERA_SLIDE_VIEW;
-                bEndDecreaseRolerCamera = true;
+                bEndIncreaseMainCamera = true;
             }
 
             if (bEndDecreaseRolerCamera && bEndIncreaseMainCamera)

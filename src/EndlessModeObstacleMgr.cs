@@ -225,11 +225,12 @@ public class EndlessModeObstacleMgr : ObstacleMgr {
         easyCount = (int)tF;
 
         // The fraction dropped from each count carries into the next. Step 1 with 5 pipes: easy
-        // 3.5 gives 3, normal 1.5 plus 0.5 gives 2, hard 0.
+        // 3.5 gives 3, normal 1.5 plus 0.5 gives 2, hard 0. A carried sum such as 0.99999994 counts
+        // as the whole it stands for, so the counts add up to the pipes.
         tF = fNormalArray[minOrder] * validPipeCount + (tF - easyCount);
-        normalCount = (int)tF;
+        normalCount = (int)(tF + 0.001f);
         tF = fHardArray[minOrder] * validPipeCount + (tF - normalCount);
-        hardCount = (int)tF;
+        hardCount = (int)(tF + 0.001f);
     }
 
     private bool IsExistObstacle(int id)

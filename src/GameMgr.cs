@@ -1,6 +1,182 @@
+using System.Collections.Generic;
 using UnityEngine;
 
+// The game scene's manager: builds the chosen level's track and scenery, owns the run's state
+// (idle while the rider runs up, countdown, running, pause, end), streams and recycles the pipes
+// as the rider passes them, plays the run's sounds, and revives the rider.
 public class GameMgr : MonoBehaviour
 {
     public static EuLevelType g_euLevelType = EuLevelType.eu_normal_level;
+    public static EuSceneType g_euSceneType = EuSceneType.eu_scene_forest;
+
+    // The start platform's height; the track runs down from it.
+    const int INIT_HEIGHT = 300;
+    // Pipes this many layers behind the rider go back to their pools.
+    const int RECOVER_LAYER_BEHIND = 2;
+
+    static GameMgr _instance;
+    public static GameMgr Instance {
+        get { return _instance; }
+    }
+
+    public EU_GAME_STATE m_euGameState = EU_GAME_STATE.enum_game_state_idle;
+    public PipeMgr m_oPipeMgr;
+    SceneMgr m_oSceneMgr;
+    // The pipes whose scenery is placed, by pipe index.
+    bool[] m_arrDressed;
+
+    Common.ActionDelegate m_dgReviveEvent;
+    Dictionary<EuAudioType, AudioSource> m_dictAudio = new Dictionary<EuAudioType, AudioSource>();
+
+    void Awake()
+    {
+        _instance = this;
+        Time.timeScale = 1f;
+        // The track is built a pipe ahead of the rider: the start platform and the first two now.
+        int iLevelId = SelectLevelUI.g_SelectLevelId;
+        int[] arrPipeNum = PipeMgr.LoadPipeNum(g_euSceneType, iLevelId);
+        m_oPipeMgr = new PipeMgr(INIT_HEIGHT, arrPipeNum, g_euSceneType);
+        m_oSceneMgr = new SceneMgr((int)g_euSceneType, iLevelId, null);
+        // Endless mode mixes its obstacles' difficulty over the track's pipes.
+        if (g_euLevelType == EuLevelType.eu_endless_level) {
+            m_oSceneMgr.ResetEndlessObstacleHard(arrPipeNum, 0);
+        }
+        m_arrDressed = new bool[m_oPipeMgr.GetPipeCount()];
+        DressNewPipes();
+        if (SubTutorial.g_bGuidInOneLevel && iLevelId == 1) {
+            new SubTutorial();
+        }
+        UIMgr.Instance.InitUIParent();
+        UIMgr.Instance.ActiveGameControlUI();
+        Debug.Log(string.Format("[game] level {0} of {1}: {2} pipes", iLevelId, g_euSceneType, m_oPipeMgr.GetPipeCount()));
+    }
+
+    void OnDestroy()
+    {
+        if (_instance == this) {
+            _instance = null;
+        }
+    }
+
+    public Vector3 GetBeginSlidePos()
+    {
+        return m_oPipeMgr.GetRolerInitPos();
+    }
+
+    // The rider entered a pipe: the next pipe is built and dressed, and the pipes two layers
+    // behind go back to their pools with their scenery.
+    public void CreateAndRecover(int iIndex, int iId, int iLayer)
+    {
+        Debug.Log(string.Format("[game] pipe {0}_{1}_{2} entered", iIndex, iId, iLayer));
+        m_oPipeMgr.CreateNextPipe(iIndex);
+        DressNewPipes();
+        LayerPipeIndex oldPipes;
+        if (!m_oPipeMgr.m_dictPipeIndexOfLayerData.TryGetValue(iLayer - RECOVER_LAYER_BEHIND, out oldPipes)) {
+            return;
+        }
+        foreach (int iOld in oldPipes.GetPipeIdList()) {
+            m_oPipeMgr.DeleteOldPipe(iOld);
+            m_oSceneMgr.RecoverSceneElement(iOld);
+            Debug.Log("[game] pipe " + iOld + " recycled");
+        }
+    }
+
+    void DressNewPipes()
+    {
+        for (int i = 0; i < m_arrDressed.Length; i++) {
+            ComponentData data = m_oPipeMgr.GetCurComponentData(i);
+            if (data != null && !m_arrDressed[i]) {
+                m_arrDressed[i] = true;
+                m_oSceneMgr.GenerateSceneElement(i, m_oPipeMgr.GetCurPipeId(i), data);
+            }
+        }
+    }
+
+    // The pipe queries of the rider's slide, by the pipe it is in.
+    public Vector3 GetCurStandDir(int iPipeIndex, int iPipeLayer, out Vector3 vtRight)
+    {
+        return m_oPipeMgr.GetCurDirect(iPipeIndex, iPipeLayer, out vtRight);
+    }
+
+    public void ResetCurPipeSlidePointIndex(int iPipeIndex, int iPipeLayer)
+    {
+        m_oPipeMgr.ResetCurPipeSlidePointIndex(iPipeIndex, iPipeLayer);
+    }
+
+    public bool ExistNextPoint(int iPipeIndex)
+    {
+        return m_oPipeMgr.ExistNextPoint(iPipeIndex);
+    }
+
+    // The shark and the glider follow the same guide points.
+    public Vector3 GetNextPoint(int iPipeIndex, int iPipeLayer, bool bShark)
+    {
+        return m_oPipeMgr.GetNextPoint(iPipeIndex, iPipeLayer);
+    }
+
+    public GameObject CreateSplash()
+    {
+        return (GameObject)Instantiate(Resources.Load("Particle/Splash", typeof(GameObject)));
+    }
+
+    public GameObject CreateSharkSplatter()
+    {
+        return (GameObject)Instantiate(PrefabMgr.GetInstance().m_SmokeEffect);
+    }
+
+    // The forest is dark under its trees; a jump out over them lights it until the rider lands.
+    public void LightForestScene()
+    {
+        if (g_euSceneType == EuSceneType.eu_scene_forest) {
+            RenderSettings.ambientLight = Color.white;
+        }
+    }
+
+    public void ChangeLightForestScene(int iPipeIndex)
+    {
+        if (g_euSceneType == EuSceneType.eu_scene_forest) {
+            RenderSettings.ambientLight = new Color(0.5f, 0.5f, 0.5f);
+        }
+    }
+
+    // The rider is put back into the pipe it fell from; the obstacles that registered for it reset,
+    // and a new countdown starts the slide again.
+    public void Revive()
+    {
+        Player player = Player.GetInstance();
+        player.m_iReviveTimes++;
+        player.ResetRolerData(m_oPipeMgr);
+        if (m_dgReviveEvent != null) {
+            m_dgReviveEvent();
+        }
+        Debug.Log("[game] revive");
+        m_euGameState = EU_GAME_STATE.enum_game_state_countdown;
+        GameControlUI.Instance.ShowGo();
+    }
+
+    public void AddEventDelegate(Common.ActionDelegate dg)
+    {
+        m_dgReviveEvent += dg;
+    }
+
+    // One source a sound; the laser and the rolling pillar loop until stopped.
+    public void PlayAudio(EuAudioType euAudio)
+    {
+        AudioSource source;
+        if (!m_dictAudio.TryGetValue(euAudio, out source)) {
+            source = gameObject.AddComponent<AudioSource>();
+            source.clip = (AudioClip)Resources.Load(CommonData.GetAudioPath(euAudio), typeof(AudioClip));
+            source.loop = euAudio == EuAudioType.eu_mask || euAudio == EuAudioType.eu_loop_pillar;
+            m_dictAudio[euAudio] = source;
+        }
+        source.Play();
+    }
+
+    public void StopAudio(EuAudioType euAudio)
+    {
+        AudioSource source;
+        if (m_dictAudio.TryGetValue(euAudio, out source)) {
+            source.Stop();
+        }
+    }
 }

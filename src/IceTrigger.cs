@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts a falling ice organ when the player enters, then hides this trigger so it fires only
-/// once.
+/// Starts a falling ice organ when the player enters, then turns this trigger off so it fires only
+/// once (its collider only: hiding the object would hide the child ice too).
 /// </summary>
 public class IceTrigger : MonoBehaviour {
 
@@ -16,7 +16,7 @@ public class IceTrigger : MonoBehaviour {
 
 	// Use this for initialization
 	void OnEnable () {
-	    
+	    collider.enabled = true;
 	}
 	
 
@@ -47,7 +47,7 @@ public class IceTrigger : MonoBehaviour {
         if (other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer)
         {
             m_oObjIceOrgan.OnBeginFall();
-            transform.gameObject.active = false;
+            collider.enabled = false;
         }
     }
 

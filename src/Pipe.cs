@@ -18,6 +18,8 @@ public class Pipe : CPropFactory {
     protected List<Vector3> m_otherMidPos;
     protected List<Vector3> m_otherRightPos;
 
+    public Pipe(string path, GameObject prefab) : base(prefab) { InitData(path); }
+
     /// <summary>
     /// 从预设路径中得到实例化packageItem的名字
     /// </summary>

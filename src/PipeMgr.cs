@@ -38,6 +38,17 @@ public class PipeMgr
     protected Material m_pipeCityTransparent;
 
     public PipeMgr() { }
+    /// <summary>
+    /// A level's pipe ids, from Data/PipeData/{scene type}_{level id}: ids separated by ','.
+    /// </summary>
+    public static int[] LoadPipeNum(EuSceneType sceneType, int levelId)
+    {
+        TextAsset data = Resources.Load(string.Format("Data/PipeData/{0}_{1}", (int)sceneType, levelId)) as TextAsset;
+        string[] arrId = data.text.Trim().Split(',');
+        int[] arrPipeNum = new int[arrId.Length];
+        for (int i = 0; i < arrId.Length; ++i) arrPipeNum[i] = ConvertType.ToInt(arrId[i].Trim());
+        return arrPipeNum;
+    }
     public PipeMgr(int initHeight, int[] arrPipeNum, int sceneType, int levelId) :
         this(initHeight, arrPipeNum, (EuSceneType)sceneType, levelId)
     { }
@@ -261,15 +272,17 @@ public class PipeMgr
     //创建分支管道
     public virtual void CreateNextPipe(int index)
     {
-        //当前管道编号
-        int lastPipeIndex = m_iNextIndex - 1;
         //轮到另外一笔开始创建管道了
         if(m_oOtherSlideEndNode != null && index + 1== m_iOtherSideBeginIndex)
         {
             endNode = m_oOtherSlideEndNode;
             m_iNextIndex = m_iOtherSideBeginIndex;
+            // The other side's first pipe lies one layer past the fork, whose exit node this is.
+            iCurBranchLayer = m_oOtherSlideEndNode.m_iLayer + 2;
             m_oOtherSlideEndNode = null;
         }
+        //当前管道编号
+        int lastPipeIndex = m_iNextIndex - 1;
 
         // One past the last index places the end pool; anything beyond that does nothing.
         int curPipeIndex = m_iNextIndex++;
@@ -286,6 +299,8 @@ public class PipeMgr
         if (curPipeId == 99)
         {
             CreateEndWaterPool(endNode.m_trsfrmNext);
+            // This branch is done: the other side's pipes are built only after the switch.
+            m_iNextIndex = listPipeNum.Count + 1;
             return;
         }
         // After a type-10 piece, the other side begins just after the next 99; its first pipe is

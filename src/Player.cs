@@ -1386,7 +1386,7 @@ public class Player : MonoBehaviour
             }
 
         }
-        else if (name.Equals("QTESlideExit"))
+        else if (other.name.Equals("QTESlideExit"))
         {
             m_bEnterQTESlidePipe = false;
             m_euSlideState = EuSlideState.eu_normal;

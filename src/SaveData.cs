@@ -261,9 +261,10 @@ public class SaveToolData : MonoBehaviour {
 public class WriteFile {
 #region 生成文件
     /// <summary>
-    /// Writes nothing, so the Save components build the text and then discard it.
+    /// Writes the text to the file, replacing what it held.
     /// </summary>
     public static void StoreData(string fileName, string content) {
+        System.IO.File.WriteAllText(fileName, content);
     }
 #endregion 生成文件
 }

@@ -35,7 +35,7 @@ public abstract class Scene
 		objSceneRoot.name = string.Format("{0}_{1}", sceneTypeId, sceneLevelId) ;		
 		string sTxtFileName = string.Format("Data/SceneData/Obstacle{0}_{1}", sceneTypeId, sceneLevelId)  ;	
 		// In endless mode this constructor creates no obstacle manager, so obstacles are skipped.
-		if( GameType.eu_game_level == GameMgr.g_euLevelType )
+		if( EuLevelType.eu_normal_level == GameMgr.g_euLevelType )
 		{
 			m_oObstacleMgr = new LevelModeObstacleMgr(sTxtFileName) ;
 		}
@@ -60,8 +60,8 @@ public abstract class Scene
 			}
 		}		
 		/// <summary>
-		/// Returns -1 when there is no cave data or the index lies past its end, and that flag
-		/// creates nothing.
+		/// Returns -1 when there is no cave data or the index lies past its end; that flag creates
+		/// no cave (the forest still lays its ground).
 		/// </summary>
 		public int GetCreateSceneElemFlagInLevelMode(int pipeIndex)
 		{

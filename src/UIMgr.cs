@@ -17,6 +17,8 @@ public class UIMgr
     // The screen that takes the taps now.
     public EuUIType m_euTopUI;
 
+    public LevelTaskMgr m_oLevelTaskMgr = new LevelTaskMgr();
+
     Transform m_trsUIParent;
 
     // The scene's UI root holds every screen; a scene without one gets it here.
@@ -78,6 +80,26 @@ public class UIMgr
         m_euTopUI = EuUIType.enum_vr_no_support_hint;
         ActiveUI("VRNoSupportHintUI");
     }
+
+    // The run's pause dialog; it closes itself on resume (PauseControl.DealResume).
+    public void ActivePauseUI() { ActiveUI("PauseUI"); }
+
+    // An error text that shows for a second, then closes itself through InactiveErrorFrameUI.
+    ErrorFrame m_oErrorFrame;
+    public void ActiveErrorFrameUI(string strInfo)
+    {
+        m_oErrorFrame = ActiveUI("ErrorFrame").GetComponent<ErrorFrame>();
+        m_oErrorFrame.ShowErrorInfo(strInfo);
+    }
+    public void InactiveErrorFrameUI() { InactiveUI(m_oErrorFrame); }
+
+    // The run's screens: the controls, and the end, revive and result screens.
+    public void ActiveGameControlUI() { ActiveUI("GameControlUI"); }
+    public void ActiveEndUI() { ActiveUI("EndUI"); }
+    public void ActiveReviveUI() { ActiveUI("ReviveUI"); }
+    public void ActivesSpecialLevelUI() { ActiveUI("SpecialLevelUI"); }
+    public void ActiveEndlessModeEndUI() { ActiveUI("EndlessModeUI"); }
+    public void ActiveVRModeResultUI() { ActiveUI("VRModeResultUI"); }
 
     // iLevelIndex counts from 0; the selection is kept 1-based.
     public void SetSelectLevelData(int iLevelIndex)

@@ -29,4 +29,8 @@ public static class Platform
 
     public static bool IsNetworkAccess() { Log("IsNetworkAccess " + g_bNetworkAccess); return g_bNetworkAccess; }
     public static float GetTimeLeft() { return g_fTimeLeft; }
+    public static string GetPhoneModel() { return g_strPhoneModel; }
+
+    // The analytics report of how a run ended.
+    public static void FlurryDieType(string strType) { Log("FlurryDieType " + strType); }
 }

@@ -50,6 +50,8 @@ namespace UnityEngine
         public Collider collider { get { return m_obj.collider; } }
         public Renderer renderer { get { return m_obj.renderer; } }
         public Rigidbody rigidbody { get { return m_obj.rigidbody; } }
+        public Camera camera { get { return m_obj.camera; } }
+        public ParticleSystem particleSystem { get { return m_obj.particleSystem; } }
     }
 
     public class Behaviour : Component

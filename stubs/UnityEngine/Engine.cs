@@ -1,5 +1,5 @@
 // The host's interface to the stand-in engine (not Unity API): the frame loop that plays the
-// Unity player. Step runs one frame: fixed steps with physics, Invoke timers, Start and Update,
+// Unity player. Step runs one frame: fixed steps with physics, Start and Update, Invoke timers,
 // coroutines, LateUpdate, OnGUI, then the pending destroys and a pending level load.
 using System;
 using System.Collections;
@@ -69,9 +69,10 @@ namespace UnityEngine
                 Physics.Simulate(Time.fixedDeltaTime);
             }
 
-            RunInvokes();
             StartPending();
             Broadcast("Update");
+            // Unity runs its delayed calls (Invoke, then coroutines) after Update.
+            RunInvokes();
             RunCoroutines();
             Broadcast("LateUpdate");
             Broadcast("OnGUI");

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum PrimitiveType { Cube }
+
     public sealed class GameObject : Object
     {
         internal List<Component> m_listComponents = new List<Component>();
@@ -52,7 +54,7 @@ namespace UnityEngine
             if (m_bActiveSelf == value) return;
             bool bWas = activeInHierarchy;
             m_bActiveSelf = value;
-            if (!bWas && activeInHierarchy) Activate();
+            if (!bWas && activeInHierarchy) Activate(true);
             else if (bWas && !activeInHierarchy) Deactivate();
         }
 
@@ -63,12 +65,20 @@ namespace UnityEngine
             SetActive(value);
         }
 
-        // Awake and OnEnable for every component of the hierarchy that has just become active.
-        internal void Activate()
+        // Awake and OnEnable for every component of the hierarchy that has just become active; one
+        // awake already gets OnEnable again when its object was inactive before (bBecameActive).
+        internal void Activate() { Activate(false); }
+
+        internal void Activate(bool bBecameActive)
         {
             if (!m_bInScene || !activeInHierarchy) return;
-            foreach (Component c in m_listComponents.ToArray()) c.Wake();
-            foreach (Transform child in transform) child.gameObject.Activate();
+            foreach (Component c in m_listComponents.ToArray())
+            {
+                Behaviour b = c as Behaviour;
+                if (bBecameActive && c.m_bAwake && b != null && b.enabled && !c.m_bDestroyed) Engine.Call(b, "OnEnable");
+                else c.Wake();
+            }
+            foreach (Transform child in transform) child.gameObject.Activate(bBecameActive);
         }
 
         internal void Deactivate()
@@ -84,6 +94,15 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        // A unit cube with its renderer and box collider.
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            GameObject obj = new GameObject(type.ToString());
+            obj.AddComponent<MeshRenderer>();
+            obj.AddComponent<BoxCollider>();
+            return obj;
+        }
+
         public Component AddComponent(Type type)
         {
             Component c = AddComponentRaw(type);
@@ -94,6 +113,9 @@ namespace UnityEngine
         internal Component AddComponentRaw(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type);
+            // As Unity's serializer does, a serialized curve field starts empty, never null.
+            foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+                if (f.FieldType == typeof(AnimationCurve) && f.GetValue(c) == null) f.SetValue(c, new AnimationCurve());
             c.Attach(this);
             m_listComponents.Add(c);
             return c;
@@ -184,5 +206,7 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
     }
 }

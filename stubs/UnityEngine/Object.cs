@@ -65,6 +65,15 @@ namespace UnityEngine
             return null;
         }
 
+        // Every active object's component of that type (T = Transform gives every active object).
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (GameObject obj in Engine.SceneObjects())
+                if (obj.activeInHierarchy) list.AddRange(obj.GetComponents<T>());
+            return list.ToArray();
+        }
+
         public static Object Instantiate(Object original)
         {
             if (original is GameObject)

@@ -10,6 +10,7 @@ namespace UnityEngine
         public Color color = Color.white;
         public Vector2 mainTextureOffset;
         public Texture mainTexture;
+        public Shader shader;
 
         public void SetFloat(string property, float value) { m_dictFloats[property] = value; }
 
@@ -48,8 +49,52 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    /// <summary>Kept as set; nothing evaluates it.</summary>
-    public class AnimationCurve { }
+    /// <summary>A shader found by name; it draws nothing.</summary>
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    /// <summary>A model's mesh: art, so a placeholder has no vertices.</summary>
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh;
+    }
+
+    /// <summary>The scene's lighting, kept as set.</summary>
+    public static class RenderSettings
+    {
+        public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f);
+    }
+
+    /// <summary>Keys by time; evaluates straight between them, held flat outside.</summary>
+    public class AnimationCurve
+    {
+        List<Vector2> m_listKeys = new List<Vector2>();
+
+        public int AddKey(float time, float value)
+        {
+            int i = m_listKeys.FindIndex(k => k.x > time);
+            if (i < 0) i = m_listKeys.Count;
+            m_listKeys.Insert(i, new Vector2(time, value));
+            return i;
+        }
+
+        public float Evaluate(float time)
+        {
+            if (m_listKeys.Count == 0) return 0f;
+            int i = m_listKeys.FindIndex(k => k.x > time);
+            if (i == 0) return m_listKeys[0].y;
+            if (i < 0) return m_listKeys[m_listKeys.Count - 1].y;
+            Vector2 a = m_listKeys[i - 1], b = m_listKeys[i];
+            return Mathf.Lerp(a.y, b.y, (time - a.x) / (b.x - a.x));
+        }
+    }
 
     public class AnimationState
     {

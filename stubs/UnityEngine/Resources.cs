@@ -4,11 +4,14 @@
 // Art that no file ships is a blank placeholder of the requested type, named after the path.
 //
 // Plain prefab form: one object a line, two spaces of indent a level, its name, then optionally
-// ": Type, Type" for its components (engine, NGUI or game classes).
+// ": Type, Type" for its components (engine, NGUI or game classes). A name or a type may be
+// followed by values, "localPosition=0;0;40 layer=9" or "BoxCollider isTrigger=true".
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -29,7 +32,10 @@ namespace UnityEngine
     {
         static Dictionary<string, Object> g_dictCache = new Dictionary<string, Object>();
 
-        public static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+        static string g_strRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        // The Resources folder; a test may point it at another one (what was loaded is then dropped).
+        public static string Root { get { return g_strRoot; } set { g_strRoot = value; g_dictCache.Clear(); } }
 
         public static Object Load(string path) { return Load(path, null); }
 
@@ -98,18 +104,44 @@ namespace UnityEngine
                 if (raw.Trim().Length == 0) continue;
                 int depth = (raw.Length - raw.TrimStart(' ').Length) / 2;
                 string[] parts = raw.Trim().Split(new[] { ':' }, 2);
-                GameObject obj = new GameObject(parts[0].Trim(), false);
+                string[] head = parts[0].Trim().Split(' ');
+                GameObject obj = new GameObject(head[0], false);
+                SetValues(obj, head);
                 if (depth == 0) root = obj;
                 else obj.transform.SetParentRaw(stack[depth - 1].transform);
                 if (stack.Count > depth) stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(obj);
                 if (parts.Length > 1)
                     foreach (string t in parts[1].Split(','))
-                        if (t.Trim().Length > 0) obj.AddComponentRaw(FindType(t.Trim()));
+                    {
+                        string[] comp = t.Trim().Split(' ');
+                        if (comp[0].Length > 0) SetValues(obj.AddComponentRaw(FindType(comp[0])), comp);
+                    }
             }
             if (root != null) root.name = name;
             return root;
         }
+
+        // Values after a name: "member=value" of the object (else of its transform) or component;
+        // a vector is written "x;y;z".
+        static void SetValues(Object target, string[] tokens)
+        {
+            for (int i = 1; i < tokens.Length; i++)
+            {
+                if (tokens[i].Length == 0) continue;
+                string[] kv = tokens[i].Split('=');
+                object o = target;
+                MemberInfo m = o.GetType().GetMember(kv[0]).FirstOrDefault();
+                if (m == null && target is GameObject) { o = ((GameObject)target).transform; m = o.GetType().GetMember(kv[0]).FirstOrDefault(); }
+                if (m == null) throw new Exception("prefab: unknown member " + kv[0]);
+                Type t = m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
+                string[] n = kv[1].Split(';');
+                object v = t == typeof(Vector3) ? new Vector3(Num(n[0]), Num(n[1]), Num(n[2])) : Convert.ChangeType(kv[1], t, CultureInfo.InvariantCulture);
+                if (m is FieldInfo) ((FieldInfo)m).SetValue(o, v); else ((PropertyInfo)m).SetValue(o, v);
+            }
+        }
+
+        static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
         static Dictionary<string, Type> g_dictTypes;
 

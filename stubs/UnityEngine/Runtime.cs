@@ -39,6 +39,8 @@ namespace UnityEngine
         /// <summary>The phone's tilt, set by the host.</summary>
         public static Vector3 acceleration;
 
+        public static Gyroscope gyro = new Gyroscope();
+
         /// <summary>Host: a key goes down (true) or up (false) before the next frame.</summary>
         public static void SetKey(KeyCode key, bool down)
         {

@@ -86,8 +86,25 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
+        // Setting up or right turns the object the shortest way onto that direction, as Unity does.
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+            set { rotation = FromTo(Vector3.up, value); }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = FromTo(Vector3.right, value); }
+        }
+
+        static Quaternion FromTo(Vector3 from, Vector3 to)
+        {
+            Vector3 axis = Vector3.Cross(from, to);
+            if (axis.sqrMagnitude < 1e-10f) axis = Vector3.Cross(from, System.Math.Abs(from.x) < 0.9f ? Vector3.right : Vector3.up);
+            return Quaternion.AngleAxis(Vector3.Angle(from, to), axis);
+        }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
@@ -108,6 +125,12 @@ namespace UnityEngine
         {
             if (space == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
             else rotation = Quaternion.Euler(euler) * rotation;
+        }
+
+        // About an axis given in this object's frame (Self) or in the world's.
+        public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
+        {
+            rotation = Quaternion.AngleAxis(angle, space == Space.Self ? TransformDirection(axis) : axis) * rotation;
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)

@@ -1,0 +1,5 @@
+// Shared delegate types.
+public class Common
+{
+    public delegate void ActionDelegate();
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+/// <summary>
+/// The scenery of the track: creates the theme of the scene type (forest, desert or glacier; the
+/// city has none), for a designed level or for endless mode, and forwards each pipe to it.
+/// </summary>
+public class SceneMgr
+{
+	Scene m_oScene ;
+
+	public SceneMgr(int iSceneType, int iLevelId, int[] arrCaveData)
+	{
+		bool bEndless = EuLevelType.eu_endless_level == GameMgr.g_euLevelType ;
+		if(bEndless)
+		{
+			// The endless obstacle pools are static: drop those of an earlier run, whose objects
+			// went with their scene.
+			EndlessModeObstacleMgr.Destroy() ;
+		}
+		switch((EuSceneType)iSceneType)
+		{
+		case EuSceneType.eu_scene_forest:
+			m_oScene = bEndless ? new ForestScene() : new ForestScene(iSceneType, iLevelId, arrCaveData) ;
+			break ;
+		case EuSceneType.eu_scene_desert:
+			m_oScene = bEndless ? new DesertScene() : new DesertScene(iSceneType, iLevelId, arrCaveData) ;
+			break ;
+		case EuSceneType.eu_scene_glacier_jokul:
+			m_oScene = bEndless ? new GlacierScene() : new GlacierScene(iSceneType, iLevelId, arrCaveData) ;
+			break ;
+		}
+		Debug.Log(string.Format("[scene] {0} scenery for {1}", (EuSceneType)iSceneType, bEndless ? "endless mode" : "level " + iLevelId)) ;
+		if(null != m_oScene && false == bEndless)
+		{
+			// The level's hand-placed scenery, saved by SaveSceneData under the same name.
+			m_oScene.LoadFileData(string.Format("Data/SceneData/{0}_{1}", iSceneType, iLevelId)) ;
+		}
+	}
+
+	public void GenerateSceneElement(int pipeIndex, int pipeId, ComponentData pipeData)
+	{
+		if(null != m_oScene)
+		{
+			m_oScene.GenerateSceneElement(pipeIndex, pipeId, pipeData) ;
+		}
+	}
+
+	// Returns everything placed for the pipe once it has been passed.
+	public void RecoverSceneElement(int pipeIndex)
+	{
+		if(null != m_oScene)
+		{
+			m_oScene.RecoverSceneElement(pipeIndex) ;
+		}
+	}
+
+	// Endless mode: the difficulty mix for the next run of pipes (ids), rising with the step.
+	public void ResetEndlessObstacleHard(int[] pipeIdList, int step)
+	{
+		if(null != m_oScene)
+		{
+			m_oScene.ResetEndlessObstacleHard(pipeIdList, step) ;
+		}
+	}
+
+	/// <summary>
+	/// Names of a scene's hand-placed elements, in the order of the element numbers in its data
+	/// files; null for the city.
+	/// </summary>
+	public static string[] GetSceneElem(EuSceneType sceneType)
+	{
+		switch(sceneType)
+		{
+		case EuSceneType.eu_scene_forest:
+			return new SceneElemName().GetForest() ;
+		case EuSceneType.eu_scene_desert:
+			return new SceneElemName().GetEgyptDesert() ;
+		case EuSceneType.eu_scene_glacier_jokul:
+			return new string[]{ "rock1", "rock2", "pine_tree1", "pine_tree2" } ;
+		}
+		return null ;
+	}
+}

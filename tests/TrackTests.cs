@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TrackTests : GameTest
+{
+    // Start cushion, straight, the fork, two pipes and an end on its first branch, then the
+    // other branch from the fork's second exit.
+    static readonly int[] FORK_LAYOUT = { 1, 3, 10, 2, 7, 99, 4, 7 };
+
+    static void Holders(EuSceneType euScene)
+    {
+        GameMgr.g_euSceneType = euScene;
+        Host.PrefabHolders().SetActive(true);
+    }
+
+    static List<string> Children(string root)
+    {
+        List<string> list = new List<string>();
+        foreach (Transform child in GameObject.Find(root).transform) list.Add(child.name);
+        return list;
+    }
+
+    static int Active(Transform parent)
+    {
+        int count = 0;
+        foreach (Transform child in parent) if (child.gameObject.activeSelf) count++;
+        return count;
+    }
+
+    static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual);
+    }
+
+    [Fact]
+    public void TheWholeTrackIsBuiltDepthFirstWithAnEndAfterEachBranch()
+    {
+        Holders(EuSceneType.eu_scene_glacier_jokul);
+        PipeMgr mgr = new PipeMgr(300, FORK_LAYOUT, EuSceneType.eu_scene_glacier_jokul, 1);
+
+        // The other branch starts again one layer past the fork.
+        List<string> names = Children("PipeRoot4_1");
+        Assert.Contains("StartPlatform", names);
+        Assert.Equal(new[] { "0_1_0", "1_3_1", "2_10_2", "3_2_3", "4_7_4", "6_4_3", "7_7_4" },
+            names.Where(n => n.Contains("_")).ToArray());
+        Assert.Equal(2, names.Count(n => n == "EndLine"));
+        Assert.Equal(2, names.Count(n => n == "EndPool(Clone)"));
+        Assert.Equal(new[] { 3, 6 }, mgr.m_dictPipeIndexOfLayerData[3].GetPipeIdList());
+        Assert.Equal(8, mgr.GetPipeCount());
+        Assert.Equal(99, mgr.GetCurPipeId(5));
+
+        // The body the rider's ray hits carries the pipe's name, the pipe layer and the tracks.
+        Transform body = GameObject.Find("PipeRoot4_1/2_10_2/2_10_2").transform;
+        Assert.Equal(9, body.gameObject.layer);
+        Assert.Same(mgr.GetCurPipeData(2), body.GetComponent<ComponentData>());
+
+        // Each pipe hangs on the exit of the one before: the platform's exit, 10 ahead, slopes down
+        // 3 degrees, the straights are 40 long, the fork's second exit is 3 right, turned 10.
+        Quaternion slope = Quaternion.Euler(3, 0, 0);
+        Vector3 vtUp = new Vector3(0, 0.2f, 0), vtFork = new Vector3(0, 300, 10) + slope * new Vector3(0, 0, 80);
+        Near(new Vector3(0, 300, 10) + slope * new Vector3(0, 0, 3) + vtUp, mgr.GetRolerInitPos());
+        Near(new Vector3(0, 300, 10) + slope * new Vector3(0, 0, 41) + vtUp, mgr.GetRolerPosInCurPipe(1, 1));
+        Vector3 vtForward = slope * Quaternion.Euler(0, 10, 0) * Vector3.forward;
+        Near(vtFork + slope * new Vector3(3, 0, 40) + vtForward + vtUp, mgr.GetRolerPosInCurPipe(6, 3));
+        Near(vtForward, mgr.GetRolerAngleInCurPipe(6, 3));
+
+        // The guide points run along the fork's first branch, and then on into the next pipe.
+        Near(vtFork, mgr.GetNextPoint(2, 2));
+        Near(vtFork + slope * new Vector3(-0.75f, 0, 10), mgr.GetNextPoint(2, 2));
+        Assert.Equal(5, mgr.GetCurPipeData(2).otherVerticesMid.Count);
+        for (int i = 0; i < 3; i++) mgr.GetNextPoint(2, 2);
+        Assert.False(mgr.ExistNextPoint(2));
+        Near(vtFork + slope * new Vector3(-3, 0, 40), mgr.GetNextPoint(2, 2));
+    }
+
+    [Fact]
+    public void TheIncrementalTrackGrowsAsTheRiderGoesAndReusesRecycledPipes()
+    {
+        Holders(EuSceneType.eu_scene_forest);
+        SelectLevelUI.g_SelectLevelId = 1;
+        PipeMgr mgr = new PipeMgr(300, new[] { 1, 3, 2, 3, 10, 2, 7, 99, 4, 7 }, EuSceneType.eu_scene_forest);
+        Transform root = GameObject.Find("PipeRoot2_1").transform;
+        GameObject pipe1 = root.FindChild("1_3_1").gameObject;
+        Assert.Null(root.FindChild("2_2_2"));
+
+        // Forest tools on an id-3 pipe: three coins on the middle track and a bucket on the left.
+        Transform props = GameObject.Find("PropRoot").transform;
+        Assert.Equal(4, Active(props));
+        Assert.Single(props.GetComponentsInChildren<Bucket>());
+        Near(mgr.GetCurPipeData(1).transform.TransformPoint(mgr.GetCurPipeData(1).listVerticesMid[1]),
+            props.GetChild(0).position);
+
+        mgr.CreateNextPipe(0);
+        Assert.NotNull(root.FindChild("2_2_2"));
+        mgr.DeleteOldPipe(1);
+        Assert.False(pipe1.activeSelf);
+        Assert.NotNull(pipe1.transform.FindChild("NewComponent2"));
+        Assert.Equal(0, Active(props));
+
+        // The next id-3 pipe is the recycled one, with its tools back on it.
+        mgr.CreateNextPipe(1);
+        Assert.Same(pipe1, root.FindChild("3_3_3").gameObject);
+        Assert.True(pipe1.activeInHierarchy);
+        Assert.Equal(4, Active(props));
+        Assert.Equal(4, props.childCount);
+
+        // After the fork the other side's first pipe is laid at once; on level 1 the tutorial
+        // steps sit at the entries of layers 2 and 5.
+        mgr.CreateNextPipe(2);
+        mgr.CreateNextPipe(3);
+        Assert.NotNull(root.FindChild("8_4_5"));
+        Assert.NotNull(root.FindChild("5_2_5"));
+        Assert.NotNull(root.FindChild("TutorialStep2"));
+        Assert.NotNull(root.FindChild("TutorialStep5"));
+
+        // The first branch ends in a pool; later calls on it build nothing more.
+        mgr.CreateNextPipe(4);
+        mgr.CreateNextPipe(5);
+        Assert.Equal(1, Children("PipeRoot2_1").Count(n => n == "EndLine"));
+        int iCount = root.childCount;
+        mgr.CreateNextPipe(6);
+        Assert.Equal(iCount, root.childCount);
+
+        // Riding into the other side, its next pipe follows one layer on, then its end.
+        mgr.CreateNextPipe(8);
+        Assert.NotNull(root.FindChild("9_7_6"));
+        mgr.CreateNextPipe(9);
+        Assert.Equal(2, Children("PipeRoot2_1").Count(n => n == "EndLine"));
+    }
+}
