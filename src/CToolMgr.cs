@@ -47,11 +47,12 @@ public class CToolMgr
         m_oPlayer = player;
     }
 
-    // A tool met on the track: a shield knocks a harmful one away, any other is used up.
+    // A tool met on the track: a shield knocks a harmful one away, and a fish vehicle the bucket;
+    // any other is used up.
     public void DealActive(EuProp prop, CBaseTool tool)
     {
-        bool bHarmful = prop == EuProp.eu_prop_speeddown || prop == EuProp.eu_prop_reverse;
-        if (bHarmful && (fShieldTime > 0f || fReviveShieleTime > 0f)) {
+        bool bHarmful = prop == EuProp.eu_prop_speeddown || prop == EuProp.eu_prop_reverse || prop == EuProp.eu_prop_bucket;
+        if (bHarmful && (fShieldTime > 0f || fReviveShieleTime > 0f || prop == EuProp.eu_prop_bucket && m_oPlayer.IsDefendBucket())) {
             tool.DisappearByShieldProp();
             return;
         }

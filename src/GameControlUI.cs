@@ -127,6 +127,7 @@ public class GameControlUI : UILogic
                 break;
             case BTN_SHIFT_VIEW:
                 CameraFollow.GetInstance().ShiftCameraFollowType();
+                Player.GetInstance().SetRotateAnim();
                 if (TutorialUI.Instance != null && TutorialUI.Instance.m_bActiveFingerUI) {
                     TutorialUI.Instance.InactiveFinger();
                     ReSetPauseState();

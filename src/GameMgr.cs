@@ -36,7 +36,7 @@ public class GameMgr : MonoBehaviour
         int iLevelId = SelectLevelUI.g_SelectLevelId;
         int[] arrPipeNum = PipeMgr.LoadPipeNum(g_euSceneType, iLevelId);
         m_oPipeMgr = new PipeMgr(INIT_HEIGHT, arrPipeNum, g_euSceneType);
-        m_oSceneMgr = new SceneMgr((int)g_euSceneType, iLevelId, null);
+        m_oSceneMgr = new SceneMgr((int)g_euSceneType, iLevelId, SceneMgr.LoadCaveData(g_euSceneType, iLevelId));
         // Endless mode mixes its obstacles' difficulty over the track's pipes.
         if (g_euLevelType == EuLevelType.eu_endless_level) {
             m_oSceneMgr.ResetEndlessObstacleHard(arrPipeNum, 0);

@@ -411,7 +411,7 @@ public class LaserTrigger : MonoBehaviour
         }
 
         Vector3 vtPlayerPos = Player.GetInstance().transform.position;
-        vtPlayerPos = m_oCmpData.transform.TransformPoint( vtPlayerPos );
+        vtPlayerPos = m_oCmpData.transform.InverseTransformPoint( vtPlayerPos );
 
         float fDisSqu1 = Vector3.Distance( vtPlayerPos, m_oCmpData.listVerticesMid[m_iCurPointIndex] );
         float fDisSqu2 = Vector3.Distance( vtPlayerPos, m_oCmpData.otherVerticesMid[m_iCurPointIndex] );

@@ -171,7 +171,7 @@ public class ObsBall : MonoBehaviour
 
             // The run ends only while the player is sliding and neither the normal shield nor the
             // revive shield has time left; a time of 0 or more counts as shielded.
-            if( poPlayer.m_euSlideState == EuSlideState.eu_normal )
+            if( poPlayer.m_euSlideState == EuSlideState.eu_slide )
             {
                 if( poPlayer.m_oToolMgr.fShieldTime < 0.0f && poPlayer.m_oToolMgr.fReviveShieleTime < 0.0f )
                 {

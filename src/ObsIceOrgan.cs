@@ -44,8 +44,15 @@ public class ObsIceOrgan : BaseObstacle
 	void Update()
 	{
 		base.Update();
-		if( m_bCollideFly || !m_bFall )
+		if( !m_bFall )
 		{
+			return;
+		}
+		// Knocked off before it landed: the marker goes back all the same.
+		if( m_bCollideFly )
+		{
+			m_bFall = false;
+			m_oIceTrigger.RecoverReveal();
 			return;
 		}
 		// Falls with growing speed over 0.5 s.

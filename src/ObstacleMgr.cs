@@ -13,6 +13,6 @@ public abstract class ObstacleMgr
 	protected string[] GetObstacleSet()
 	{
 		return new string[]{ "Obstacle/axe", "Obstacle/barricade", "Obstacle/bear", "Obstacle/building", "Obstacle/coconut"
-							, "Obstacle/coffin", "Obstacle/gravel", "Obstacle/ball", ScenePoolMgr.WARN_BOARD_PATH } ;
+							, "Obstacle/coffin", "Obstacle/gravel", "Obstacle/ball", ScenePoolMgr.WARN_BOARD_PATH, "Obstacle/ice" } ;
 	}
 }

@@ -64,6 +64,22 @@ public class SceneMgr
 	}
 
 	/// <summary>
+	/// A level's flag for each pipe index, from Data/SceneData/Cave{scene type}, a line a level:
+	/// forest 1 a cave; glacier 2 a snowfield, 1 a cave; desert 0 palace ground. Null for a scene
+	/// without the file (the city).
+	/// </summary>
+	public static int[] LoadCaveData(EuSceneType sceneType, int iLevelId)
+	{
+		TextAsset text = Resources.Load(string.Format("Data/SceneData/Cave{0}", (int)sceneType)) as TextAsset ;
+		if(null == text)
+		{
+			return null ;
+		}
+		string[] arrFlag = text.text.Split('\n')[iLevelId - 1].Trim().Split(',') ;
+		return System.Array.ConvertAll(arrFlag, ConvertType.ToInt) ;
+	}
+
+	/// <summary>
 	/// Names of a scene's hand-placed elements, in the order of the element numbers in its data
 	/// files; null for the city.
 	/// </summary>

@@ -132,6 +132,8 @@ public class ScenePoolMgr
 			obj.transform.rotation = null == trsPipe ? rot : trsPipe.rotation * rot ;
 			obj.transform.localScale = data._vtScale ;
 			elemInPipe.m_listUsingGameObject.Add(new Elem(data._iElemId, obj)) ;
+			// A falling trap (coconuts, ice) marks the pipe where it will land.
+			obj.SendMessage("SetDangerReveal", SendMessageOptions.DontRequireReceiver) ;
 		}
 		return elemInPipe ;
 	}

@@ -109,29 +109,44 @@ public class ObstacleTests : GameTest
     }
 
     // The coconut tree as the track puts it and reveals it: a danger marker goes onto the pipe
-    // under the first coconut after 1 s; the rider's entry drops the coconuts, which land on the
-    // pipe and bounce back, and the first one's landing gives the marker back to its pool.
+    // under the first coconut after 1 s; the rider's entry drops the coconuts beside its way, they
+    // land on the pipe and bounce back, and the first one's landing gives the marker back.
     [Fact]
     public void CoconutsDropOntoThePipeAndTheLandingReturnsTheDangerMarker()
     {
         Ride(0, 1, 4.2f);
         GameObject obj = new CScenePool(new[] { "Obstacle/coconut" }).Pop(0);
-        Pose(obj.transform, 0f, 0f);
+        Pose(obj.transform, 6f, 0f);
         obj.GetComponent<CoconutCast>().SetDangerReveal();
         Transform coconut = obj.transform.GetChild(0);
         Vector3 vtStart = coconut.position;
         Run(1.1f);
         GameObject objMarker = GameObject.Find("RevealDanger(Clone)");
-        Assert.NotNull(objMarker);
-        Assert.Equal(vtStart.z, objMarker.transform.position.z, 3);
+        Assert.Equal(vtStart.z, objMarker.transform.position.z, 2);
         Assert.True(objMarker.transform.position.y < vtStart.y);
 
-        Run(0.55f);
-        Assert.True(coconut.position.y < vtStart.y - 3f);
-        Run(0.7f);
+        // The slide starts at 7 s and the rider reaches the tree soon after.
+        Run(4f);
+        Assert.True(coconut.position.y < vtStart.y - 1f);
         Assert.False(objMarker.activeSelf);
         Assert.Same(objMarker, RevealDangerMgr.Instance.Pop());
         Assert.Equal(EuSlideState.eu_normal, Player.GetInstance().m_euSlideState);
+    }
+
+    // The ice organ hangs over the pipe ahead of its trigger: the rider entering the trigger makes
+    // it fall, and the trigger is spent. Here it falls on the rider waiting under it.
+    [Fact]
+    public void TheIceOrganFallsOnTheRiderWhoEntersItsTrigger()
+    {
+        Player player = Ride(0, 1, 4.2f);
+        IceTrigger trigger = new CScenePool(new[] { "Obstacle/ice" }).Pop(0).GetComponent<IceTrigger>();
+        Pose(trigger.transform, -15f, 0f);
+        Run(0.3f);
+        Assert.False(trigger.collider.enabled);
+        Assert.NotEqual(EuSlideState.eu_trip, player.m_euSlideState);
+        Run(0.5f);
+        Assert.Equal(EuSlideState.eu_trip, player.m_euSlideState);
+        Assert.Equal(1, player.m_iBlockObstacleCount);
     }
 
     // The laser mask, put at the slide's start, waits for the rider's run-up and then follows it

@@ -9,12 +9,12 @@ public class RunTests : GameTest, IDisposable
     public RunTests() { Application.platform = RuntimePlatform.WindowsEditor; }
     public void Dispose() { Application.platform = RuntimePlatform.Android; }
 
-    // Forest level 2: no tutorial triggers, scenery or obstacles on it.
-    static Player Load(bool bTutorialDone = true, int iCarrier = 0)
+    // Forest level 2 unless told: no tutorial triggers, scenery or obstacles on it.
+    static Player Load(bool bTutorialDone = true, int iCarrier = 0, int iLevel = 2)
     {
         if (bTutorialDone) PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish);
         SelectUI.m_iSelectCarrierIndex = iCarrier;
-        SelectLevelUI.g_SelectLevelId = 2;
+        SelectLevelUI.g_SelectLevelId = iLevel;
         Application.LoadLevel(Host.GAME_SCENE_NAME);
         return Player.GetInstance();
     }
@@ -71,6 +71,8 @@ public class RunTests : GameTest, IDisposable
         // Before the tutorial is done a fall revives the rider, so the run goes on to the end.
         Player player = Load(false);
         Run(38f);
+        // Pressed to the side wall after a bend, the rider stays on the floor.
+        Assert.Equal(0, player.m_iReviveTimes);
         Assert.True(player.m_bArriveTerminal);
         Assert.Equal(EU_GAME_STATE.enum_game_state_end, State());
         Assert.NotNull(Engine.Find("EndUI"));
@@ -158,6 +160,8 @@ public class RunTests : GameTest, IDisposable
             Assert.Equal(EU_GAME_STATE.enum_game_state_countdown, State());
             Assert.Null(Engine.Find("ReviveUI"));
             Assert.Equal(1, player.m_iReviveTimes);
+            // It restarts from rest.
+            Assert.Equal(Vector3.zero, player.rigidbody.velocity);
             Vector3 v3Pipe = GameMgr.Instance.m_oPipeMgr.GetRolerPosInCurPipe(iPipe, 0);
             Assert.True(Vector3.Distance(v3Pipe, player.transform.position) < 1f);
         }
@@ -262,5 +266,62 @@ public class RunTests : GameTest, IDisposable
         tools.DealActive(EuProp.eu_prop_speeddown, tool);
         Assert.Equal(CommonData.TOOL_TIME_SPEEDDOWN, tools.fSpeedDownTime);
         Assert.False(tool.gameObject.activeSelf);
+    }
+
+    // A bucket met on the track hits the rider, unless a shield knocks it away.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ABucketHitsUnlessAShieldKnocksItAway(bool bShield)
+    {
+        Player player = Load();
+        Run(8f);
+        if (bShield) player.m_oToolMgr.DealTool(EuProp.eu_prop_shield);
+        Bucket bucket = new GameObject("bucket").AddComponent<Bucket>();
+        player.m_oToolMgr.DealActive(EuProp.eu_prop_bucket, bucket);
+        Assert.Equal(!bShield, player.m_oToolMgr.GetBucketRemainTime() > 0f);
+        Assert.Equal(bShield, bucket.gameObject.activeSelf);
+        Run(0.7f);
+        Assert.False(bucket.gameObject.activeSelf);
+    }
+
+    // The coconut's danger marker goes onto the floor of the open pipe below it, not its top.
+    [Fact]
+    public void TheDangerMarkerLandsOnThePipeFloor()
+    {
+        Load();
+        Run(1f);
+        Transform pipe = GameObject.Find("1_11_1").transform;
+        GameObject tree = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Obstacle/coconut"));
+        tree.transform.position = pipe.position;
+        tree.transform.rotation = pipe.rotation;
+        tree.GetComponent<CoconutCast>().SetDangerReveal();
+        Run(1.1f);
+        Assert.Equal(0f, pipe.InverseTransformPoint(GameObject.Find("RevealDanger(Clone)").transform.position).y, 2);
+    }
+
+    // The view button also gives the turning animation the new view's speed.
+    [Fact]
+    public void AfterTheViewButtonTheRiderTurnsAtTheNewViewsSpeed()
+    {
+        Player player = Load();
+        Run(8f);
+        Assert.True(Host.Tap("BtnShiftView"));
+        Key(KeyCode.A, true);
+        Assert.Equal(-1.5f, player.GetComponentInChildren<Animation>()["rotation"].speed);
+    }
+
+    // A rider near the middle of the fork goes on into the branch it lies in, to the end line.
+    [Fact]
+    public void ARiderNearTheMiddleOfTheForkGoesOnIntoABranch()
+    {
+        GameMgr.g_euSceneType = EuSceneType.eu_scene_city;
+        Player player = Load(true, 0, 1);
+        for (int i = 0; i < 900 && player.m_oControlSlide.iCurPosPipeIndex != 9; i++) Engine.Step(Host.FRAME);
+        Transform fork = GameObject.Find("9_10_9").transform;
+        player.transform.position -= fork.right * (Vector3.Dot(player.transform.position - fork.position, fork.right) - 0.5f);
+        player.rigidbody.velocity = fork.forward * player.rigidbody.velocity.magnitude;
+        Run(12f);
+        Assert.True(player.m_bArriveTerminal);
     }
 }

@@ -1,6 +1,5 @@
-// The scenery of the track: SceneMgr dresses each pipe as PipeMgr hands it on (index, id, the
-// pipe's ComponentData), from the shipped level, relative-position and endless data files, and
-// gives it all back to the pools when the pipe is recovered.
+// The scenery: SceneMgr dresses each pipe as PipeMgr hands it on, from the shipped data files,
+// and gives it all back to the pools when the pipe is recovered.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -8,10 +7,16 @@ using Xunit;
 
 public class SceneryTests : GameTest
 {
-    static readonly string[] OBSTACLES = { "axe", "barricade", "bear", "building", "coconut", "coffin", "gravel", "ball" };
+    // The game scene the obstacles wake in (prefab holders, GameMgr, rider): the city's, bare.
+    public SceneryTests()
+    {
+        GameMgr.g_euSceneType = EuSceneType.eu_scene_city;
+        Application.LoadLevel(Host.GAME_SCENE_NAME);
+    }
 
-    // A pipe as PipeMgr builds it: root "i_id_layer" with its PosMid0, and the body child (renamed
-    // like the root) carrying the ComponentData with its left and right tracks.
+    static readonly string[] OBSTACLES = { "axe", "barricade", "bear", "building", "coconut", "coffin", "gravel", "ball", "ice" };
+
+    // A pipe as PipeMgr builds it: root "i_id_layer", its PosMid0, the body with the ComponentData.
     static ComponentData Pipe(int index, int id, Vector3 pos)
     {
         Transform root = new GameObject(index + "_" + id + "_" + index).transform;
@@ -30,19 +35,9 @@ public class SceneryTests : GameTest
         return data;
     }
 
-    static List<Vector3> Line(float x, int count)
-    {
-        List<Vector3> list = new List<Vector3>();
-        for (int i = 0; i < count; i++) list.Add(new Vector3(x, 0, i));
-        return list;
-    }
+    static List<Vector3> Line(float x, int count) { return Enumerable.Range(0, count).Select(i => new Vector3(x, 0, i)).ToList(); }
 
-    static List<ComponentData> Pipes(params int[] ids)
-    {
-        List<ComponentData> list = new List<ComponentData>();
-        for (int i = 0; i < ids.Length; i++) list.Add(Pipe(i, ids[i], new Vector3(1000 * i, 0, 0)));
-        return list;
-    }
+    static List<ComponentData> Pipes(params int[] ids) { return ids.Select((id, i) => Pipe(i, id, new Vector3(1000 * i, 0, 0))).ToList(); }
 
     // As PipeMgr.CreateSceneElem hands them on: index and id from the body's name.
     static void Dress(SceneMgr sceneMgr, List<ComponentData> pipes)
@@ -101,7 +96,7 @@ public class SceneryTests : GameTest
         Dress(sceneMgr, pipes);
 
         // Obstacle2_1: pipe 0 an axe, pipe 1 a bear with its board; relative to the pipe.
-        Assert.True(IsAt("axe", pipes[0].transform.TransformPoint(new Vector3(0, 1, 12))));
+        Assert.True(IsAt("axe", pipes[0].transform.TransformPoint(new Vector3(1.5f, 1, 30))));
         Assert.Equal(new[] { "bear", "warnBoard" }, OnPipe(pipes[1]));
         // 2_1: the hand-placed medium tree of pipe 0, at its world pose.
         Assert.True(IsAt("mediumTree", new Vector3(9, -8, 20)));
@@ -124,7 +119,7 @@ public class SceneryTests : GameTest
         GameMgr.g_euSceneType = EuSceneType.eu_scene_desert;
         List<ComponentData> pipes = Pipes(1, 2, 3);
         new Track(pipes).CreateSceneElem((int)EuSceneType.eu_scene_desert, 1, new[] { 0, 1, 0 });
-        Assert.True(IsAt("coffin", pipes[0].transform.TransformPoint(new Vector3(0, 0, 12))));
+        Assert.True(IsAt("coffin", pipes[0].transform.TransformPoint(new Vector3(1.5f, 0, 30))));
         Assert.True(IsAt("statueGuard", new Vector3(6, 0, 15)));
         // Palace ground and the pipe-relative props only where the flag is 0: pipe 1 (id 2) has
         // no guard statue of its own.
@@ -140,7 +135,7 @@ public class SceneryTests : GameTest
         pipes = Pipes(1, 2, 14);
         string strBefore = Census();
         Dress(glacier, pipes);
-        Assert.True(IsAt("gravel", pipes[0].transform.TransformPoint(new Vector3(0, 0, 12))));
+        Assert.True(IsAt("gravel", pipes[0].transform.TransformPoint(new Vector3(1.5f, 0, 30))));
         Assert.True(IsAt("snowfield", pipes[0].transform.position));
         Assert.True(IsAt("cave", pipes[2].transform.position));
         // Rocks and pines line only the snowfield pipe.
@@ -195,8 +190,8 @@ public class SceneryTests : GameTest
         GameMgr.g_euLevelType = EuLevelType.eu_endless_level;
         SceneMgr sceneMgr = new SceneMgr((int)EuSceneType.eu_scene_forest, 0, null);
         int[] ids = { 1, 2, 3, 5, 6, 8, 9, 12, 13, 16 };
-        // Step 4 over ten pipes: 5 easy, 4 normal, 1 hard. The forest's easy and normal cells
-        // are pipes 0-2 of Obstacle2_1 (axe, bear, gravel), the hard one pipes 3-4 (building, ball).
+        // Step 4 over ten pipes: 5 easy, 4 normal, 1 hard; Obstacle2_1's pipes 0-2 are the easy and
+        // normal cells (axe, bear, gravel), pipes 3-4 the hard ones (building, ball).
         sceneMgr.ResetEndlessObstacleHard(ids, 4);
         List<ComponentData> pipes = Pipes(ids);
         Dress(sceneMgr, pipes);
@@ -229,5 +224,32 @@ public class SceneryTests : GameTest
         Dress(sceneMgr, pipes.GetRange(6, 2));
         Assert.NotEqual(new[] { "warnBoard" }, OnPipe(pipes[6]));
         Assert.Equal(new[] { "warnBoard" }, OnPipe(pipes[7]));
+    }
+
+    // GameMgr hands the level's cave data on: glacier level 1 lays snowfields under its pipes.
+    [Fact]
+    public void TheGlacierGameSceneLaysItsLevelsSnowfields()
+    {
+        GameMgr.g_euSceneType = EuSceneType.eu_scene_glacier_jokul;
+        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        Assert.Equal(2, Count("snowfield"));
+    }
+
+    // Glacier level 1's ice trap on a pipe of the running track: a second later its danger marker
+    // lies on the pipe; the rider springs the trap, and the landed ice gives the marker back.
+    [Fact]
+    public void APlacedIceTrapMarksThePipeAndItsMarkerComesBackWhenTheIceLands()
+    {
+        ComponentData pipe = GameMgr.Instance.m_oPipeMgr.GetCurComponentData(1);
+        new SceneMgr((int)EuSceneType.eu_scene_glacier_jokul, 1, null).GenerateSceneElement(5, 4, pipe);
+        Transform ice = Active("ice").Single();
+        Assert.True(IsAt("ice", pipe.transform.TransformPoint(new Vector3(0, 0, 17))));
+        Run(1.1f);
+        GameObject objMarker = GameObject.Find("RevealDanger(Clone)");
+        Assert.True(ice.InverseTransformPoint(objMarker.transform.position).magnitude < 0.5f);
+        Run(10f);
+        Assert.False(ice.GetComponent<Collider>().enabled);
+        Assert.False(objMarker.activeSelf);
+        Assert.Same(objMarker, RevealDangerMgr.Instance.Pop());
     }
 }

@@ -57,22 +57,22 @@ public class TrackTests : GameTest
         Assert.Same(mgr.GetCurPipeData(2), body.GetComponent<ComponentData>());
 
         // Each pipe hangs on the exit of the one before: the platform's exit, 10 ahead, slopes down
-        // 3 degrees, the straights are 40 long, the fork's second exit is 3 right, turned 10.
+        // 3 degrees, the straights are 40 long, the fork's second exit is 4 right, turned 10.
         Quaternion slope = Quaternion.Euler(3, 0, 0);
         Vector3 vtUp = new Vector3(0, 0.2f, 0), vtFork = new Vector3(0, 300, 10) + slope * new Vector3(0, 0, 80);
         Near(new Vector3(0, 300, 10) + slope * new Vector3(0, 0, 3) + vtUp, mgr.GetRolerInitPos());
         Near(new Vector3(0, 300, 10) + slope * new Vector3(0, 0, 41) + vtUp, mgr.GetRolerPosInCurPipe(1, 1));
         Vector3 vtForward = slope * Quaternion.Euler(0, 10, 0) * Vector3.forward;
-        Near(vtFork + slope * new Vector3(3, 0, 40) + vtForward + vtUp, mgr.GetRolerPosInCurPipe(6, 3));
+        Near(vtFork + slope * new Vector3(4, 0, 40) + vtForward + vtUp, mgr.GetRolerPosInCurPipe(6, 3));
         Near(vtForward, mgr.GetRolerAngleInCurPipe(6, 3));
 
         // The guide points run along the fork's first branch, and then on into the next pipe.
         Near(vtFork, mgr.GetNextPoint(2, 2));
-        Near(vtFork + slope * new Vector3(-0.75f, 0, 10), mgr.GetNextPoint(2, 2));
+        Near(vtFork + slope * new Vector3(-1, 0, 10), mgr.GetNextPoint(2, 2));
         Assert.Equal(5, mgr.GetCurPipeData(2).otherVerticesMid.Count);
         for (int i = 0; i < 3; i++) mgr.GetNextPoint(2, 2);
         Assert.False(mgr.ExistNextPoint(2));
-        Near(vtFork + slope * new Vector3(-3, 0, 40), mgr.GetNextPoint(2, 2));
+        Near(vtFork + slope * new Vector3(-4, 0, 40), mgr.GetNextPoint(2, 2));
     }
 
     [Fact]

@@ -94,23 +94,6 @@ namespace UnityEngine
 
         public void InvokeRepeating(string method, float time, float rate) { Engine.AddInvoke(this, method, time, rate); }
 
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string method) { Engine.CancelInvoke(this, method); }
-
-        public bool IsInvoking(string method) { return Engine.IsInvoking(this, method); }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-
-        public Coroutine StartCoroutine(string method)
-        {
-            return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, method), method);
-        }
-
-        public void StopCoroutine(string method) { Engine.StopCoroutines(this, method); }
-
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

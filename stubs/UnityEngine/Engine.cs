@@ -96,7 +96,7 @@ namespace UnityEngine
         static void LoadLevelNow(string name)
         {
             foreach (GameObject obj in g_listObjects.ToArray())
-                if (obj.transform.parent == null && !obj.m_bKeepOnLoad && !obj.m_bDestroyed) DestroyNow(obj);
+                if (obj.transform.parent == null && !obj.m_bDestroyed) DestroyNow(obj);
             Application.loadedLevelName = name;
             Debug.Log("[engine] LoadLevel " + name);
             Action loader;
@@ -185,11 +185,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour b, string method)
         {
             g_listInvokes.RemoveAll(e => e.m_oTarget == (object)b && (method == null || e.m_strMethod == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour b, string method)
-        {
-            return g_listInvokes.Exists(e => e.m_oTarget == (object)b && e.m_strMethod == method);
         }
 
         static void RunInvokes()

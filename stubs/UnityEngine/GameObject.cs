@@ -6,13 +6,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum PrimitiveType { Cube }
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
         internal List<Component> m_listComponents = new List<Component>();
         internal bool m_bActiveSelf = true;
         internal bool m_bInScene;
-        internal bool m_bKeepOnLoad;
         Transform m_trs;
 
         public int layer;
@@ -177,6 +177,8 @@ namespace UnityEngine
         }
 
         public void SendMessage(string method) { SendMessage(method, null); }
+        // The stand-in never reports a missing receiver, so either option sends alike.
+        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null); }
 
         public void SendMessage(string method, object value)
         {

@@ -48,12 +48,6 @@ namespace UnityEngine
             Engine.DestroyNow(o);
         }
 
-        public static void DontDestroyOnLoad(Object o)
-        {
-            GameObject obj = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
-            if (obj != null) obj.transform.root.gameObject.m_bKeepOnLoad = true;
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject obj in Engine.SceneObjects())

@@ -1,12 +1,12 @@
 // Stand-in for the Unity engine's physics, plain: a Rigidbody integrates its velocity (and
 // gravity when it has it and is not kinematic) and applies AddForce in its ForceModes at the next
 // fixed step; colliders are boxes or spheres from their size and the transform (a MeshCollider is
-// a tube like the pipe it stands for: a box hollow and open at both ends of its z axis, whose
-// inner walls a ray from inside hits); a
+// the open water-slide pipe it stands for: a box hollow and open at its top and at both ends of
+// its z axis, so its floor and side walls are hit by a ray from inside or through the top); a
 // raycast hits the nearest collider in the layer mask; overlapping colliders send
 // OnTrigger*/OnCollision* to both objects' scripts (and to the rigidbody's object above a child
 // collider). No penetration solving: a body touching a solid collider only loses the part of its
-// velocity that goes into that surface.
+// velocity that goes into that surface (into each pipe wall its box reaches past).
 using System;
 using System.Collections.Generic;
 
@@ -194,26 +194,53 @@ namespace UnityEngine
                 if (t2 < tFar) { tFar = t2; iFar = i; sFar = s2; }
             }
             if (tNear > tFar || tFar < 0) return false;
-            if (tNear >= 0) { t = tNear; normal = Axis(iNear) * sNear; return true; }
-            // The origin is inside: a solid box is not hit, a tube is hit on its inner wall.
-            if (!Hollow() || iFar == 2) return false;
+            if (tNear >= 0 && !Open(iNear, sNear)) { t = tNear; normal = Axis(iNear) * sNear; return true; }
+            // From inside, or in through an open side: a solid box is not hit, a pipe is hit on
+            // the inner wall where the ray leaves it.
+            if (!Hollow() || Open(iFar, sFar)) return false;
             t = tFar; normal = -Axis(iFar) * sFar;
             return true;
         }
 
-        // The surface normal facing the point: outward from a solid box, inward from a shell.
-        internal virtual Vector3 NormalToward(Vector3 p)
+        // A pipe's open sides: both ends of its z axis and its top.
+        bool Open(int i, float s) { return Hollow() && (i == 2 || i == 1 && s > 0); }
+
+        // Which wall of a pipe the point is past, along axis 0 (the sides) or 1 (the floor; no
+        // roof): -1, 1, or 0.
+        int Past(Vector3 p, int i, float margin)
         {
+            float o = Vector3.Dot(p - WorldCenter(), Axis(i)), h = WorldHalf()[i] - margin;
+            return o < -h ? -1 : o > h && i == 0 ? 1 : 0;
+        }
+
+        // The faces that push back on a body's box: the nearest face of a solid, outward; each
+        // wall of a pipe that the box reaches past: the floor up, a side wall back toward the
+        // side the body's centre is on (inside, unless it is beside the wall between the ends).
+        internal virtual List<Vector3> NormalsToward(Collider body)
+        {
+            List<Vector3> list = new List<Vector3>();
+            Vector3 p = body.WorldCenter();
+            if (Hollow())
+            {
+                int iSide = Math.Abs(Vector3.Dot(p - WorldCenter(), Axis(2))) <= WorldHalf().z ? Past(p, 0, 0) : 0;
+                foreach (Vector3 q in body.Corners())
+                    for (int i = 0; i < 2; i++)
+                    {
+                        int iPast = Past(q, i, 0);
+                        Vector3 n = Axis(i) * (i == 0 && iPast == iSide ? iPast : -iPast);
+                        if (n != Vector3.zero && !list.Contains(n)) list.Add(n);
+                    }
+                return list;
+            }
             Vector3 c = WorldCenter(), h = WorldHalf();
             int best = 0; float bestGap = float.MaxValue, sign = 1;
-            for (int i = 0; i < (Hollow() ? 2 : 3); i++)
+            for (int i = 0; i < 3; i++)
             {
-                float o = Vector3.Dot(p - c, Axis(i));
-                // Distance to the wall from inside (tube), or how far out past the face (solid).
-                float gap = Hollow() ? h[i] - Math.Abs(o) : -(Math.Abs(o) - h[i]);
+                float o = Vector3.Dot(p - c, Axis(i)), gap = h[i] - Math.Abs(o);
                 if (gap < bestGap) { bestGap = gap; best = i; sign = o < 0 ? -1 : 1; }
             }
-            return Axis(best) * (Hollow() ? -sign : sign);
+            list.Add(Axis(best) * sign);
+            return list;
         }
 
         internal bool Overlaps(Collider other)
@@ -235,7 +262,7 @@ namespace UnityEngine
             for (int i = 0; i < 3; i++)
             {
                 float o = Vector3.Dot(p - c, Axis(i));
-                if (Math.Abs(o) > h[i] - r && i < 2) bInside = false;
+                if (i < 2 && Past(p, i, r) != 0) bInside = false;
                 q += Axis(i) * Mathf.Clamp(o, -h[i], h[i]);
             }
             return (p - q).magnitude <= r && !(Hollow() && bInside);
@@ -244,14 +271,18 @@ namespace UnityEngine
         // Whether the box a lies wholly within the tube b's walls.
         static bool Inside(Collider a, Collider b)
         {
-            Vector3 c = a.WorldCenter(), h = a.WorldHalf(), bc = b.WorldCenter(), bh = b.WorldHalf();
-            for (int k = 0; k < 8; k++)
-            {
-                Vector3 p = c + a.Axis(0) * ((k & 1) == 0 ? -h.x : h.x) + a.Axis(1) * ((k & 2) == 0 ? -h.y : h.y) + a.Axis(2) * ((k & 4) == 0 ? -h.z : h.z);
-                for (int i = 0; i < 2; i++)
-                    if (Math.Abs(Vector3.Dot(p - bc, b.Axis(i))) > bh[i]) return false;
-            }
+            foreach (Vector3 p in a.Corners())
+                if (b.Past(p, 0, 0) != 0 || b.Past(p, 1, 0) != 0) return false;
             return true;
+        }
+
+        List<Vector3> Corners()
+        {
+            Vector3 c = WorldCenter(), h = WorldHalf();
+            List<Vector3> list = new List<Vector3>();
+            for (int k = 0; k < 8; k++)
+                list.Add(c + Axis(0) * ((k & 1) == 0 ? -h.x : h.x) + Axis(1) * ((k & 2) == 0 ? -h.y : h.y) + Axis(2) * ((k & 4) == 0 ? -h.z : h.z));
+            return list;
         }
 
         // Separating axes of two oriented boxes: their 3 + 3 face axes and the 9 cross products.
@@ -308,7 +339,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal override Vector3 NormalToward(Vector3 p) { return (p - WorldCenter()).normalized; }
+        internal override List<Vector3> NormalsToward(Collider body) { return new List<Vector3> { (body.WorldCenter() - WorldCenter()).normalized }; }
     }
 
     /// <summary>The pipe mesh it stands for, as a tube: a box of this size, hollow and open at both z ends.</summary>
@@ -322,7 +353,13 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic;
+        bool m_bKinematic;
+        // A body made kinematic stops: physics no longer moves it, and it starts again from rest.
+        public bool isKinematic
+        {
+            get { return m_bKinematic; }
+            set { m_bKinematic = value; if (value) velocity = Vector3.zero; }
+        }
         public bool useGravity = true;
         public float mass = 1f;
         Vector3 m_v3Accel, m_v3VelocityChange;
@@ -363,9 +400,11 @@ namespace UnityEngine
                 Collider mine = kv.Key.Key.AttachedRigidbody() == this ? kv.Key.Key : kv.Key.Value.AttachedRigidbody() == this ? kv.Key.Value : null;
                 if (mine == null) continue;
                 Collider other = mine == kv.Key.Key ? kv.Key.Value : kv.Key.Key;
-                Vector3 n = other.NormalToward(mine.WorldCenter());
-                float into = Vector3.Dot(velocity, n);
-                if (into < 0) velocity -= n * into;
+                foreach (Vector3 n in other.NormalsToward(mine))
+                {
+                    float into = Vector3.Dot(velocity, n);
+                    if (into < 0) velocity -= n * into;
+                }
             }
             transform.position += velocity * dt;
         }

@@ -48,7 +48,6 @@ namespace UnityEngine
             if (!down && g_setHeld.Remove(key)) g_setUp.Add(key);
         }
 
-        public static bool GetKey(KeyCode key) { return g_setHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return g_setDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return g_setUp.Contains(key); }
 
@@ -80,8 +79,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
     /// <summary>The saved values, kept in memory for the run.</summary>
@@ -99,8 +96,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { object v; return g_dictValues.TryGetValue(key, out v) && v is string ? (string)v : def; }
         public static void SetString(string key, string value) { g_dictValues[key] = value; }
-        public static void DeleteKey(string key) { g_dictValues.Remove(key); }
         public static void DeleteAll() { g_dictValues.Clear(); }
-        public static void Save() { }
     }
 }
