@@ -167,7 +167,7 @@ public class DesertScene : Scene
 			Vector3 vtLeft = trsfrmPipe.TransformPoint(arrLeft[i]);
             Vector3 vtRight = trsfrmPipe.TransformPoint(arrRight[i]);
 
-			// Each item is pushed 60% of the edge-to-edge vector outward from its own edge, e.g. a
+			// Each item is pushed 60% of the edge-to-edge vector inward from its own edge, e.g. a
 			// 10-unit-wide pipe puts both items 6 units from their edges.
 			Vector3 vtPaintToLeftOff = vtToRight * 0.6f;
 			Vector3 vtLeftPos = vtLeft + vtPaintToLeftOff;

@@ -227,8 +227,8 @@ public class ForestScene : Scene
                 bCreateRightTree = false;
             }
         }
-		// The checks run in priority order, 11 before 3, so vertex 33 gets a close tree, e.g. 22
-		// gives a close tree and 21 a medium tree. With startIndex 0, the
+		// The checks run in priority order, so vertex 33 gets a medium tree before 11 is
+		// considered, e.g. 22 gives a close tree and 21 a medium tree. With startIndex 0, the
 		// first two branches skip only vertex 0.
 		if(startIndex < posIndex && posIndex % 11 == 0)
 		{

@@ -60,8 +60,8 @@ public abstract class Scene
 			}
 		}		
 		/// <summary>
-		/// Returns -1 when there is no cave data or the index lies past its end; that flag creates
-		/// no cave (the forest still lays its ground).
+		/// Returns -1 when there is no cave data or the index lies past its end, and that flag
+		/// creates nothing.
 		/// </summary>
 		public int GetCreateSceneElemFlagInLevelMode(int pipeIndex)
 		{

@@ -8,8 +8,8 @@ public  abstract class SceneDataRelativePipe : MonoBehaviour
 		string sNeedData = string.Empty ;
 		int iIndex = 0 ;
 		
-		// Iterates direct children named like "x_N" (PipeMgr's "index_id_layer"). N, the pipe id,
-		// keys the record, and a name without '_' throws.
+		// Iterates direct children named like "x_N". N becomes the pipe index, and a name without
+		// '_' throws.
 		foreach (Transform childTrsf in gameObject.GetComponentInChildren<Transform>())
 		{
 			if(childTrsf.name.Equals("StartPlatform") || childTrsf.name.Equals("EndLine") ||childTrsf.name.Equals("EndPool(Clone)"))

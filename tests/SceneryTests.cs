@@ -241,7 +241,7 @@ public class SceneryTests : GameTest
     public void APlacedIceTrapMarksThePipeAndItsMarkerComesBackWhenTheIceLands()
     {
         ComponentData pipe = GameMgr.Instance.m_oPipeMgr.GetCurComponentData(1);
-        new SceneMgr((int)EuSceneType.eu_scene_glacier_jokul, 1, null).GenerateSceneElement(5, 4, pipe);
+        new SceneMgr((int)EuSceneType.eu_scene_glacier_jokul, 1, SceneMgr.LoadCaveData(EuSceneType.eu_scene_glacier_jokul, 1)).GenerateSceneElement(5, 4, pipe);
         Transform ice = Active("ice").Single();
         Assert.True(IsAt("ice", pipe.transform.TransformPoint(new Vector3(0, 0, 17))));
         Run(1.1f);
