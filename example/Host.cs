@@ -38,7 +38,8 @@ public static class Host
     // The prefab holders as the scene sets them in the Inspector: PrefabMgr and PropPrefabMgr on
     // an inactive object, so they wake with their fields set. Each field loads its shipped prefab
     // ("m_RolerMan" from Roler/Man, "m_SmokeEffect" from Particle/Smoke, "m_propCoin" from
-    // Prop/coin, the pipe pieces by CommonData.arrPipePartName); other art is a placeholder.
+    // Prop/coin, "m_CarrierRaft" from Carrier/raft, the pipe pieces by CommonData.arrPipePartName);
+    // other art is a placeholder.
     public static GameObject PrefabHolders()
     {
         GameObject obj = new GameObject("PrefabMgr");
@@ -51,6 +52,7 @@ public static class Host
                 if (path.StartsWith("Roler")) path = "Roler/" + path.Substring(5);
                 else if (path.EndsWith("Effect")) path = "Particle/" + path.Substring(0, path.Length - 6);
                 else if (path.StartsWith("prop")) path = "Prop/" + char.ToLower(path[4]) + path.Substring(5);
+                else if (path.StartsWith("Carrier")) path = "Carrier/" + char.ToLower(path[7]) + path.Substring(8);
                 if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Texture)) f.SetValue(mgr, Resources.Load(path, f.FieldType));
             }
         prefabMgr.m_arrPipePart = System.Array.ConvertAll(CommonData.arrPipePartName, p => Resources.Load<GameObject>(p));

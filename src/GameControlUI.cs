@@ -115,15 +115,26 @@ public class GameControlUI : UILogic
         m_objBallWarning.SetActive(false);
     }
 
+    // The back key pauses the run as the pause button does; the pause dialog's own back key resumes.
+    void Update()
+    {
+        if (InputAndroidEscape()) Pause();
+    }
+
+    void Pause()
+    {
+        if (m_oGameMgr.m_euGameState == EU_GAME_STATE.enum_game_state_running) {
+            m_oGameMgr.m_euGameState = EU_GAME_STATE.enum_game_state_pause;
+            Time.timeScale = 0f;
+            UIMgr.Instance.ActivePauseUI();
+        }
+    }
+
     public override void OnBtnClick(BaseButton obj)
     {
         switch (obj.iSign) {
             case BTN_PAUSE:
-                if (m_oGameMgr.m_euGameState == EU_GAME_STATE.enum_game_state_running) {
-                    m_oGameMgr.m_euGameState = EU_GAME_STATE.enum_game_state_pause;
-                    Time.timeScale = 0f;
-                    UIMgr.Instance.ActivePauseUI();
-                }
+                Pause();
                 break;
             case BTN_SHIFT_VIEW:
                 CameraFollow.GetInstance().ShiftCameraFollowType();

@@ -75,6 +75,22 @@ public class PauseTests : GameTest
     }
 
     [Fact]
+    public void TheBackKeyPausesTheRunAndThenResumesIt()
+    {
+        SelectLevelUI.g_SelectLevelId = 3;
+        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        Run(7.2f);
+        Host.Key(KeyCode.Escape);
+        Assert.NotNull(Engine.Find("PauseUI"));
+        Assert.Equal(EU_GAME_STATE.enum_game_state_pause, GameMgr.Instance.m_euGameState);
+
+        Host.Key(KeyCode.Escape);
+        Engine.Step(Host.FRAME);
+        Assert.Null(Engine.Find("PauseUI"));
+        Assert.Equal(EU_GAME_STATE.enum_game_state_running, GameMgr.Instance.m_euGameState);
+    }
+
+    [Fact]
     public void QuitLeavesTheRunForTheLevelList()
     {
         OpenPause(EU_GAME_STATE.enum_game_state_pause);

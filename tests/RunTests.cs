@@ -77,6 +77,10 @@ public class RunTests : GameTest, IDisposable
         Assert.Equal(EU_GAME_STATE.enum_game_state_end, State());
         Assert.NotNull(Engine.Find("EndUI"));
         Assert.True(CalculateTime.GetInstance().m_fCurSlideTime > 0f);
+        // The rider rests on the pool's floor.
+        float y = player.transform.position.y;
+        Run(1f);
+        Assert.Equal(y, player.transform.position.y, 0);
     }
 
     [Fact]
@@ -188,8 +192,11 @@ public class RunTests : GameTest, IDisposable
     public void CoinsInARowScoreAsACombo()
     {
         Player player = Load();
-        Run(8f);
-        for (int i = 0; i < 12; i++) player.IncreaseCoin();
+        // Pipe 3 carries coins on its left track, where the rider slides after the bend.
+        Run(13f);
+        Assert.Equal(3, player.CoinCount);
+        Assert.Equal("3 COMBO", Label("Combo"));
+        for (int i = 0; i < 9; i++) player.IncreaseCoin();
         Assert.Equal(12, player.CoinCount);
         Assert.Equal("12", Label("txtCoin"));
         Assert.Equal("12 COMBO", Label("Combo"));

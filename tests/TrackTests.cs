@@ -85,11 +85,11 @@ public class TrackTests : GameTest
         GameObject pipe1 = root.FindChild("1_3_1").gameObject;
         Assert.Null(root.FindChild("2_2_2"));
 
-        // Forest tools on an id-3 pipe: three coins on the middle track and a bucket on the left.
+        // Forest tools on an id-3 pipe: three coins and a bucket on the left track.
         Transform props = GameObject.Find("PropRoot").transform;
         Assert.Equal(4, Active(props));
         Assert.Single(props.GetComponentsInChildren<Bucket>());
-        Near(mgr.GetCurPipeData(1).transform.TransformPoint(mgr.GetCurPipeData(1).listVerticesMid[1]),
+        Near(mgr.GetCurPipeData(1).transform.TransformPoint(mgr.GetCurPipeData(1).listVerticesLeft[1]),
             props.GetChild(0).position);
 
         mgr.CreateNextPipe(0);

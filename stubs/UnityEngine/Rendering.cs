@@ -23,7 +23,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material m_oMaterial;
+        [SerializeField] Material m_oMaterial;
         public bool enabled = true;
 
         public Material sharedMaterial

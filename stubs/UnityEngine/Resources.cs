@@ -5,7 +5,8 @@
 //
 // Plain prefab form: one object a line, two spaces of indent a level, its name, then optionally
 // ": Type, Type" for its components (engine, NGUI or game classes). A name or a type may be
-// followed by values, "localPosition=0;0;40 layer=9" or "BoxCollider isTrigger=true".
+// followed by values, "localPosition=0;0;40 layer=9" or "BoxCollider isTrigger=true"; an asset
+// value is its Resources path, "MeshRenderer sharedMaterial=Carrier/Materials/iron".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -123,7 +124,7 @@ namespace UnityEngine
         }
 
         // Values after a name: "member=value" of the object (else of its transform) or component;
-        // a vector is written "x;y;z".
+        // a vector is written "x;y;z", an asset as its path.
         static void SetValues(Object target, string[] tokens)
         {
             for (int i = 1; i < tokens.Length; i++)
@@ -136,7 +137,7 @@ namespace UnityEngine
                 if (m == null) throw new Exception("prefab: unknown member " + kv[0]);
                 Type t = m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
                 string[] n = kv[1].Split(';');
-                object v = t == typeof(Vector3) ? new Vector3(Num(n[0]), Num(n[1]), Num(n[2])) : Convert.ChangeType(kv[1], t, CultureInfo.InvariantCulture);
+                object v = t == typeof(Vector3) ? new Vector3(Num(n[0]), Num(n[1]), Num(n[2])) : typeof(Object).IsAssignableFrom(t) ? Load(kv[1], t) : Convert.ChangeType(kv[1], t, CultureInfo.InvariantCulture);
                 if (m is FieldInfo) ((FieldInfo)m).SetValue(o, v); else ((PropertyInfo)m).SetValue(o, v);
             }
         }
