@@ -75,6 +75,19 @@ public class CGameDataMgr
         return PlayerPrefs.GetInt("LevelTime" + iLevelIndex);
     }
 
+    // A finished run: its coins are added, and its score and time kept where they beat the best
+    // (a time of 0 is none yet).
+    public void SaveLevelResult(int iLevelIndex, int iScore, int iTime, int iCoin)
+    {
+        PlayerPrefs.SetInt("Coin", CoinCount + iCoin);
+        if (iScore > GetLevelScore(iLevelIndex)) {
+            PlayerPrefs.SetInt("LevelScore" + iLevelIndex, iScore);
+        }
+        if (GetLevelTime(iLevelIndex) == 0 || iTime < GetLevelTime(iLevelIndex)) {
+            PlayerPrefs.SetInt("LevelTime" + iLevelIndex, iTime);
+        }
+    }
+
     public bool[] GetLevelTaskState(int iLevelIndex)
     {
         int iState = PlayerPrefs.GetInt("LevelTaskState" + iLevelIndex);

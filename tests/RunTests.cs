@@ -77,6 +77,10 @@ public class RunTests : GameTest, IDisposable
         Assert.Equal(EU_GAME_STATE.enum_game_state_end, State());
         Assert.NotNull(Engine.Find("EndUI"));
         Assert.True(CalculateTime.GetInstance().m_fCurSlideTime > 0f);
+        // The end screen keeps the run's coins, score and time.
+        Assert.Equal(player.CoinCount, CGameDataMgr.Instance.CoinCount);
+        Assert.Equal(player.GetScores(), CGameDataMgr.Instance.GetLevelScore(SelectLevelUI.g_SelectLevelId - 1));
+        Assert.Equal((int)CalculateTime.GetInstance().m_fCurSlideTime, CGameDataMgr.Instance.GetLevelTime(SelectLevelUI.g_SelectLevelId - 1));
         // The rider rests on the pool's floor.
         float y = player.transform.position.y;
         Run(1f);
