@@ -11,8 +11,6 @@ public class CPropFactory
     private GameObject m_objPrefab;
     private List<GameObject> m_listFree = new List<GameObject>();
 
-    public CPropFactory() { }
-
     public CPropFactory(string path) : this(Resources.Load(path, typeof(GameObject)) as GameObject)
     {
         m_strClonePath = path;

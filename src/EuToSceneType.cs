@@ -1,6 +1,4 @@
 public enum EuToSceneType
 {
-    eu_start_scene,
-    eu_game_scene,
     eu_vr_scene,
 }

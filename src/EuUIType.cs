@@ -1,6 +1,5 @@
 public enum EuUIType
 {
-    enum_none,
     enum_first_ui,
     enum_loading_ui,
     enum_select_level,

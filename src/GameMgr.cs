@@ -34,7 +34,7 @@ public class GameMgr : MonoBehaviour
         Time.timeScale = 1f;
         // The track is built a pipe ahead of the rider: the start platform and the first two now.
         int iLevelId = SelectLevelUI.g_SelectLevelId;
-        int[] arrPipeNum = PipeMgr.LoadPipeNum(g_euSceneType, iLevelId);
+        int[] arrPipeNum = LoadPipeNum(g_euSceneType, iLevelId);
         m_oPipeMgr = new PipeMgr(INIT_HEIGHT, arrPipeNum, g_euSceneType);
         m_oSceneMgr = new SceneMgr((int)g_euSceneType, iLevelId, SceneMgr.LoadCaveData(g_euSceneType, iLevelId));
         // Endless mode mixes its obstacles' difficulty over the track's pipes.
@@ -49,6 +49,18 @@ public class GameMgr : MonoBehaviour
         UIMgr.Instance.InitUIParent();
         UIMgr.Instance.ActiveGameControlUI();
         Debug.Log(string.Format("[game] level {0} of {1}: {2} pipes", iLevelId, g_euSceneType, m_oPipeMgr.GetPipeCount()));
+    }
+
+    // A level's pipe ids, from Data/PipeData/{scene type}_{level id}: ids separated by ','.
+    static int[] LoadPipeNum(EuSceneType sceneType, int iLevelId)
+    {
+        TextAsset data = Resources.Load(string.Format("Data/PipeData/{0}_{1}", (int)sceneType, iLevelId)) as TextAsset;
+        string[] arrId = data.text.Trim().Split(',');
+        int[] arrPipeNum = new int[arrId.Length];
+        for (int i = 0; i < arrId.Length; ++i) {
+            arrPipeNum[i] = ConvertType.ToInt(arrId[i].Trim());
+        }
+        return arrPipeNum;
     }
 
     void OnDestroy()

@@ -7,7 +7,8 @@ public class PauseControl
 {
     GameMgr m_oGameMgr = GameMgr.Instance;
 
-    // Looping effects (laser, rolling pillar, splash) would go on over the dialog; the music stays.
+    // The effects (the looping laser and rolling pillar among them) would go on over the dialog;
+    // the music stays.
     public void StopPlayingSfc()
     {
         foreach (EuAudioType euAudio in System.Enum.GetValues(typeof(EuAudioType))) {

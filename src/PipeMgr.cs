@@ -38,17 +38,6 @@ public class PipeMgr
     protected Material m_pipeCityTransparent;
 
     public PipeMgr() { }
-    /// <summary>
-    /// A level's pipe ids, from Data/PipeData/{scene type}_{level id}: ids separated by ','.
-    /// </summary>
-    public static int[] LoadPipeNum(EuSceneType sceneType, int levelId)
-    {
-        TextAsset data = Resources.Load(string.Format("Data/PipeData/{0}_{1}", (int)sceneType, levelId)) as TextAsset;
-        string[] arrId = data.text.Trim().Split(',');
-        int[] arrPipeNum = new int[arrId.Length];
-        for (int i = 0; i < arrId.Length; ++i) arrPipeNum[i] = ConvertType.ToInt(arrId[i].Trim());
-        return arrPipeNum;
-    }
     public PipeMgr(int initHeight, int[] arrPipeNum, int sceneType, int levelId) :
         this(initHeight, arrPipeNum, (EuSceneType)sceneType, levelId)
     { }

@@ -53,7 +53,7 @@ namespace UnityEngine
         public static bool supportsGyroscope;
     }
 
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public enum ScaleMode { ScaleToFit }
 
     public static class GUI
     {

@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: the component
 // shortcuts, the enabled flag, Invoke timers and coroutines run by the frame loop.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -39,7 +37,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : class { return m_obj.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_obj.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : class { return m_obj.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return m_obj.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return m_obj.GetComponentsInChildren<T>(includeInactive); }
@@ -72,12 +69,9 @@ namespace UnityEngine
 
     public class Coroutine
     {
-        internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+        internal IEnumerator m_itRoutine;
         internal MonoBehaviour m_oOwner;
-        internal string m_strName;
         internal float m_fWakeTime;
-        internal Coroutine m_oWaitFor;
-        internal bool m_bDone;
     }
 
     public class WaitForSeconds
@@ -94,6 +88,6 @@ namespace UnityEngine
 
         public void InvokeRepeating(string method, float time, float rate) { Engine.AddInvoke(this, method, time, rate); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
     }
 }

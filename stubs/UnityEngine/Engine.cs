@@ -182,9 +182,9 @@ namespace UnityEngine
             g_listInvokes.Add(new InvokeEntry { m_oTarget = b, m_strMethod = method, m_fTime = Time.time + time, m_fRate = rate });
         }
 
-        internal static void CancelInvoke(MonoBehaviour b, string method)
+        internal static void CancelInvoke(MonoBehaviour b)
         {
-            g_listInvokes.RemoveAll(e => e.m_oTarget == (object)b && (method == null || e.m_strMethod == method));
+            g_listInvokes.RemoveAll(e => e.m_oTarget == (object)b);
         }
 
         static void RunInvokes()
@@ -200,35 +200,28 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { m_oOwner = b, m_strName = name };
-            co.m_stack.Push(routine);
+            Coroutine co = new Coroutine { m_oOwner = b, m_itRoutine = routine };
             g_listCoroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour b, string name)
+        internal static void StopCoroutines(MonoBehaviour b)
         {
-            foreach (Coroutine co in g_listCoroutines.ToArray())
-                if (co.m_oOwner == (object)b && (name == null || co.m_strName == name)) { co.m_bDone = true; g_listCoroutines.Remove(co); }
+            g_listCoroutines.RemoveAll(co => co.m_oOwner == (object)b);
         }
 
-        // Runs the coroutine to its next yield and notes what it waits for.
+        // Runs the coroutine to its next yield (null or WaitForSeconds) and notes when it wakes.
         static void Advance(Coroutine co)
         {
-            while (co.m_stack.Count > 0)
+            if (co.m_itRoutine.MoveNext())
             {
-                IEnumerator it = co.m_stack.Peek();
-                if (!it.MoveNext()) { co.m_stack.Pop(); continue; }
-                object y = it.Current;
-                if (y is IEnumerator) { co.m_stack.Push((IEnumerator)y); continue; }
-                co.m_fWakeTime = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).m_fSeconds : 0f;
-                co.m_oWaitFor = y as Coroutine;
+                WaitForSeconds w = co.m_itRoutine.Current as WaitForSeconds;
+                co.m_fWakeTime = w != null ? Time.time + w.m_fSeconds : 0f;
                 return;
             }
-            co.m_bDone = true;
             g_listCoroutines.Remove(co);
         }
 
@@ -236,10 +229,9 @@ namespace UnityEngine
         {
             foreach (Coroutine co in g_listCoroutines.ToArray())
             {
-                if (co.m_bDone || !g_listCoroutines.Contains(co)) continue;
+                if (!g_listCoroutines.Contains(co)) continue;
                 if (co.m_oOwner.m_bDestroyed || !co.m_oOwner.gameObject.activeInHierarchy) { g_listCoroutines.Remove(co); continue; }
                 if (co.m_fWakeTime > Time.time + 1e-5f) continue;
-                if (co.m_oWaitFor != null && !co.m_oWaitFor.m_bDone) continue;
                 Advance(co);
             }
         }
@@ -284,8 +276,8 @@ namespace UnityEngine
             if (b != null)
             {
                 if (b.m_bAwake) Call(b, "OnDestroy");
-                CancelInvoke(b, null);
-                StopCoroutines(b, null);
+                CancelInvoke(b);
+                StopCoroutines(b);
             }
             c.m_bDestroyed = true;
         }

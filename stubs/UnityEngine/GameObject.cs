@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum PrimitiveType { Cube }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -127,13 +127,6 @@ namespace UnityEngine
         {
             foreach (Component c in m_listComponents)
                 if (type.IsInstanceOfType(c) && !c.m_bDestroyed) return c;
-            return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_listComponents)
-                if (c.GetType().Name == type && !c.m_bDestroyed) return c;
             return null;
         }
 

@@ -13,12 +13,6 @@ namespace UnityEngine
         public Shader shader;
 
         public void SetFloat(string property, float value) { m_dictFloats[property] = value; }
-
-        public float GetFloat(string property)
-        {
-            float v;
-            return m_dictFloats.TryGetValue(property, out v) ? v : 0f;
-        }
     }
 
     public class Renderer : Component

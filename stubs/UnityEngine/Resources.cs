@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Resources and its asset types. Resources.Load(path) reads
 // Resources/<path>.* beside the game assembly: .txt is a TextAsset, .prefab a GameObject in the
-// plain prefab form, and an art file (.mat, .png, .wav, ...) a blank placeholder of its type.
+// plain prefab form, and an art file (.mat, .png) a blank placeholder of its type.
 // Art that no file ships is a blank placeholder of the requested type, named after the path.
 //
 // Plain prefab form: one object a line, two spaces of indent a level, its name, then optionally
@@ -24,10 +24,7 @@ namespace UnityEngine
     public class Texture : Object { }
     public class Texture2D : Texture { }
 
-    public class AudioClip : Object
-    {
-        public float length;
-    }
+    public class AudioClip : Object { }
 
     public static class Resources
     {
@@ -77,12 +74,7 @@ namespace UnityEngine
                 case ".mat":
                     return new Material { name = name };
                 case ".png":
-                case ".jpg":
                     return new Texture2D { name = name };
-                case ".wav":
-                case ".ogg":
-                case ".mp3":
-                    return new AudioClip { name = name };
             }
             return null;
         }

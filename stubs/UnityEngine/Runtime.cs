@@ -28,7 +28,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, A, D, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Return }
+    public enum KeyCode { None, Escape, A, D, LeftArrow, RightArrow }
 
     public static class Input
     {
@@ -67,7 +67,7 @@ namespace UnityEngine
         public static int height = 800;
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
+    public enum RuntimePlatform { Android, WindowsEditor }
 
     public static class Application
     {
@@ -90,10 +90,6 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int def) { object v; return g_dictValues.TryGetValue(key, out v) && v is int ? (int)v : def; }
         public static void SetInt(string key, int value) { g_dictValues[key] = value; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float def) { object v; return g_dictValues.TryGetValue(key, out v) && v is float ? (float)v : def; }
-        public static void SetFloat(string key, float value) { g_dictValues[key] = value; }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { object v; return g_dictValues.TryGetValue(key, out v) && v is string ? (string)v : def; }
         public static void SetString(string key, string value) { g_dictValues[key] = value; }
         public static void DeleteAll() { g_dictValues.Clear(); }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -118,19 +118,10 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-
-        public void Rotate(Vector3 euler, Space space)
-        {
-            if (space == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
-            else rotation = Quaternion.Euler(euler) * rotation;
-        }
-
-        // About an axis given in this object's frame (Self) or in the world's.
+        // About an axis given in this object's frame (Self).
         public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
         {
-            rotation = Quaternion.AngleAxis(angle, space == Space.Self ? TransformDirection(axis) : axis) * rotation;
+            rotation = Quaternion.AngleAxis(angle, TransformDirection(axis)) * rotation;
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -141,7 +132,6 @@ namespace UnityEngine
         }
 
         public void LookAt(Vector3 target) { LookAt(target, Vector3.up); }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
         public void LookAt(Vector3 target, Vector3 worldUp)
         {
