@@ -335,4 +335,18 @@ public class RunTests : GameTest, IDisposable
         Run(12f);
         Assert.True(player.m_bArriveTerminal);
     }
+
+    // Steering held into the outer wall of a bend, the rider stays in the pipe.
+    [Fact]
+    public void SteeringHeldIntoABendKeepsTheRiderInThePipe()
+    {
+        Player player = Load();
+        Run(9f);
+        Key(KeyCode.A, true);
+        Run(1f);
+        Key(KeyCode.A, false);
+        Run(4f);
+        Assert.Equal(EU_GAME_STATE.enum_game_state_running, State());
+        Assert.True(player.m_oControlSlide.iCurPosPipeIndex >= 5);
+    }
 }

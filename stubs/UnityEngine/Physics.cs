@@ -98,7 +98,7 @@ namespace UnityEngine
             foreach (GameObject obj in Engine.SceneObjects())
             {
                 Rigidbody body = obj.activeInHierarchy ? obj.GetComponent<Rigidbody>() : null;
-                if (body != null) body.Step(dt, touches);
+                if (body != null) body.Step(dt, touches, colliders);
             }
 
             foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> kv in touches)
@@ -213,16 +213,22 @@ namespace UnityEngine
             return o < -h ? -1 : o > h && i == 0 ? 1 : 0;
         }
 
+        // Whether a pipe holds the point: between its ends, within its side walls, above its floor.
+        bool Holds(Vector3 p) { return Hollow() && Math.Abs(Vector3.Dot(p - WorldCenter(), Axis(2))) <= WorldHalf().z && Past(p, 0, 0) == 0 && Past(p, 1, 0) == 0; }
+
         // The faces that push back on a body's box: the nearest face of a solid, outward; each
-        // wall of a pipe that the box reaches past: the floor up, a side wall back toward the
-        // side the body's centre is on (inside, unless it is beside the wall between the ends).
-        internal virtual List<Vector3> NormalsToward(Collider body)
+        // wall of a pipe that the box reaches past: the floor up, a side wall inward, unless the
+        // body's centre is past it between the ends and in another pipe (a fork's other branch).
+        // A centre past the wall and in no pipe is a rider on the outer wall of a bend: the
+        // pieces' straight walls leave a gap at the joint, which the curved mesh has not.
+        internal virtual List<Vector3> NormalsToward(Collider body, List<Collider> colliders)
         {
             List<Vector3> list = new List<Vector3>();
             Vector3 p = body.WorldCenter();
             if (Hollow())
             {
                 int iSide = Math.Abs(Vector3.Dot(p - WorldCenter(), Axis(2))) <= WorldHalf().z ? Past(p, 0, 0) : 0;
+                if (!colliders.Exists(c => c != this && c.Holds(p))) iSide = 0;
                 foreach (Vector3 q in body.Corners())
                     for (int i = 0; i < 2; i++)
                     {
@@ -339,7 +345,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal override List<Vector3> NormalsToward(Collider body) { return new List<Vector3> { (body.WorldCenter() - WorldCenter()).normalized }; }
+        internal override List<Vector3> NormalsToward(Collider body, List<Collider> colliders) { return new List<Vector3> { (body.WorldCenter() - WorldCenter()).normalized }; }
     }
 
     /// <summary>The pipe mesh it stands for, as a tube: a box of this size, hollow and open at both z ends.</summary>
@@ -388,7 +394,7 @@ namespace UnityEngine
         public void AddRelativeForce(float x, float y, float z, ForceMode mode) { AddRelativeForce(new Vector3(x, y, z), mode); }
 
         // One fixed step: the forces since the last one, gravity, the solid surfaces it touches, then the move.
-        internal void Step(float dt, Dictionary<KeyValuePair<Collider, Collider>, bool> touches)
+        internal void Step(float dt, Dictionary<KeyValuePair<Collider, Collider>, bool> touches, List<Collider> colliders)
         {
             Vector3 accel = m_v3Accel, change = m_v3VelocityChange;
             m_v3Accel = m_v3VelocityChange = Vector3.zero;
@@ -400,7 +406,7 @@ namespace UnityEngine
                 Collider mine = kv.Key.Key.AttachedRigidbody() == this ? kv.Key.Key : kv.Key.Value.AttachedRigidbody() == this ? kv.Key.Value : null;
                 if (mine == null) continue;
                 Collider other = mine == kv.Key.Key ? kv.Key.Value : kv.Key.Key;
-                foreach (Vector3 n in other.NormalsToward(mine))
+                foreach (Vector3 n in other.NormalsToward(mine, colliders))
                 {
                     float into = Vector3.Dot(velocity, n);
                     if (into < 0) velocity -= n * into;
