@@ -8,13 +8,15 @@ public static class Host
 
     public static void RegisterScenes()
     {
-        // The start scene holds one object, with StartSceneGameMgr.
+        // The start scene holds one object, with StartSceneGameMgr; the shift scene one with
+        // ShiftSceneMgr.
         Engine.RegisterScene(CommonData.START_SCENE_NAME, () =>
             new GameObject("StartSceneGameMgr").AddComponent<StartSceneGameMgr>());
-        Engine.RegisterScene(GAME_SCENE_NAME, BuildGameScene);
+        Engine.RegisterScene(CommonData.SHIFT_SCENE_NAME, () =>
+            new GameObject("ShiftSceneMgr").AddComponent<ShiftSceneMgr>());
+        Engine.RegisterScene(CommonData.GAME_SCENE_NAME, BuildGameScene);
     }
 
-    public const string GAME_SCENE_NAME = "GameScene";
     const float RUN_UP = 12f;
 
     // The game scene holds the prefab holders, GameMgr (which builds the level chosen in its
@@ -119,9 +121,14 @@ public static class Host
         g_euLastLean = slide.m_euRotateState;
         g_fNextLog = Time.realtimeSinceStartup + 1f;
         Vector3 pos = player.transform.position;
-        System.Console.WriteLine(string.Format("[host] {0:F2}s {1} at ({2:F1}, {3:F1}, {4:F1}) speed {5:F1} pipe {6} lean {7} coins {8}",
+        // The camera's place along the rider's forward (behind is negative), and the shield with
+        // the rider's glow while it blinks.
+        float fCameraZ = player.transform.InverseTransformPoint(Camera.main.transform.position).z;
+        string strShield = player.m_oToolMgr.m_objShield.activeSelf
+            ? string.Format(" shield glow {0:F2}", player.GetComponentInChildren<RolerAnimation>().m_oRenderRoler.material.GetFloat("_SelfIllumination")) : "";
+        System.Console.WriteLine(string.Format("[host] {0:F2}s {1} at ({2:F1}, {3:F1}, {4:F1}) speed {5:F1} pipe {6} lean {7} coins {8} camera {9:F1}{10}",
             Time.realtimeSinceStartup, state.ToString().Substring(16), pos.x, pos.y, pos.z, slide.m_fSpeed, slide.iCurPosPipeIndex,
-            slide.m_euRotateState.ToString().Substring(8), player.CoinCount));
+            slide.m_euRotateState.ToString().Substring(8), player.CoinCount, fCameraZ, strShield));
     }
 
     // A key held down for some seconds while the frames go on.

@@ -2,7 +2,8 @@
 // the command line to the stand-in engine at their times, and prints the log.
 //
 //   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name ...] [key=T:Escape ...]
-//   game [scene=forest|glacier|desert|city] [level=N] [seconds=S] [key=T:A[:held seconds] ...]
+//         [tutorial=done]
+//   game [level=N] [scene=forest|glacier|desert|city] [seconds=S] [key=T:A[:held seconds] ...]
 //        [tap=T:BtnPause|BtnResume|BtnQuit ...] [tutorial=done]
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "start";
         float fSeconds = 6f;
         var events = new List<KeyValuePair<float, string>>();
+        string strScene = null;
         foreach (string arg in args)
         {
             string[] kv = arg.Split(new[] { '=' }, 2);
@@ -24,8 +26,10 @@ public static class Program
             {
                 case "ui": StartSceneGameMgr.g_euShowUIType = UIType(kv[1]); break;
                 case "seconds": fSeconds = Num(kv[1]); break;
-                case "scene": GameMgr.g_euSceneType = (EuSceneType)Enum.Parse(typeof(EuSceneType), "eu_scene_" + (kv[1] == "glacier" ? "glacier_jokul" : kv[1])); break;
-                case "level": SelectLevelUI.g_SelectLevelId = int.Parse(kv[1]); break;
+                // The level as the level list chooses it; a scene given beside it plays that
+                // scene's track of the same number.
+                case "scene": strScene = kv[1]; break;
+                case "level": SelectLevelUI.SelectLevel(int.Parse(kv[1])); break;
                 // A player who has been through the tutorial (the pause dialog's Quit is off before).
                 case "tutorial": if (kv[1] == "done") PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish); break;
                 case "tap":
@@ -36,12 +40,13 @@ public static class Program
             }
         }
         events.Sort((a, b) => a.Key.CompareTo(b.Key));
+        if (strScene != null) GameMgr.g_euSceneType = (EuSceneType)Enum.Parse(typeof(EuSceneType), "eu_scene_" + (strScene == "glacier" ? "glacier_jokul" : strScene));
 
         Host.RegisterScenes();
         if (scene != "start" && scene != "game") { Console.WriteLine("unknown scene " + scene); return 2; }
         // In the game the keyboard steers, as in the editor.
         if (scene == "game") Application.platform = RuntimePlatform.WindowsEditor;
-        Application.LoadLevel(scene == "game" ? Host.GAME_SCENE_NAME : CommonData.START_SCENE_NAME);
+        Application.LoadLevel(scene == "game" ? CommonData.GAME_SCENE_NAME : CommonData.START_SCENE_NAME);
 
         string strScreens = "";
         float fNextBar = 0f;
@@ -63,10 +68,20 @@ public static class Program
             {
                 Console.WriteLine(string.Format("[host] {0:F2}s screens: {1}", Time.realtimeSinceStartup, strNow));
                 strScreens = strNow;
-                GameObject objPause = Engine.Find("PauseUI");
-                if (objPause != null) Console.WriteLine("[host] pause dialog: " + Texts(objPause));
+                // Each screen that came up, with its texts.
+                var shown = new HashSet<string>();
+                GameObject root = GameObject.Find(CommonData.UI_ROOT_NAME);
+                if (root != null)
+                    foreach (Transform trs in root.transform)
+                    {
+                        if (!trs.gameObject.activeInHierarchy) continue;
+                        shown.Add(trs.name);
+                        if (!g_setShown.Contains(trs.name) && trs.GetComponentsInChildren<UIWidget>().Length > 0)
+                            Console.WriteLine("[host] " + trs.name + ": " + Texts(trs.gameObject));
+                    }
+                g_setShown = shown;
             }
-            if (scene == "game") Host.GameFrame();
+            Host.GameFrame();
             if (LoadingUI.Instance != null && Time.realtimeSinceStartup >= fNextBar)
             {
                 Console.WriteLine(string.Format("[host] {0:F2}s loading bar {1:P0}", Time.realtimeSinceStartup, LoadingUI.Instance.m_fPercent));
@@ -75,6 +90,8 @@ public static class Program
         }
         return 0;
     }
+
+    static HashSet<string> g_setShown = new HashSet<string>();
 
     // A dialog's labels and sprites, as the player reads them.
     static string Texts(GameObject obj)

@@ -55,6 +55,18 @@ public class CGameDataMgr
         return m_iEnergy.ToString();
     }
 
+    // A level costs one energy to start; with none left it does not start.
+    public bool UseEnergy()
+    {
+        if (m_iEnergy <= 0) {
+            return false;
+        }
+        m_iEnergy--;
+        PlayerPrefs.SetInt(KEY_ENERGY, m_iEnergy);
+        Debug.Log("[energy] " + m_iEnergy + " left");
+        return true;
+    }
+
     public int CoinCount {
         get { return PlayerPrefs.GetInt("Coin"); }
     }
@@ -75,17 +87,19 @@ public class CGameDataMgr
         return PlayerPrefs.GetInt("LevelTime" + iLevelIndex);
     }
 
-    // A finished run: its coins are added, and its score and time kept where they beat the best
-    // (a time of 0 is none yet).
-    public void SaveLevelResult(int iLevelIndex, int iScore, int iTime, int iCoin)
+    // An ended run: its coins are added, its score kept where it beats the best, its time where
+    // the run reached the end line faster (a time of 0 is none yet), and the tasks it met (bits
+    // 1, 2, 4) join those met before.
+    public void SaveLevelResult(int iLevelIndex, int iScore, int iTime, bool bFinished, int iCoin, int iTaskState)
     {
         PlayerPrefs.SetInt("Coin", CoinCount + iCoin);
         if (iScore > GetLevelScore(iLevelIndex)) {
             PlayerPrefs.SetInt("LevelScore" + iLevelIndex, iScore);
         }
-        if (GetLevelTime(iLevelIndex) == 0 || iTime < GetLevelTime(iLevelIndex)) {
+        if (bFinished && (GetLevelTime(iLevelIndex) == 0 || iTime < GetLevelTime(iLevelIndex))) {
             PlayerPrefs.SetInt("LevelTime" + iLevelIndex, iTime);
         }
+        PlayerPrefs.SetInt("LevelTaskState" + iLevelIndex, PlayerPrefs.GetInt("LevelTaskState" + iLevelIndex) | iTaskState);
     }
 
     public bool[] GetLevelTaskState(int iLevelIndex)

@@ -150,8 +150,15 @@ public class CToolMgr
         }
         Tick(ref fBucketTime, dt);
         bool bShieldEnd = Tick(ref fShieldTime, dt);
-        if (Tick(ref fReviveShieleTime, dt) || bShieldEnd) {
+        bool bReviveShieldEnd = Tick(ref fReviveShieleTime, dt);
+        if (bReviveShieldEnd || bShieldEnd) {
             Show(m_objShield, fShieldTime > 0f || fReviveShieleTime > 0f);
+        }
+        // The rider blinks while the revive shield lasts.
+        if (fReviveShieleTime > 0f) {
+            m_oPlayer.BlinkWithRoler();
+        } else if (bReviveShieldEnd) {
+            m_oPlayer.ResetRolerBlink();
         }
         if (Tick(ref fSharkTime, dt)) {
             m_bSharkActive = false;

@@ -835,7 +835,7 @@ public class CameraFollow : MonoBehaviour
                 bEndIncreaseMainCamera = true;
             }
 
-            if (bEndDecreaseRolerCamera && bEndIncreaseMainCamera)
+            if (bEndDecreaseRolerCamera && bEndIncreaseMainCamera && m_bDelayEnd)
                 break;
 			
 			yield return null;

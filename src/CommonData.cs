@@ -3,6 +3,7 @@ public static class CommonData
 {
     public const string START_SCENE_NAME = "StartScene";
     public const string SHIFT_SCENE_NAME = "ShiftScene";
+    public const string GAME_SCENE_NAME = "GameScene";
     public const string UI_ROOT_NAME = "UIRoot";
 
     public const int MAX_ENERGY = 5;

@@ -1,8 +1,12 @@
 using UnityEngine;
 
-// The screen before a level starts; it pops in with a scale animation when asked to.
+// The screen before a level starts: the level's number and its three tasks, and Play, which
+// spends one energy and leaves through the shift scene for the game scene. It pops in with a scale
+// animation when asked to.
 public class EntryLevelUI : UILogic
 {
+    const int BTN_PLAY = 700;
+
     static EntryLevelUI _instance;
     public static EntryLevelUI Instance {
         get { return _instance; }
@@ -15,6 +19,12 @@ public class EntryLevelUI : UILogic
         _instance = this;
         m_euUIType = EuUIType.enum_entry_level;
         m_oGameData = CGameDataMgr.Instance;
+        LevelTask oLevelTask = UIMgr.Instance.m_oLevelTaskMgr.GetLevelTaskInfo(SelectLevelUI.g_SelectLevelId - 1);
+        transform.FindChild("txtLevel").GetComponent<UILabel>().text = "LEVEL " + SelectLevelUI.g_SelectLevelId;
+        transform.FindChild("txtTask1").GetComponent<UILabel>().text = oLevelTask.GetTaskDescribe_1();
+        transform.FindChild("txtTask2").GetComponent<UILabel>().text = oLevelTask.GetTaskDescribe_2();
+        transform.FindChild("txtTask3").GetComponent<UILabel>().text = oLevelTask.GetTaskDescribe_3();
+        Init(transform.FindChild("BtnPlay").gameObject, BTN_PLAY);
     }
 
     void Start()
@@ -22,6 +32,27 @@ public class EntryLevelUI : UILogic
         if (m_bPlayScaleAnim) {
             m_bPlayScaleAnim = false;
             GetComponent<TweenScale>().PlayForward();
+        }
+    }
+
+    public override void OnBtnClick(BaseButton obj)
+    {
+        if (UIMgr.Instance.m_euTopUI != m_euUIType) {
+            return;
+        }
+        UISceneAudio.Instance.PlayAudio(EuAudioType.eu_button);
+        switch (obj.iSign) {
+            case BTN_PLAY:
+                if (!m_oGameData.UseEnergy()) {
+                    UIMgr.Instance.ActiveErrorFrameUI("No energy left");
+                    return;
+                }
+                // The entry path may have moved g_SelectLevelId on: its scene and track follow.
+                SelectLevelUI.SelectLevel(SelectLevelUI.g_SelectLevelId);
+                ShiftSceneMgr.g_bVRMode = false;
+                ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
+                Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);
+                break;
         }
     }
 

@@ -1,4 +1,5 @@
 public enum EuToSceneType
 {
     eu_vr_scene,
+    eu_game_scene,
 }

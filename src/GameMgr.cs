@@ -33,7 +33,8 @@ public class GameMgr : MonoBehaviour
         _instance = this;
         Time.timeScale = 1f;
         // The track is built a pipe ahead of the rider: the start platform and the first two now.
-        int iLevelId = SelectLevelUI.g_SelectLevelId;
+        // The level's track is the scene's own level, counted from 1.
+        int iLevelId = SelectUI.m_iSelectLevelIndex + 1;
         int[] arrPipeNum = LoadPipeNum(g_euSceneType, iLevelId);
         m_oPipeMgr = new PipeMgr(INIT_HEIGHT, arrPipeNum, g_euSceneType);
         m_oSceneMgr = new SceneMgr((int)g_euSceneType, iLevelId, SceneMgr.LoadCaveData(g_euSceneType, iLevelId));
@@ -43,12 +44,12 @@ public class GameMgr : MonoBehaviour
         }
         m_arrDressed = new bool[m_oPipeMgr.GetPipeCount()];
         DressNewPipes();
-        if (SubTutorial.g_bGuidInOneLevel && iLevelId == 1) {
+        if (SubTutorial.g_bGuidInOneLevel && SelectLevelUI.g_SelectLevelId == 1) {
             new SubTutorial();
         }
         UIMgr.Instance.InitUIParent();
         UIMgr.Instance.ActiveGameControlUI();
-        Debug.Log(string.Format("[game] level {0} of {1}: {2} pipes", iLevelId, g_euSceneType, m_oPipeMgr.GetPipeCount()));
+        Debug.Log(string.Format("[game] level {0}: {1} level {2}, {3} pipes", SelectLevelUI.g_SelectLevelId, g_euSceneType, iLevelId, m_oPipeMgr.GetPipeCount()));
     }
 
     // A level's pipe ids, from Data/PipeData/{scene type}_{level id}: ids separated by ','.
@@ -151,13 +152,16 @@ public class GameMgr : MonoBehaviour
         }
     }
 
-    // The rider is put back into the pipe it fell from; the obstacles that registered for it reset,
-    // and a new countdown starts the slide again.
+    // The rider is put back into the pipe it fell from, with the camera behind it and the revive
+    // shield on; the obstacles that registered for it reset, and a new countdown starts the slide
+    // again.
     public void Revive()
     {
         Player player = Player.GetInstance();
         player.m_iReviveTimes++;
         player.ResetRolerData(m_oPipeMgr);
+        CameraFollow.GetInstance().ResetCameraData();
+        player.m_oToolMgr.ReviveShieldIn3Seconds();
         if (m_dgReviveEvent != null) {
             m_dgReviveEvent();
         }

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Every level's tasks, from Data/levelTask: a line a level, in level order, with its three task
-// texts separated by '|'.
+// Every level's tasks, from Data/levelTask: a line a level, in level order, with its three tasks
+// ("kind,target,text") separated by '|'.
 public class LevelTaskMgr
 {
     List<LevelTask> m_listLevelTask = new List<LevelTask>();

@@ -1220,7 +1220,7 @@ public class Player : MonoBehaviour
     /// In a VR level, only the first call, while VR move-follow is on, shows the VR result. Later
     /// calls return without touching the level UI.
     /// </summary>
-    private void DelayShowEndUI()
+    public void DelayShowEndUI()
     {
         if (GameMgr.g_euLevelType == EuLevelType.eu_vr_level && ShiftSceneMgr.g_bVRMode)
         {

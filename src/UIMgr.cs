@@ -57,7 +57,12 @@ public class UIMgr
     public void ActiveLoadingUI() { ActiveUI("LoadingUI"); }
     public void InactiveLoadingUI() { InactiveUI(LoadingUI.Instance); }
 
-    public void ActiveSelectLevelUI() { ActiveUI("SelectLevelUI"); }
+    public void ActiveSelectLevelUI()
+    {
+        m_euTopUI = EuUIType.enum_select_level;
+        ActiveUI("SelectLevelUI");
+    }
+
     public void ActiveEntryLevelUI() { ActiveUI("EntryLevelUI"); }
     public void ActiveShopUI() { ActiveUI("ShopUI"); }
     public void ActiveDailyBonusUI() { ActiveUI("DailyBonusUI"); }

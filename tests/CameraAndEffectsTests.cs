@@ -21,8 +21,8 @@ public class CameraAndEffectsTests : GameTest
     // The forest's level 2: a track with no obstacles, so nothing else befalls the rider.
     static void Load()
     {
-        SelectLevelUI.g_SelectLevelId = 2;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        SelectLevelUI.SelectLevel(2);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
     }
 
     // The run-up, the sit and the countdown done: the slide is on.

@@ -102,7 +102,7 @@ public class FirstUITests : GameTest
     }
 
     [Fact]
-    public void EnterVRSelectsTheFirstVRLevelAndLoadsTheShiftScene()
+    public void EnterVRSelectsTheFirstVRLevelAndGoesThroughTheShiftSceneToTheGame()
     {
         OpenFirstUI(true);
         FirstUI.Instance.EnterVR();
@@ -111,7 +111,7 @@ public class FirstUITests : GameTest
         Assert.Equal(CommonData.GetVRModeLevelID(0), SelectLevelUI.g_SelectLevelId);
         Assert.True(ShiftSceneMgr.g_bVRMode);
         Assert.Equal(EuToSceneType.eu_vr_scene, ShiftSceneMgr.g_euToSceneType);
-        Assert.Equal(CommonData.SHIFT_SCENE_NAME, Application.loadedLevelName);
+        Assert.Equal(CommonData.GAME_SCENE_NAME, Application.loadedLevelName);
         Assert.Null(FirstUI.Instance);
     }
 }

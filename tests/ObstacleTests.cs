@@ -11,10 +11,10 @@ public class ObstacleTests : GameTest
     static Player Ride(int iCarrier, int iLevel, float fSeconds)
     {
         PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish);
+        SelectLevelUI.SelectLevel(iLevel);
         GameMgr.g_euSceneType = EuSceneType.eu_scene_city;
-        SelectLevelUI.g_SelectLevelId = iLevel;
         SelectUI.m_iSelectCarrierIndex = iCarrier;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
         Run(fSeconds);
         return Player.GetInstance();
     }

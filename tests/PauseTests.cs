@@ -8,8 +8,8 @@ public class PauseTests : GameTest
     static void OpenPause(EU_GAME_STATE euState, bool bTutorialDone = true)
     {
         if (bTutorialDone) PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish);
-        SelectLevelUI.g_SelectLevelId = 3;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        SelectLevelUI.SelectLevel(3);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
         Engine.Step(Host.FRAME);
         GameMgr.Instance.m_euGameState = EU_GAME_STATE.enum_game_state_running;
         Host.Tap("BtnPause");
@@ -35,9 +35,9 @@ public class PauseTests : GameTest
         OpenPause(EU_GAME_STATE.enum_game_state_pause);
 
         Assert.Equal("[i]LEVEL 3[/i]", Text("titleground"));
-        Assert.Equal("Collect 40 coins", Text("txtTask1"));
-        Assert.Equal("Score 2000 points", Text("txtTask2"));
-        Assert.Equal("Finish within 02:24", Text("txtTask3"));
+        Assert.Equal("Collect 2 coins", Text("txtTask1"));
+        Assert.Equal("Score 250 points", Text("txtTask2"));
+        Assert.Equal("Finish within 00:30", Text("txtTask3"));
         Assert.Equal(new[] { "xingxing_liang", "xingxing_kong", "xingxing_liang" },
             new[] { Star("star1"), Star("star2"), Star("star3") });
         Assert.Equal("4321", Text("txtRes1"));
@@ -55,8 +55,8 @@ public class PauseTests : GameTest
     [Fact]
     public void PauseHoldsTheRunAndResumeLetsItGoOn()
     {
-        SelectLevelUI.g_SelectLevelId = 3;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        SelectLevelUI.SelectLevel(3);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
         Run(7.2f);
         Assert.Equal(EU_GAME_STATE.enum_game_state_running, GameMgr.Instance.m_euGameState);
         Host.Tap("BtnPause");
@@ -77,8 +77,8 @@ public class PauseTests : GameTest
     [Fact]
     public void TheBackKeyPausesTheRunAndThenResumesIt()
     {
-        SelectLevelUI.g_SelectLevelId = 3;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        SelectLevelUI.SelectLevel(3);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
         Run(7.2f);
         Host.Key(KeyCode.Escape);
         Assert.NotNull(Engine.Find("PauseUI"));
@@ -113,7 +113,7 @@ public class PauseTests : GameTest
         Engine.Step(Host.FRAME);
         Assert.NotNull(Engine.Find("PauseUI"));
         Assert.Equal(euState, GameMgr.Instance.m_euGameState);
-        Assert.Equal(Host.GAME_SCENE_NAME, Application.loadedLevelName);
+        Assert.Equal(CommonData.GAME_SCENE_NAME, Application.loadedLevelName);
     }
 
     [Fact]
@@ -122,7 +122,7 @@ public class PauseTests : GameTest
         OpenPause(EU_GAME_STATE.enum_game_state_pause, false);
         Host.Tap("BtnQuit");
         Engine.Step(Host.FRAME);
-        Assert.Equal(Host.GAME_SCENE_NAME, Application.loadedLevelName);
+        Assert.Equal(CommonData.GAME_SCENE_NAME, Application.loadedLevelName);
         Assert.NotNull(Engine.Find("PauseUI"));
 
         Host.Key(KeyCode.Escape);

@@ -14,8 +14,8 @@ public class RunTests : GameTest, IDisposable
     {
         if (bTutorialDone) PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish);
         SelectUI.m_iSelectCarrierIndex = iCarrier;
-        SelectLevelUI.g_SelectLevelId = iLevel;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        SelectLevelUI.SelectLevel(iLevel);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
         return Player.GetInstance();
     }
 
@@ -179,8 +179,8 @@ public class RunTests : GameTest, IDisposable
     public void OnLevelOneATutorialHintHoldsTheRunUntilThePlayerSteers()
     {
         PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_to_leftrotate);
-        SelectLevelUI.g_SelectLevelId = 1;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        SelectLevelUI.SelectLevel(1);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
         for (int i = 0; i < 900 && State() != EU_GAME_STATE.enum_game_state_pause; i++) Engine.Step(Host.FRAME);
 
         Assert.Equal(EU_GAME_STATE.enum_game_state_pause, State());
@@ -326,8 +326,7 @@ public class RunTests : GameTest, IDisposable
     [Fact]
     public void ARiderNearTheMiddleOfTheForkGoesOnIntoABranch()
     {
-        GameMgr.g_euSceneType = EuSceneType.eu_scene_city;
-        Player player = Load(true, 0, 1);
+        Player player = Load(true, 0, 31);
         for (int i = 0; i < 900 && player.m_oControlSlide.iCurPosPipeIndex != 9; i++) Engine.Step(Host.FRAME);
         Transform fork = GameObject.Find("9_10_9").transform;
         player.transform.position -= fork.right * (Vector3.Dot(player.transform.position - fork.position, fork.right) - 0.5f);

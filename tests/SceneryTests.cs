@@ -11,7 +11,7 @@ public class SceneryTests : GameTest
     public SceneryTests()
     {
         GameMgr.g_euSceneType = EuSceneType.eu_scene_city;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
     }
 
     static readonly string[] OBSTACLES = { "axe", "barricade", "bear", "building", "coconut", "coffin", "gravel", "ball", "ice" };
@@ -231,7 +231,7 @@ public class SceneryTests : GameTest
     public void TheGlacierGameSceneLaysItsLevelsSnowfields()
     {
         GameMgr.g_euSceneType = EuSceneType.eu_scene_glacier_jokul;
-        Application.LoadLevel(Host.GAME_SCENE_NAME);
+        Application.LoadLevel(CommonData.GAME_SCENE_NAME);
         Assert.Equal(2, Count("snowfield"));
     }
 

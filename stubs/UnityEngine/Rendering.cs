@@ -13,6 +13,7 @@ namespace UnityEngine
         public Shader shader;
 
         public void SetFloat(string property, float value) { m_dictFloats[property] = value; }
+        public float GetFloat(string property) { float v; m_dictFloats.TryGetValue(property, out v); return v; }
     }
 
     public class Renderer : Component
