@@ -139,15 +139,29 @@ public static class Host
         g_fKeyUpTime = Time.realtimeSinceStartup + fSeconds;
     }
 
-    // A tap, as NGUI's camera delivers it to the button under the finger.
-    public static bool Tap(string name)
+    // A tap, as NGUI's camera delivers it to the button under the finger; a finger held on the
+    // button lets it go after that many seconds.
+    static GameObject g_objHeld;
+    static float g_fReleaseTime;
+
+    public static bool Tap(string name, float fHeld = 0f)
     {
         GameObject obj = Engine.Find(name);
         if (obj == null) return false;
         obj.SendMessage("OnPress", true);
+        g_objHeld = obj;
+        g_fReleaseTime = Time.realtimeSinceStartup + fHeld;
+        if (fHeld <= 0f) ReleaseButton();
+        return true;
+    }
+
+    public static void ReleaseButton()
+    {
+        if (g_objHeld == null || Time.realtimeSinceStartup < g_fReleaseTime) return;
+        GameObject obj = g_objHeld;
+        g_objHeld = null;
         obj.SendMessage("OnPress", false);
         obj.SendMessage("OnClick");
-        return true;
     }
 
     // A key held for one frame.

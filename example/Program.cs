@@ -1,8 +1,8 @@
 // Plays the Unity player: loads a scene, steps frames of 1/30 s, hands the taps and keys given on
 // the command line to the stand-in engine at their times, and prints the log.
 //
-//   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name ...] [key=T:Escape ...]
-//         [tutorial=done]
+//   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name[:held seconds] ...]
+//         [key=T:Escape ...] [tutorial=done] [prefs=FILE]
 //   game [level=N] [scene=forest|glacier|desert|city] [seconds=S] [key=T:A[:held seconds] ...]
 //        [tap=T:BtnPause|BtnResume|BtnQuit ...] [tutorial=done]
 using System;
@@ -18,6 +18,7 @@ public static class Program
         float fSeconds = 6f;
         var events = new List<KeyValuePair<float, string>>();
         string strScene = null;
+        string strPrefs = null;
         foreach (string arg in args)
         {
             string[] kv = arg.Split(new[] { '=' }, 2);
@@ -32,6 +33,8 @@ public static class Program
                 case "level": SelectLevelUI.SelectLevel(int.Parse(kv[1])); break;
                 // A player who has been through the tutorial (the pause dialog's Quit is off before).
                 case "tutorial": if (kv[1] == "done") PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish); break;
+                // The phone's saved values, kept from one launch to the next in this file.
+                case "prefs": strPrefs = kv[1]; PlayerPrefs.LoadFile(strPrefs); break;
                 case "tap":
                 case "key":
                     string[] tv = kv[1].Split(new[] { ':' }, 2);
@@ -51,13 +54,13 @@ public static class Program
         string strScreens = "";
         float fNextBar = 0f;
         int iEvent = 0;
-        while (Time.realtimeSinceStartup < fSeconds)
+        while (Time.realtimeSinceStartup < fSeconds && !Engine.Quitted)
         {
             while (iEvent < events.Count && events[iEvent].Key <= Time.realtimeSinceStartup)
             {
                 string[] ev = events[iEvent++].Value.Split(':');
                 Console.WriteLine(string.Format("[host] {0:F2}s {1} {2}", Time.realtimeSinceStartup, ev[0], ev[1]));
-                if (ev[0] == "tap") { if (!Host.Tap(ev[1])) Console.WriteLine("[host] no " + ev[1] + " to tap"); }
+                if (ev[0] == "tap") { if (!Host.Tap(ev[1], ev.Length > 2 ? Num(ev[2]) : 0f)) Console.WriteLine("[host] no " + ev[1] + " to tap"); }
                 else if (ev.Length > 2) Host.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), ev[1]), Num(ev[2]));
                 else Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), ev[1]));
             }
@@ -82,12 +85,14 @@ public static class Program
                 g_setShown = shown;
             }
             Host.GameFrame();
+            Host.ReleaseButton();
             if (LoadingUI.Instance != null && Time.realtimeSinceStartup >= fNextBar)
             {
                 Console.WriteLine(string.Format("[host] {0:F2}s loading bar {1:P0}", Time.realtimeSinceStartup, LoadingUI.Instance.m_fPercent));
                 fNextBar = Time.realtimeSinceStartup + 0.5f;
             }
         }
+        if (strPrefs != null) PlayerPrefs.SaveFile(strPrefs);
         return 0;
     }
 

@@ -160,6 +160,15 @@ public class CGameDataMgr
         return m_strSignDate == Today();
     }
 
+    // Takes today's daily bonus: its coins, and today recorded as taken.
+    public void SignDailyBonus()
+    {
+        PlayerPrefs.SetInt("Coin", CoinCount + CommonData.DAILY_BONUS_COIN);
+        m_strSignDate = Today();
+        PlayerPrefs.SetString(KEY_SIGN_DATE, m_strSignDate);
+        Debug.Log("[daily bonus] " + CommonData.DAILY_BONUS_COIN + " coins, " + CoinCount + " in all");
+    }
+
     // The special levels' plays start again each day.
     public void InitSpecialLevelData()
     {
@@ -200,6 +209,12 @@ public class CGameDataMgr
     public bool IsGravityControl()
     {
         return PlayerPrefs.GetInt("GravityControl", 1) == 1;
+    }
+
+    public void SetGravityControl(bool bGravity)
+    {
+        PlayerPrefs.SetInt("GravityControl", bGravity ? 1 : 0);
+        Debug.Log("[setting] steering by " + (bGravity ? "tilt" : "the touch buttons"));
     }
 
     // The camera view the player chose last; until the first change the camera tutorial is due.

@@ -7,6 +7,8 @@ public static class CommonData
     public const string UI_ROOT_NAME = "UIRoot";
 
     public const int MAX_ENERGY = 5;
+    // The coins of a day's bonus.
+    public const int DAILY_BONUS_COIN = 100;
     // Seconds for one energy point to come back.
     public const int ENERGY_RECOVER_SECONDS = 300;
 

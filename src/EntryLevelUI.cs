@@ -6,6 +6,7 @@ using UnityEngine;
 public class EntryLevelUI : UILogic
 {
     const int BTN_PLAY = 700;
+    const int BTN_BACK = 701;
 
     static EntryLevelUI _instance;
     public static EntryLevelUI Instance {
@@ -25,6 +26,7 @@ public class EntryLevelUI : UILogic
         transform.FindChild("txtTask2").GetComponent<UILabel>().text = oLevelTask.GetTaskDescribe_2();
         transform.FindChild("txtTask3").GetComponent<UILabel>().text = oLevelTask.GetTaskDescribe_3();
         Init(transform.FindChild("BtnPlay").gameObject, BTN_PLAY);
+        Init(transform.FindChild("BtnBack").gameObject, BTN_BACK);
     }
 
     void Start()
@@ -52,6 +54,9 @@ public class EntryLevelUI : UILogic
                 ShiftSceneMgr.g_bVRMode = false;
                 ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
                 Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);
+                break;
+            case BTN_BACK:
+                CloseToBackUI();
                 break;
         }
     }

@@ -19,6 +19,13 @@ public abstract class UILogic : MonoBehaviour
         btn.enabled = bEnable;
     }
 
+    // Closes this screen: the one it returns to takes the taps again.
+    protected void CloseToBackUI()
+    {
+        UIMgr.Instance.m_euTopUI = BackUI;
+        Destroy(gameObject);
+    }
+
     // A button that no longer reacts to taps.
     protected void InactiveUI(GameObject obj)
     {

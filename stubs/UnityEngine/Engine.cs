@@ -28,12 +28,16 @@ namespace UnityEngine
         static bool g_bInFrame;
         static float g_fFixedRemain;
 
+        /// <summary>Set once the game has called Application.Quit.</summary>
+        public static bool Quitted { get; internal set; }
+
         /// <summary>Registers the loader that builds a scene's root objects for LoadLevel.</summary>
         public static void RegisterScene(string name, Action loader) { g_dictScenes[name] = loader; }
 
         /// <summary>Forgets every object, timer, key, setting and saved value: a new player.</summary>
         public static void Reset()
         {
+            Quitted = false;
             foreach (GameObject obj in g_listObjects.ToArray()) obj.m_bDestroyed = true;
             g_listObjects.Clear();
             g_listInvokes.Clear();

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's Time, Input, Screen, Application, Debug and PlayerPrefs. Input
-// and the screen size are set by the host; Debug.Log writes to standard output.
+// and the screen size are set by the host; Debug.Log writes to standard output; PlayerPrefs are
+// kept in memory, and the host may read and write them to a file between launches.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -74,6 +76,7 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static string loadedLevelName { get; internal set; }
         public static void LoadLevel(string name) { Engine.LoadLevel(name); }
+        public static void Quit() { Debug.Log("[engine] Quit"); Engine.Quitted = true; }
     }
 
     public static class Debug
@@ -93,5 +96,26 @@ namespace UnityEngine
         public static string GetString(string key, string def) { object v; return g_dictValues.TryGetValue(key, out v) && v is string ? (string)v : def; }
         public static void SetString(string key, string value) { g_dictValues[key] = value; }
         public static void DeleteAll() { g_dictValues.Clear(); }
+
+        // The host's interface: the phone keeps the saved values from one launch to the next, so
+        // the host reads them from a file before a launch and writes them back after it, a value a
+        // line as "key<TAB>value" with "i:" or "s:" before an int or a string.
+        public static void LoadFile(string path)
+        {
+            if (!File.Exists(path)) return;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] kv = line.Split('\t');
+                if (kv[1].StartsWith("i:")) g_dictValues[kv[0]] = int.Parse(kv[1].Substring(2));
+                else g_dictValues[kv[0]] = kv[1].Substring(2);
+            }
+        }
+
+        public static void SaveFile(string path)
+        {
+            var lines = new List<string>();
+            foreach (var kv in g_dictValues) lines.Add(kv.Key + "\t" + (kv.Value is int ? "i:" : "s:") + kv.Value);
+            File.WriteAllLines(path, lines);
+        }
     }
 }
