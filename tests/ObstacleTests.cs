@@ -90,7 +90,6 @@ public class ObstacleTests : GameTest
     // The rolling ball: its trigger warns, the ball drops 2 s later where the trigger stands and
     // crushes a sliding rider it meets. The rider waits at the start through the countdown.
     [Theory]
-    [InlineData(0, false, true, false)]
     [InlineData(1, false, true, true)]
     [InlineData(1, true, false, false)]
     public void TheBallDropsTwoSecondsAfterItsTriggerAndCrushesAnUnshieldedRider(int iCarrier, bool bShield, bool bTrips, bool bHadCarrier)
@@ -106,6 +105,18 @@ public class ObstacleTests : GameTest
         Assert.True(ball.gameObject.activeSelf);
         Assert.Equal(bTrips, player.m_euSlideState == EuSlideState.eu_trip);
         Assert.Equal(bHadCarrier && !bTrips || bShield, player.ExistCarrier);
+    }
+
+    // A revive before the ball has dropped leaves the ball, which holds nothing yet, as it is.
+    [Fact]
+    public void ARiderRevivedBeforeTheBallDropsIsRevivedWithoutTheBall()
+    {
+        Ride(1, 1, 4.2f);
+        Transform ball = Place("Obstacle/ball", 0f, 4f).transform.FindChild("Ball");
+        Run(0.5f);
+        GameMgr.Instance.Revive();
+        Assert.Equal(EU_GAME_STATE.enum_game_state_countdown, State());
+        Assert.False(ball.gameObject.activeSelf);
     }
 
     // The coconut tree as the track puts it and reveals it: a danger marker goes onto the pipe

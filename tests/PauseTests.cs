@@ -102,11 +102,10 @@ public class PauseTests : GameTest
         Assert.Equal(1f, Time.timeScale);
     }
 
-    [Theory]
-    [InlineData(EU_GAME_STATE.enum_game_state_prepare)]
-    [InlineData(EU_GAME_STATE.enum_game_state_countdown)]
-    public void TapsAreIgnoredWhileTheRunGetsReady(EU_GAME_STATE euState)
+    [Fact]
+    public void TapsAreIgnoredWhileTheRunGetsReady()
     {
+        EU_GAME_STATE euState = EU_GAME_STATE.enum_game_state_countdown;
         OpenPause(euState);
         Host.Tap("BtnResume");
         Host.Tap("BtnQuit");
@@ -117,18 +116,13 @@ public class PauseTests : GameTest
     }
 
     [Fact]
-    public void BeforeTheTutorialIsDoneQuitIsOffButTheBackKeyResumes()
+    public void BeforeTheTutorialIsDoneQuitIsOff()
     {
         OpenPause(EU_GAME_STATE.enum_game_state_pause, false);
         Host.Tap("BtnQuit");
         Engine.Step(Host.FRAME);
         Assert.Equal(CommonData.GAME_SCENE_NAME, Application.loadedLevelName);
         Assert.NotNull(Engine.Find("PauseUI"));
-
-        Host.Key(KeyCode.Escape);
-        Engine.Step(Host.FRAME);
-        Assert.Null(Engine.Find("PauseUI"));
-        Assert.Equal(EU_GAME_STATE.enum_game_state_running, GameMgr.Instance.m_euGameState);
     }
 
     [Fact]

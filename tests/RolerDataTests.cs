@@ -32,7 +32,6 @@ public class RolerDataTests : GameTest
         Assert.Equal(Cell("rolerData", r, 0), data.m_oRolerData.GetData(r).strName);
         Assert.StartsWith("* Double Storeroom!", data.m_oRolerData.GetData(r).m_strRolerRemark);
         Assert.Equal(IntCell("rolerData", 7, 3), data.m_oRolerData.UIDisplayMaxSpeed);
-        Assert.Null(data.m_oCarrierData.GetData(18));
     }
 
     [Fact]

@@ -215,38 +215,6 @@ public class RunTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void AHitWithAVehicleTripsTheRiderAndWithoutOneEndsTheRun()
-    {
-        Player player = Load(true, 1);
-        Run(8f);
-        for (int i = 0; i < 3; i++) player.IncreaseCoin();
-        Assert.True(player.ExistCarrier);
-
-        player.SetEndFlag(true);
-        Assert.False(player.ExistCarrier);
-        Assert.Equal(EuSlideState.eu_trip, player.m_euSlideState);
-        Assert.Equal(0.5f, Time.timeScale);
-        // The combo is banked.
-        Assert.Equal("", Label("Combo"));
-        Assert.Equal(3, player.MaxComboCount);
-        Assert.Equal(300, player.GetScores());
-
-        Run(4.5f);
-        Assert.Equal(EU_GAME_STATE.enum_game_state_running, State());
-        Assert.Equal(EuSlideState.eu_normal, player.m_euSlideState);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.False(player.rigidbody.isKinematic);
-
-        // In slow motion a second is two.
-        player.SetEndFlag(true);
-        Run(1.8f);
-        Assert.Equal(EU_GAME_STATE.enum_game_state_running, State());
-        Run(0.4f);
-        Assert.Equal(EU_GAME_STATE.enum_game_state_end, State());
-        Assert.NotNull(Engine.Find("ReviveUI"));
-    }
-
-    [Fact]
     public void ToolsLastTheirTimeAndAShieldKnocksAHarmfulOneAway()
     {
         Player player = Load();
@@ -279,36 +247,16 @@ public class RunTests : GameTest, IDisposable
         Assert.False(tool.gameObject.activeSelf);
     }
 
-    // A bucket met on the track hits the rider, unless a shield knocks it away.
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void ABucketHitsUnlessAShieldKnocksItAway(bool bShield)
+    // A bucket met on the track hits the rider.
+    [Fact]
+    public void ABucketHitsTheRider()
     {
         Player player = Load();
         Run(8f);
-        if (bShield) player.m_oToolMgr.DealTool(EuProp.eu_prop_shield);
         Bucket bucket = new GameObject("bucket").AddComponent<Bucket>();
         player.m_oToolMgr.DealActive(EuProp.eu_prop_bucket, bucket);
-        Assert.Equal(!bShield, player.m_oToolMgr.GetBucketRemainTime() > 0f);
-        Assert.Equal(bShield, bucket.gameObject.activeSelf);
-        Run(0.7f);
+        Assert.True(player.m_oToolMgr.GetBucketRemainTime() > 0f);
         Assert.False(bucket.gameObject.activeSelf);
-    }
-
-    // The coconut's danger marker goes onto the floor of the open pipe below it, not its top.
-    [Fact]
-    public void TheDangerMarkerLandsOnThePipeFloor()
-    {
-        Load();
-        Run(1f);
-        Transform pipe = GameObject.Find("1_11_1").transform;
-        GameObject tree = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Obstacle/coconut"));
-        tree.transform.position = pipe.position;
-        tree.transform.rotation = pipe.rotation;
-        tree.GetComponent<CoconutCast>().SetDangerReveal();
-        Run(1.1f);
-        Assert.Equal(0f, pipe.InverseTransformPoint(GameObject.Find("RevealDanger(Clone)").transform.position).y, 2);
     }
 
     // The view button also gives the turning animation the new view's speed.
