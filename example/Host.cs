@@ -126,6 +126,8 @@ public static class Host
         float fCameraZ = player.transform.InverseTransformPoint(Camera.main.transform.position).z;
         string strShield = player.m_oToolMgr.m_objShield.activeSelf
             ? string.Format(" shield glow {0:F2}", player.GetComponentInChildren<RolerAnimation>().m_oRenderRoler.material.GetFloat("_SelfIllumination")) : "";
+        // In VR, how far the camera looks off the rider's forward.
+        if (ShiftSceneMgr.g_bVRMode) strShield += string.Format(" looking {0:F0} deg off", Vector3.Angle(Camera.main.transform.forward, player.transform.forward));
         System.Console.WriteLine(string.Format("[host] {0:F2}s {1} at ({2:F1}, {3:F1}, {4:F1}) speed {5:F1} pipe {6} lean {7} coins {8} camera {9:F1}{10}",
             Time.realtimeSinceStartup, state.ToString().Substring(16), pos.x, pos.y, pos.z, slide.m_fSpeed, slide.iCurPosPipeIndex,
             slide.m_euRotateState.ToString().Substring(8), player.CoinCount, fCameraZ, strShield));

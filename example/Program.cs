@@ -2,7 +2,7 @@
 // the command line to the stand-in engine at their times, and prints the log.
 //
 //   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name[:held seconds] ...]
-//         [key=T:Escape ...] [tutorial=done] [prefs=FILE]
+//         [key=T:Escape ...] [tutorial=done] [prefs=FILE] [gyro=on]
 //   game [level=N] [scene=forest|glacier|desert|city] [seconds=S] [key=T:A[:held seconds] ...]
 //        [tap=T:BtnPause|BtnResume|BtnQuit ...] [tutorial=done]
 using System;
@@ -35,6 +35,8 @@ public static class Program
                 case "tutorial": if (kv[1] == "done") PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish); break;
                 // The phone's saved values, kept from one launch to the next in this file.
                 case "prefs": strPrefs = kv[1]; PlayerPrefs.LoadFile(strPrefs); break;
+                // A phone with a gyroscope, held upright in the headset.
+                case "gyro": SystemInfo.supportsGyroscope = kv[1] == "on"; Input.gyro.attitude = Quaternion.Euler(90f, 0f, 0f); break;
                 case "tap":
                 case "key":
                     string[] tv = kv[1].Split(new[] { ':' }, 2);

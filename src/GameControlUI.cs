@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 // The run's screen: coins, the combo counter, the countdown that starts the slide, and the pause,
-// camera-view, shield and touch-steering buttons.
+// camera-view, shield and touch-steering buttons, and in VR the tap that starts the run-up.
 public class GameControlUI : UILogic
 {
     const int BTN_PAUSE = 600;
@@ -10,6 +10,7 @@ public class GameControlUI : UILogic
     const int BTN_SHIELD = 602;
     const int BTN_LEFT = 603;
     const int BTN_RIGHT = 604;
+    const int BTN_START = 605;
 
     static GameControlUI _instance;
     public static GameControlUI Instance {
@@ -40,6 +41,10 @@ public class GameControlUI : UILogic
         Init(m_trsShieldBtn.gameObject, BTN_SHIELD);
         Init(transform.FindChild("BtnLeft").gameObject, BTN_LEFT);
         Init(transform.FindChild("BtnRight").gameObject, BTN_RIGHT);
+        // Only a VR rider waits for the start tap before its run-up.
+        GameObject objStart = transform.FindChild("BtnStart").gameObject;
+        Init(objStart, BTN_START);
+        objStart.SetActive(ShiftSceneMgr.g_bVRMode);
     }
 
     void Start()
@@ -146,6 +151,11 @@ public class GameControlUI : UILogic
                 break;
             case BTN_SHIELD:
                 Player.GetInstance().ManualTool(EuProp.eu_prop_shield);
+                break;
+            case BTN_START:
+                obj.gameObject.SetActive(false);
+                CameraFollow.GetInstance().ClickStart();
+                Player.GetInstance().StartTranslateRolerToPipeBeginPoint();
                 break;
         }
     }

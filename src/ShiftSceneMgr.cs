@@ -9,6 +9,7 @@ public class ShiftSceneMgr : MonoBehaviour
 
     void Start()
     {
+        Debug.Log(string.Format("[shift] to {0}, VR {1}", g_euToSceneType, g_bVRMode));
         switch (g_euToSceneType) {
             case EuToSceneType.eu_game_scene:
             case EuToSceneType.eu_vr_scene:

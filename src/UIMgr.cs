@@ -106,9 +106,9 @@ public class UIMgr
     public void ActiveEndlessModeEndUI() { ActiveUI("EndlessModeUI"); }
     public void ActiveVRModeResultUI() { ActiveUI("VRModeResultUI"); }
 
-    // iLevelIndex counts from 0; the selection is kept 1-based.
+    // iLevelIndex counts from 0; the selection is kept 1-based, its scene and track following.
     public void SetSelectLevelData(int iLevelIndex)
     {
-        SelectLevelUI.g_SelectLevelId = iLevelIndex + 1;
+        SelectLevelUI.SelectLevel(iLevelIndex + 1);
     }
 }
