@@ -51,6 +51,7 @@ public class EntryLevelUI : UILogic
                 }
                 // The entry path may have moved g_SelectLevelId on: its scene and track follow.
                 SelectLevelUI.SelectLevel(SelectLevelUI.g_SelectLevelId);
+                GameMgr.g_euLevelType = EuLevelType.eu_normal_level;
                 ShiftSceneMgr.g_bVRMode = false;
                 ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
                 Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);

@@ -269,11 +269,12 @@ public class FirstUI : UILogic {
 
     public void EnterVR() {
         UISceneAudio.Instance.PlayAudio(EuAudioType.eu_button);
+        GameMgr.g_euLevelType = EuLevelType.eu_vr_level;
+
         m_oGameData.m_iCurVRLevelIndex = 0;
         // Subtracts one from the VR level ID before storing the selection, e.g. an ID of 1 gives
         // 0.
         UIMgr.Instance.SetSelectLevelData(CommonData.GetVRModeLevelID(m_oGameData.m_iCurVRLevelIndex) - 1);
-        GameMgr.g_euLevelType = EuLevelType.eu_vr_level;
         
         ShiftSceneMgr.g_bVRMode = true;
         ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_vr_scene;

@@ -26,7 +26,6 @@ public class SelectLevelUI : UILogic
         g_SelectLevelId = iLevelId;
         GameMgr.g_euSceneType = LEVEL_SCENE[(iLevelId - 1) / LEVEL_COUNT_IN_SCENE];
         SelectUI.m_iSelectLevelIndex = (iLevelId - 1) % LEVEL_COUNT_IN_SCENE;
-        GameMgr.g_euLevelType = EuLevelType.eu_normal_level;
     }
 
     void Awake()
