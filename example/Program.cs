@@ -3,7 +3,7 @@
 //
 //   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name ...] [key=T:Escape ...]
 //   game [scene=forest|glacier|desert|city] [level=N] [seconds=S] [key=T:A[:held seconds] ...]
-//        [tap=T:BtnPause|BtnResume|BtnQuit ...] [tutorial=done]
+//        [tap=T:BtnPause|BtnResume|BtnQuit|TapScreen|BtnShield ...] [tutorial=done|new]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,8 +26,9 @@ public static class Program
                 case "seconds": fSeconds = Num(kv[1]); break;
                 case "scene": GameMgr.g_euSceneType = (EuSceneType)Enum.Parse(typeof(EuSceneType), "eu_scene_" + (kv[1] == "glacier" ? "glacier_jokul" : kv[1])); break;
                 case "level": SelectLevelUI.g_SelectLevelId = int.Parse(kv[1]); break;
-                // A player who has been through the tutorial (the pause dialog's Quit is off before).
-                case "tutorial": if (kv[1] == "done") PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish); break;
+                // A player who has been through the tutorial (the pause dialog's Quit is off before), or
+                // a new one who has just tapped Start on the first screen, the level's hints ahead.
+                case "tutorial": PlayerPrefs.SetInt("TutorialStep", (int)(kv[1] == "done" ? EuTutorialTask.eu_finish : EuTutorialTask.eu_to_leftrotate)); break;
                 case "tap":
                 case "key":
                     string[] tv = kv[1].Split(new[] { ':' }, 2);

@@ -111,6 +111,7 @@ public class CFlyQTE : CQTE
         m_oBezier= new Bezier( m_trsfrmRoler.position, ControllPoint01, QTEFlyTargetPos );
 
         fBeginTime = Time.time;
+        Debug.Log("[game] fly QTE: the rider flies to the target");
 
         // Physics is switched off after the start point is read so the curve begins exactly where
         // the rider is.

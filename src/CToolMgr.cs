@@ -38,7 +38,7 @@ public class CToolMgr
     public float fAutoFlyTime = -1f;
     public float fShieldTime = -1f;
     public float fReviveShieleTime = -1f;
-    float fMagnetTime = -1f;
+    public float fMagnetTime = -1f;
     float fDoubleCoinTime = -1f;
     float fBucketTime = -1f;
 
@@ -74,11 +74,14 @@ public class CToolMgr
                 fSpeedUpTime = TOOL_TIME_SPEEDUP;
                 Show(m_objSpeedLine, true);
                 m_oPlayer.SpeedUp();
+                CameraFollow.GetInstance().EnableBlur();
+                CameraFollow.GetInstance().AccCameraEffect();
                 break;
             case EuProp.eu_prop_speeddown:
                 fSpeedDownTime = CommonData.TOOL_TIME_SPEEDDOWN;
                 Show(m_objSpeedDown, true);
                 m_oPlayer.SpeedDown();
+                CameraFollow.GetInstance().SlowCameraEffect();
                 m_oPlayer.ActiveScreenSpray();
                 GameMgr.Instance.PlayAudio(EuAudioType.eu_debuff);
                 break;
@@ -131,29 +134,32 @@ public class CToolMgr
 
     void UpdateToolTime(float dt)
     {
-        if (Tick(ref fSpeedUpTime, dt)) {
+        if (Tick(ref fSpeedUpTime, dt, EuProp.eu_prop_speedup)) {
             Show(m_objSpeedLine, false);
             m_oPlayer.m_oControlSlide.InitSpeedData();
+            CameraFollow.GetInstance().CameraEffectToNormal();
+            CameraFollow.GetInstance().DisableBlur();
         }
-        if (Tick(ref fSpeedDownTime, dt)) {
+        if (Tick(ref fSpeedDownTime, dt, EuProp.eu_prop_speeddown)) {
             Show(m_objSpeedDown, false);
             m_oPlayer.m_oControlSlide.InitSpeedData();
+            CameraFollow.GetInstance().CameraEffectToNormal();
         }
-        if (Tick(ref fReverseTime, dt)) {
+        if (Tick(ref fReverseTime, dt, EuProp.eu_prop_reverse)) {
             Show(m_objReverse, false);
         }
-        if (Tick(ref fMagnetTime, dt)) {
+        if (Tick(ref fMagnetTime, dt, EuProp.eu_prop_magnet)) {
             Show(m_objMagnet, false);
         }
-        if (Tick(ref fDoubleCoinTime, dt)) {
+        if (Tick(ref fDoubleCoinTime, dt, EuProp.eu_prop_double_coin)) {
             m_bDoubleCoinActive = false;
         }
-        Tick(ref fBucketTime, dt);
-        bool bShieldEnd = Tick(ref fShieldTime, dt);
-        if (Tick(ref fReviveShieleTime, dt) || bShieldEnd) {
+        Tick(ref fBucketTime, dt, EuProp.eu_prop_bucket);
+        bool bShieldEnd = Tick(ref fShieldTime, dt, EuProp.eu_prop_shield);
+        if (Tick(ref fReviveShieleTime, dt, EuProp.eu_prop_shield) || bShieldEnd) {
             Show(m_objShield, fShieldTime > 0f || fReviveShieleTime > 0f);
         }
-        if (Tick(ref fSharkTime, dt)) {
+        if (Tick(ref fSharkTime, dt, EuProp.eu_prop_shark)) {
             m_bSharkActive = false;
             Show(m_objShark, false);
             m_oPlayer.ActiveSplash(false);
@@ -161,14 +167,14 @@ public class CToolMgr
             m_oPlayer.ActiveSprayParticle(false);
             EndAutoMove();
         }
-        if (Tick(ref fAutoFlyTime, dt)) {
+        if (Tick(ref fAutoFlyTime, dt, EuProp.eu_prop_auto_fly)) {
             m_bActiveAutoFly = false;
             Show(m_objGlider, false);
             EndAutoMove();
         }
     }
 
-    static bool Tick(ref float fTime, float dt)
+    static bool Tick(ref float fTime, float dt, EuProp prop)
     {
         if (fTime < 0f) {
             return false;
@@ -178,6 +184,7 @@ public class CToolMgr
             return false;
         }
         fTime = -1f;
+        Debug.Log("[game] tool " + prop + " ends");
         return true;
     }
 

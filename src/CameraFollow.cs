@@ -886,6 +886,7 @@ public class CameraFollow : MonoBehaviour
 		m_bActiveBlurFlag = true;
 		m_oMotionBlur.blurAmount = 0;
 		m_fBeginBlurTime = Time.time;
+		Debug.Log("[game] motion blur on");
 	}
 
 	public void DisableBlur()
@@ -896,6 +897,7 @@ public class CameraFollow : MonoBehaviour
 		m_bDisappearBlur = true;
 	
 		m_fBeginBlurTime = Time.time;	
+		if(m_bActiveBlurFlag) Debug.Log("[game] motion blur fades out");
 		m_bActiveBlurFlag = false;
 		
 		// Gives the fade-out one second before the component is disabled.
@@ -1027,6 +1029,7 @@ public class CameraFollow : MonoBehaviour
 		m_fCurRatio = 0f;
 		m_fFromView = m_oMainCamera.fieldOfView;
 		m_fToView = toView;
+		Debug.Log("[game] field of view " + m_fFromView + " to " + toView);
 		
 		StartCoroutine(ChangeCameraView());
 	}

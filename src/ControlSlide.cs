@@ -428,6 +428,7 @@ public class ControlSlide
 			fTime = Time.time;
 			bUp = true;
 			fOffSpeed = 0f;
+			Debug.Log("[game] uphill: the speed eases to " + m_iMinSpeed);
 		}
 		LerpCurSpeedLimit(m_iMinSpeed);
 		if ((double)m_fSpeed < (double)fCurSpeedLimit)
@@ -543,6 +544,7 @@ public class ControlSlide
 			fTime = Time.time;
 			fOffSpeed = 0f;
 			bDown = true;
+			Debug.Log("[game] downhill: the speed rises to " + m_iMaxSpeed);
 		}
 		// The limit is eased toward max, but the check below compares against m_iMaxSpeed
 		// directly.

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 // The run's screen: coins, the combo counter, the countdown that starts the slide, and the pause,
-// camera-view, shield and touch-steering buttons.
+// camera-view, shield and touch-steering buttons; a tap elsewhere on the screen is the jump QTE's.
 public class GameControlUI : UILogic
 {
     const int BTN_PAUSE = 600;
@@ -10,6 +10,7 @@ public class GameControlUI : UILogic
     const int BTN_SHIELD = 602;
     const int BTN_LEFT = 603;
     const int BTN_RIGHT = 604;
+    const int BTN_TAP_SCREEN = 605;
 
     static GameControlUI _instance;
     public static GameControlUI Instance {
@@ -33,6 +34,8 @@ public class GameControlUI : UILogic
         m_oComboMgr = transform.FindChild("Combo").GetComponent<ComboMgr>();
         m_objBallWarning = transform.FindChild("BallWarning").gameObject;
         m_objBallWarning.SetActive(false);
+        // The ink starts hidden, so it wakes only when shown: its instance is set here.
+        SprayInk.m_oInstance = transform.FindChild("SprayInk").GetComponent<SprayInk>();
         m_trsShiftViewBtn = transform.FindChild("BtnShiftView");
         m_trsShieldBtn = transform.FindChild("BtnShield");
         Init(transform.FindChild("BtnPause").gameObject, BTN_PAUSE);
@@ -40,6 +43,7 @@ public class GameControlUI : UILogic
         Init(m_trsShieldBtn.gameObject, BTN_SHIELD);
         Init(transform.FindChild("BtnLeft").gameObject, BTN_LEFT);
         Init(transform.FindChild("BtnRight").gameObject, BTN_RIGHT);
+        Init(transform.FindChild("TapScreen").gameObject, BTN_TAP_SCREEN);
     }
 
     void Start()
@@ -146,6 +150,15 @@ public class GameControlUI : UILogic
                 break;
             case BTN_SHIELD:
                 Player.GetInstance().ManualTool(EuProp.eu_prop_shield);
+                if (TutorialUI.Instance != null && TutorialUI.Instance.m_bActiveFingerUI) {
+                    TutorialUI.Instance.InactiveFinger();
+                    if (SubTutorial.g_bGuidInOneLevel) {
+                        SubTutorial.Instance.SetNextStepTask();
+                    } else {
+                        CGameDataMgr.Instance.m_oTutorialControl.SetNextStepTask();
+                    }
+                    ReSetPauseState();
+                }
                 break;
         }
     }
@@ -155,6 +168,7 @@ public class GameControlUI : UILogic
     {
         if (obj.iSign == BTN_LEFT) Player.GetInstance().m_oRotateControl.LeftBegin();
         else if (obj.iSign == BTN_RIGHT) Player.GetInstance().m_oRotateControl.RightBegin();
+        else if (obj.iSign == BTN_TAP_SCREEN) Player.GetInstance().TapQTEJump();
     }
 
     public override void OnBtnLeave(BaseButton obj)

@@ -29,13 +29,15 @@ public class NewJumpQTE : CQTE
         m_fBeginTime = Time.time;
         m_bTapped = false;
         InactivePhysicProperty();
+        Debug.Log("[game] jump QTE: tap before the top");
     }
 
     public override bool QTEOperate()
     {
-        if (m_oBezier != null && m_oPlayer.m_euSlideState == EuSlideState.eu_qte_nophysic && GetProgress() < 0.5f)
+        if (!m_bTapped && m_oBezier != null && m_oPlayer.m_euSlideState == EuSlideState.eu_qte_nophysic && GetProgress() < 0.5f)
         {
             m_bTapped = true;
+            Debug.Log("[game] jump QTE tapped");
         }
         return m_bTapped;
     }
@@ -56,6 +58,7 @@ public class NewJumpQTE : CQTE
 
         if (bDrop || fProgress >= 1f)
         {
+            Debug.Log(bDrop ? "[game] jump QTE missed: the rider drops" : "[game] jump QTE made");
             ActivePhysicProperty();
             m_oPlayer.SetQTEState(EuSlideState.eu_qte_exit);
         }

@@ -1536,6 +1536,7 @@ public class Player : MonoBehaviour
             m_fCurPosHeight = this.m_trsfrmRoler.position.y;
             if (m_euSlideState == EuSlideState.eu_qte_exit || m_euSlideState == EuSlideState.eu_qte_slide)
             {
+                Debug.Log("[game] landed on the pipe");
                 ActiveScreenSpray();
                 m_oControlSlide.ChangeState(new NormalState());
                 m_euSlideState = EuSlideState.eu_normal;

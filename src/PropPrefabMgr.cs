@@ -27,14 +27,15 @@ public class PropPrefabMgr : MonoBehaviour
 	public GameObject m_propPumice;
 	public GameObject m_propBucket;
 	public GameObject m_propDebris;
+	public GameObject m_propAutoFly;
 
 	void Awake()
 	{
 		m_oInstance = this;
 		m_dictProp = new Dictionary<int, CPropFactory>();
 		_dictUsingRelicsData = new Dictionary<int, List<Elem>>();
-		// Ids 8 and 12 have no factory, and pumice has no entry at all. Creating such an id logs
-		// the id and returns null.
+		// Id 8 has no factory, and pumice has no entry at all. Creating such an id logs the id and
+		// returns null.
 		m_dictProp.Add(0, new CPropFactory(m_propCoin));
 		m_dictProp.Add(1, new CPropFactory(m_propSpeedUp));
 		m_dictProp.Add(2, new CPropFactory(m_propSpeedDown));
@@ -46,6 +47,7 @@ public class PropPrefabMgr : MonoBehaviour
 		m_dictProp.Add(9, new CPropFactory(m_propBucket));
 		m_dictProp.Add(10, new CPropFactory(m_propDiamond));
 		m_dictProp.Add(11, new CPropFactory(m_propDebris));
+		m_dictProp.Add(12, new CPropFactory(m_propAutoFly));
 		// All pooled props are parented under this root object.
 		PropRoot = new GameObject("PropRoot");
 	}

@@ -1,14 +1,10 @@
 using UnityEngine;
 
-// The ink splashed over the screen; a revive wipes it.
+// The ink splashed over the screen; a revive wipes it. It starts hidden, and GameControlUI, whose
+// child it is, sets the instance.
 public class SprayInk : MonoBehaviour
 {
     public static SprayInk m_oInstance;
-
-    void Awake()
-    {
-        m_oInstance = this;
-    }
 
     void OnDestroy()
     {

@@ -67,6 +67,7 @@ public class TutorialUI : MonoBehaviour
         m_trsFinger.localPosition = v3LocalPos;
         m_trsFinger.gameObject.SetActive(true);
         m_bActiveFingerUI = true;
+        Debug.Log("[tutorial] finger on " + trsTarget.name + (strText == "" ? "" : ": " + strText));
     }
 
     public void InactiveFinger()

@@ -116,7 +116,7 @@ namespace UnityEngine
         }
 
         // Values after a name: "member=value" of the object (else of its transform) or component;
-        // a vector is written "x;y;z", an asset as its path.
+        // a vector is written "x;y;z", an asset as its path, an enum value by its name.
         static void SetValues(Object target, string[] tokens)
         {
             for (int i = 1; i < tokens.Length; i++)
@@ -129,7 +129,7 @@ namespace UnityEngine
                 if (m == null) throw new Exception("prefab: unknown member " + kv[0]);
                 Type t = m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
                 string[] n = kv[1].Split(';');
-                object v = t == typeof(Vector3) ? new Vector3(Num(n[0]), Num(n[1]), Num(n[2])) : typeof(Object).IsAssignableFrom(t) ? Load(kv[1], t) : Convert.ChangeType(kv[1], t, CultureInfo.InvariantCulture);
+                object v = t == typeof(Vector3) ? new Vector3(Num(n[0]), Num(n[1]), Num(n[2])) : typeof(Object).IsAssignableFrom(t) ? Load(kv[1], t) : t.IsEnum ? Enum.Parse(t, kv[1]) : Convert.ChangeType(kv[1], t, CultureInfo.InvariantCulture);
                 if (m is FieldInfo) ((FieldInfo)m).SetValue(o, v); else ((PropertyInfo)m).SetValue(o, v);
             }
         }
