@@ -23,9 +23,9 @@ public static class CommonData
         "Pipe/NewComponent15", "Pipe/NewComponent16", "Pipe/NewComponent17", "Pipe/NewComponent18",
         "Pipe/NewComponent19", "Pipe/NewComponent20", "Pipe/NewComponent21", "Pipe/NewComponent22",
         "Pipe/NewComponent23", "Pipe/NewComponent24" };
-    // Meters a rider covers in each piece, by pipe id; the fly and jump QTE pieces (12, 13) reach
+    // Meters a rider covers in each piece, by pipe id; the fly and jump QTE pieces (17, 18) reach
     // over their gap.
-    public static int[] arrLength = { 0, 40, 40, 40, 40, 40, 31, 40, 40, 40, 40, 40, 70, 70, 40, 40, 40, 40, 40, 40, 40, 40, 40, 40, 40, 40 };
+    public static int[] arrLength = { 0, 40, 40, 40, 40, 40, 31, 40, 40, 40, 40, 40, 40, 40, 40, 40, 40, 70, 70, 40, 40, 40, 40, 40, 40, 40 };
     // Raycasts onto the pipe bodies, which lie on layer 9.
     public const int layerMaskPipeBody = 1 << 9;
     // The speed the fly QTE's ready push holds the rider at on the ramp, near the riders' top speeds.
