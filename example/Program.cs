@@ -4,7 +4,7 @@
 //   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name[:held seconds] ...]
 //         [key=T:Escape ...] [tutorial=done] [prefs=FILE] [gyro=on]
 //   game [level=N] [scene=forest|glacier|desert|city] [seconds=S] [key=T:A[:held seconds] ...]
-//        [tap=T:BtnPause|BtnResume|BtnQuit ...] [tutorial=done]
+//        [tap=T:BtnPause|BtnResume|BtnQuit|TapScreen|BtnShield ...] [tutorial=done|new]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,8 +31,9 @@ public static class Program
                 // scene's track of the same number.
                 case "scene": strScene = kv[1]; break;
                 case "level": SelectLevelUI.SelectLevel(int.Parse(kv[1])); break;
-                // A player who has been through the tutorial (the pause dialog's Quit is off before).
-                case "tutorial": if (kv[1] == "done") PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish); break;
+                // A player who has been through the tutorial (the pause dialog's Quit is off before), or
+                // a new one who has just tapped Start on the first screen, the level's hints ahead.
+                case "tutorial": PlayerPrefs.SetInt("TutorialStep", (int)(kv[1] == "done" ? EuTutorialTask.eu_finish : EuTutorialTask.eu_to_leftrotate)); break;
                 // The phone's saved values, kept from one launch to the next in this file.
                 case "prefs": strPrefs = kv[1]; PlayerPrefs.LoadFile(strPrefs); break;
                 // A phone with a gyroscope, held upright in the headset.

@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 // The run's screen: coins, the combo counter, the countdown that starts the slide, and the pause,
-// camera-view, shield and touch-steering buttons, and in VR the tap that starts the run-up.
+// camera-view, shield and touch-steering buttons, in VR the tap that starts the run-up, and a tap
+// elsewhere on the screen is the jump QTE's.
 public class GameControlUI : UILogic
 {
     const int BTN_PAUSE = 600;
@@ -11,6 +12,7 @@ public class GameControlUI : UILogic
     const int BTN_LEFT = 603;
     const int BTN_RIGHT = 604;
     const int BTN_START = 605;
+    const int BTN_TAP_SCREEN = 606;
 
     static GameControlUI _instance;
     public static GameControlUI Instance {
@@ -34,6 +36,8 @@ public class GameControlUI : UILogic
         m_oComboMgr = transform.FindChild("Combo").GetComponent<ComboMgr>();
         m_objBallWarning = transform.FindChild("BallWarning").gameObject;
         m_objBallWarning.SetActive(false);
+        // The ink starts hidden, so it wakes only when shown: its instance is set here.
+        SprayInk.m_oInstance = transform.FindChild("SprayInk").GetComponent<SprayInk>();
         m_trsShiftViewBtn = transform.FindChild("BtnShiftView");
         m_trsShieldBtn = transform.FindChild("BtnShield");
         Init(transform.FindChild("BtnPause").gameObject, BTN_PAUSE);
@@ -41,6 +45,7 @@ public class GameControlUI : UILogic
         Init(m_trsShieldBtn.gameObject, BTN_SHIELD);
         Init(transform.FindChild("BtnLeft").gameObject, BTN_LEFT);
         Init(transform.FindChild("BtnRight").gameObject, BTN_RIGHT);
+        Init(transform.FindChild("TapScreen").gameObject, BTN_TAP_SCREEN);
         // Only a VR rider waits for the start tap before its run-up.
         GameObject objStart = transform.FindChild("BtnStart").gameObject;
         Init(objStart, BTN_START);
@@ -151,6 +156,15 @@ public class GameControlUI : UILogic
                 break;
             case BTN_SHIELD:
                 Player.GetInstance().ManualTool(EuProp.eu_prop_shield);
+                if (TutorialUI.Instance != null && TutorialUI.Instance.m_bActiveFingerUI) {
+                    TutorialUI.Instance.InactiveFinger();
+                    if (SubTutorial.g_bGuidInOneLevel) {
+                        SubTutorial.Instance.SetNextStepTask();
+                    } else {
+                        CGameDataMgr.Instance.m_oTutorialControl.SetNextStepTask();
+                    }
+                    ReSetPauseState();
+                }
                 break;
             case BTN_START:
                 obj.gameObject.SetActive(false);
@@ -165,6 +179,7 @@ public class GameControlUI : UILogic
     {
         if (obj.iSign == BTN_LEFT) Player.GetInstance().m_oRotateControl.LeftBegin();
         else if (obj.iSign == BTN_RIGHT) Player.GetInstance().m_oRotateControl.RightBegin();
+        else if (obj.iSign == BTN_TAP_SCREEN) Player.GetInstance().TapQTEJump();
     }
 
     public override void OnBtnLeave(BaseButton obj)
