@@ -19,6 +19,7 @@ public class CavePool
 	public void CreateCave(int pipeIndex, int pipeId, Vector3 position, Vector3 eulerAngles)
 	{
 		PipeGroundPool.Place(m_oPool, m_dictUsingCave, 0, pipeIndex, position, eulerAngles) ;
+		Debug.Log("[scene] cave over pipe " + pipeIndex) ;
 	}
 
 	public void RecoveCave(int pipeIndex)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Scenery laid out around one kind of pipe: its data file holds, per pipe id, the elements' pose
@@ -21,9 +22,11 @@ public class DependPipeElem
 		m_oScenePoolMgr = new ScenePoolMgr(arrPrefabPath, dataFilePath) ;
 	}
 
-	public void CreateElement(EuSceneType sceneType, Transform trsPipe, int pipeId, int pipeIndex)
+	// Gives the number of elements the pipe now has.
+	public int CreateElement(EuSceneType sceneType, Transform trsPipe, int pipeId, int pipeIndex)
 	{
-		foreach(Elem elem in m_oScenePoolMgr.CreateSection(pipeId, pipeIndex, trsPipe).m_listUsingGameObject)
+		List<Elem> listElem = m_oScenePoolMgr.CreateSection(pipeId, pipeIndex, trsPipe).m_listUsingGameObject ;
+		foreach(Elem elem in listElem)
 		{
 			Renderer render = elem.m_obj.renderer ;
 			if(null != m_texFarTree && null != render && elem.m_obj.name.StartsWith("farTree"))
@@ -31,6 +34,7 @@ public class DependPipeElem
 				render.material.mainTexture = m_texFarTree ;
 			}
 		}
+		return listElem.Count ;
 	}
 
 	public void RecoverElement(int pipeIndex)

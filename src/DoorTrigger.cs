@@ -25,6 +25,7 @@ public class DoorTrigger : MonoBehaviour {
 			this.animation.Play(openDoorAnim);
 			
 			GameMgr.Instance.PlayAudio(EuAudioType.eu_door);
+			Debug.Log("[scene] door opens");
 		}
 	}
 }

@@ -87,6 +87,7 @@ public class LaserMove : MonoBehaviour {
 
         m_bScann = bActive;
         m_oLaserTrigger = lasserTrigger;
+        Debug.Log(bActive ? "[scene] laser beams fire" : "[scene] laser beam hit the pipe at " + m_trsTriggerLine.position + ", beams off");
 
         m_bTo = bTo;
 

@@ -255,6 +255,13 @@ public class LaserTrigger : MonoBehaviour
 		
 		// 扫描次数
 		m_iScanTime = 0;
+		Debug.Log("[scene] laser mask follows the rider");
+	}
+
+	// Between the rider's entry and the mask's return, while its pipe may already be recovered.
+	public bool IsRunning()
+	{
+		return m_bBeginMove;
 	}
 	
 	void OnDisable()

@@ -31,6 +31,16 @@ public class LeavesAnimTrigger : MonoBehaviour {
 		}
 	}
 
+	// The rider (layer 14) brushing the small tree brings down each of its leaves.
+	void OnTriggerEnter(Collider other) {
+		if (other.gameObject.layer == 14) {
+			Debug.Log("[scene] leaves fall");
+			foreach (int index in new int[]{ 1, 3, 5, 6 }) {
+				PlayLeavesAnim(index);
+			}
+		}
+	}
+
 	/// <summary>
 	/// Only indices 1, 3, 5 and 6 map to leaves; any other index returns without playing.
 	/// </summary>

@@ -22,6 +22,7 @@ public class MummyTrigger : MonoBehaviour
 		if(other.gameObject.layer == 14 && false == animation.IsPlaying(mummyRun) )
 		{
 			animation.Play(mummyRun) ;
+			Debug.Log("[scene] mummy rises") ;
 		}		
 	}
 }

@@ -1187,6 +1187,7 @@ public class Player : MonoBehaviour
             }
 
             GameMgr.Instance.PlayAudio(EuAudioType.eu_fall_water);
+            Debug.Log("[game] splash in the end pool");
             Invoke("InactiveRolerCamera", 0.3f);
             Invoke("DelayShowEndUI", 1.5f);
         }

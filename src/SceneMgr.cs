@@ -2,11 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// The scenery of the track: creates the theme of the scene type (forest, desert or glacier; the
-/// city has none), for a designed level or for endless mode, and forwards each pipe to it.
+/// city has only its pipes' rings), for a designed level or for endless mode, and forwards each
+/// pipe to it.
 /// </summary>
 public class SceneMgr
 {
 	Scene m_oScene ;
+	CityRelativePosElemMgr m_oCityElemMgr ;
 
 	public SceneMgr(int iSceneType, int iLevelId, int[] arrCaveData)
 	{
@@ -28,6 +30,9 @@ public class SceneMgr
 		case EuSceneType.eu_scene_glacier_jokul:
 			m_oScene = bEndless ? new GlacierScene() : new GlacierScene(iSceneType, iLevelId, arrCaveData) ;
 			break ;
+		case EuSceneType.eu_scene_city:
+			m_oCityElemMgr = new CityRelativePosElemMgr() ;
+			break ;
 		}
 		Debug.Log(string.Format("[scene] {0} scenery for {1}", (EuSceneType)iSceneType, bEndless ? "endless mode" : "level " + iLevelId)) ;
 		if(null != m_oScene && false == bEndless)
@@ -43,6 +48,11 @@ public class SceneMgr
 		{
 			m_oScene.GenerateSceneElement(pipeIndex, pipeId, pipeData) ;
 		}
+		int iRings = null == m_oCityElemMgr ? 0 : m_oCityElemMgr.CreateElement(EuSceneType.eu_scene_city, pipeData.transform.parent, pipeId, pipeIndex) ;
+		if(iRings > 0)
+		{
+			Debug.Log(string.Format("[scene] {0} ring(s) on pipe {1}", iRings, pipeIndex)) ;
+		}
 	}
 
 	// Returns everything placed for the pipe once it has been passed.
@@ -51,6 +61,10 @@ public class SceneMgr
 		if(null != m_oScene)
 		{
 			m_oScene.RecoverSceneElement(pipeIndex) ;
+		}
+		if(null != m_oCityElemMgr)
+		{
+			m_oCityElemMgr.RecoverElement(pipeIndex) ;
 		}
 	}
 

@@ -15,6 +15,9 @@ public class ScenePoolMgr
 	CScenePool m_oPool ;
 	Dictionary<int, List<ElemData>> m_dictSectionData ;
 	Dictionary<int, ElemInPipe> m_dictUsingElem ;
+	// Elements still at work when their pipe was recovered (a laser mask running on ahead with the
+	// rider); each goes back once it has put itself away.
+	List<Elem> m_listBusyElem = new List<Elem>() ;
 
 	public ScenePoolMgr(string[] arrPrefabPath) : this(arrPrefabPath, null)
 	{
@@ -59,6 +62,7 @@ public class ScenePoolMgr
 
 	public void RecoverElem(int pipeIndex)
 	{
+		m_listBusyElem.RemoveAll(PushUnlessBusy) ;
 		ElemInPipe elemInPipe ;
 		if(false == m_dictUsingElem.TryGetValue(pipeIndex, out elemInPipe))
 		{
@@ -66,9 +70,23 @@ public class ScenePoolMgr
 		}
 		foreach(Elem elem in elemInPipe.m_listUsingGameObject)
 		{
-			m_oPool.Push(elem.m_obj, elem.m_iobjIndex) ;
+			if(false == PushUnlessBusy(elem))
+			{
+				m_listBusyElem.Add(elem) ;
+			}
 		}
 		m_dictUsingElem.Remove(pipeIndex) ;
+	}
+
+	bool PushUnlessBusy(Elem elem)
+	{
+		LaserTrigger laser = elem.m_obj.GetComponent<LaserTrigger>() ;
+		if(null != laser && laser.IsRunning())
+		{
+			return false ;
+		}
+		m_oPool.Push(elem.m_obj, elem.m_iobjIndex) ;
+		return true ;
 	}
 
 	public void CreateObstacle(int pipeIndex, int pipeId, Transform trsPipe)
@@ -132,6 +150,10 @@ public class ScenePoolMgr
 			obj.transform.rotation = null == trsPipe ? rot : trsPipe.rotation * rot ;
 			obj.transform.localScale = data._vtScale ;
 			elemInPipe.m_listUsingGameObject.Add(new Elem(data._iElemId, obj)) ;
+			if(null == trsPipe)
+			{
+				Debug.Log(string.Format("[scene] {0} at {1} by pipe {2}", obj.name.Replace("(Clone)", ""), obj.transform.position, iSection)) ;
+			}
 			// A falling trap (coconuts, ice) marks the pipe where it will land.
 			obj.SendMessage("SetDangerReveal", SendMessageOptions.DontRequireReceiver) ;
 		}

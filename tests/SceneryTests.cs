@@ -37,7 +37,10 @@ public class SceneryTests : GameTest
 
     static List<Vector3> Line(float x, int count) { return Enumerable.Range(0, count).Select(i => new Vector3(x, 0, i)).ToList(); }
 
-    static List<ComponentData> Pipes(params int[] ids) { return ids.Select((id, i) => Pipe(i, id, new Vector3(1000 * i, 0, 0))).ToList(); }
+    // The height the game builds its track at, from the start platform of the loaded scene.
+    static float Height() { return GameObject.Find("StartPlatform").transform.position.y; }
+
+    static List<ComponentData> Pipes(params int[] ids) { return ids.Select((id, i) => Pipe(i, id, new Vector3(1000 * i, Height(), 0))).ToList(); }
 
     // As PipeMgr.CreateSceneElem hands them on: index and id from the body's name.
     static void Dress(SceneMgr sceneMgr, List<ComponentData> pipes)
@@ -98,8 +101,8 @@ public class SceneryTests : GameTest
         // Obstacle2_1: pipe 0 an axe, pipe 1 a bear with its board; relative to the pipe.
         Assert.True(IsAt("axe", pipes[0].transform.TransformPoint(new Vector3(1.5f, 1, 30))));
         Assert.Equal(new[] { "bear", "warnBoard" }, OnPipe(pipes[1]));
-        // 2_1: the hand-placed medium tree of pipe 0, at its world pose.
-        Assert.True(IsAt("mediumTree", new Vector3(9, -8, 20)));
+        // 2_1: the hand-placed medium tree of pipe 0, at its world pose, 8 below the track.
+        Assert.True(IsAt("mediumTree", pipes[0].transform.position + new Vector3(9, -8, 20)));
         // GroundRelativePosData, pipe id 1: a relic and a far tree with the prospect texture.
         Assert.True(IsAt("relics1", pipes[0].transform.parent.TransformPoint(new Vector3(8, -3, 10))));
         Assert.Equal("prospect_tree", Active("farTree").Single().GetComponent<Renderer>().sharedMaterial.mainTexture.name);
@@ -120,7 +123,7 @@ public class SceneryTests : GameTest
         List<ComponentData> pipes = Pipes(1, 2, 3);
         new Track(pipes).CreateSceneElem((int)EuSceneType.eu_scene_desert, 1, new[] { 0, 1, 0 });
         Assert.True(IsAt("coffin", pipes[0].transform.TransformPoint(new Vector3(1.5f, 0, 30))));
-        Assert.True(IsAt("statueGuard", new Vector3(6, 0, 15)));
+        Assert.True(IsAt("statueGuard", pipes[0].transform.position + new Vector3(6, 0, 15)));
         // Palace ground and the pipe-relative props only where the flag is 0: pipe 1 (id 2) has
         // no guard statue of its own.
         Assert.Equal(2, Count("ground"));
@@ -131,7 +134,7 @@ public class SceneryTests : GameTest
         GameMgr.g_euSceneType = EuSceneType.eu_scene_glacier_jokul;
         SceneMgr glacier = new SceneMgr((int)EuSceneType.eu_scene_glacier_jokul, 1, new[] { 2, 0, 1 });
         // 4_1's props are laid out when the level loads, with their scale.
-        Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), Active("pine_tree1").Single(t => t.position == new Vector3(14, -3.2f, 60)).localScale);
+        Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), Active("pine_tree1").Single(t => Vector3.Distance(t.position, new Vector3(14, Height() - 3.2f, 60)) < 0.01f).localScale);
         pipes = Pipes(1, 2, 14);
         string strBefore = Census();
         Dress(glacier, pipes);

@@ -98,11 +98,15 @@ namespace UnityEngine
         public float length;
     }
 
-    /// <summary>Keeps the clip last played and each clip's state; a clip no art supplies has length 0.</summary>
+    /// <summary>
+    /// Keeps the clip last played and each clip's state; a clip plays until its length has run at
+    /// its speed, and one that no art supplies has length 0.
+    /// </summary>
     public class Animation : Behaviour
     {
         Dictionary<string, AnimationState> m_dictStates = new Dictionary<string, AnimationState>();
         public string m_strPlaying;
+        float m_fPlayTime;
 
         public AnimationState this[string clip]
         {
@@ -114,9 +118,9 @@ namespace UnityEngine
             }
         }
 
-        public bool Play(string clip) { m_strPlaying = clip; this[clip].time = 0; return true; }
+        public bool Play(string clip) { m_strPlaying = clip; this[clip].time = 0; m_fPlayTime = Time.time; return true; }
         public void CrossFade(string clip, float fadeLength) { Play(clip); }
-        public bool IsPlaying(string clip) { return m_strPlaying == clip; }
+        public bool IsPlaying(string clip) { return m_strPlaying == clip && (Time.time - m_fPlayTime) * Mathf.Abs(this[clip].speed) < this[clip].length; }
     }
 
     /// <summary>Plays nothing: keeps the clip, whether it loops and whether it is playing.</summary>
