@@ -121,14 +121,14 @@ public static class Host
         g_euLastLean = slide.m_euRotateState;
         g_fNextLog = Time.realtimeSinceStartup + 1f;
         Vector3 pos = player.transform.position;
-        // The camera's place along the rider's forward (behind is negative), and the shield with
-        // the rider's glow while it blinks.
+        // The camera's place along the rider's forward (behind is negative), the shield with the
+        // rider's glow while it blinks, and the vehicle while the rider has it.
         float fCameraZ = player.transform.InverseTransformPoint(Camera.main.transform.position).z;
         string strShield = player.m_oToolMgr.m_objShield.activeSelf
             ? string.Format(" shield glow {0:F2}", player.GetComponentInChildren<RolerAnimation>().m_oRenderRoler.material.GetFloat("_SelfIllumination")) : "";
-        System.Console.WriteLine(string.Format("[host] {0:F2}s {1} at ({2:F1}, {3:F1}, {4:F1}) speed {5:F1} pipe {6} lean {7} coins {8} camera {9:F1}{10}",
+        System.Console.WriteLine(string.Format("[host] {0:F2}s {1} at ({2:F1}, {3:F1}, {4:F1}) speed {5:F1} pipe {6} lean {7} coins {8} camera {9:F1}{10}{11}",
             Time.realtimeSinceStartup, state.ToString().Substring(16), pos.x, pos.y, pos.z, slide.m_fSpeed, slide.iCurPosPipeIndex,
-            slide.m_euRotateState.ToString().Substring(8), player.CoinCount, fCameraZ, strShield));
+            slide.m_euRotateState.ToString().Substring(8), player.CoinCount, fCameraZ, strShield, player.ExistCarrier ? " on vehicle" : ""));
     }
 
     // A key held down for some seconds while the frames go on.
@@ -139,15 +139,16 @@ public static class Host
         g_fKeyUpTime = Time.realtimeSinceStartup + fSeconds;
     }
 
-    // A tap, as NGUI's camera delivers it to the button under the finger; a finger held on the
-    // button lets it go after that many seconds.
+    // A tap, as NGUI's camera delivers it to the button under the finger (of screens one over
+    // another, the last opened); a finger held on the button lets it go after that many seconds.
     static GameObject g_objHeld;
     static float g_fReleaseTime;
 
     public static bool Tap(string name, float fHeld = 0f)
     {
-        GameObject obj = Engine.Find(name);
-        if (obj == null) return false;
+        Transform trs = System.Array.FindLast(Object.FindObjectsOfType<Transform>(), t => t.name == name);
+        if (trs == null) return false;
+        GameObject obj = trs.gameObject;
         obj.SendMessage("OnPress", true);
         g_objHeld = obj;
         g_fReleaseTime = Time.realtimeSinceStartup + fHeld;

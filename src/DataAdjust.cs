@@ -26,10 +26,10 @@ public class DataAdjust: UILogic {
     private static int iCurSelectUISign = 0;
 
     /// <summary>
-    /// Indexed by SelectUI.m_iSelectRolerIndex in ShowValue, so it must stay in the same order as
-    /// the role indices 0-4 used by InitBaseData.
+    /// Indexed by SelectUI.m_iSelectRolerIndex in ShowValue, so it must stay in the order of the
+    /// riders (EuRoler).
     /// </summary>
-    private string[] rolerName = new string[]{"boy", "girl", "man", "penguin", "refrigerator"};
+    private string[] rolerName = new string[]{"man", "boy", "girl", "oldman", "penguin", "alpaca", "refrigerator"};
 
     public GameObject objSelectUI;
 

@@ -1,12 +1,13 @@
 using UnityEngine;
 
-// The screen before a level starts: the level's number and its three tasks, and Play, which
-// spends one energy and leaves through the shift scene for the game scene. It pops in with a scale
-// animation when asked to.
+// The screen before a level starts: the level's number and its three tasks, the rider, vehicle and
+// accessory choice, and Play, which spends one energy and leaves through the shift scene for the
+// game scene. It pops in with a scale animation when asked to.
 public class EntryLevelUI : UILogic
 {
     const int BTN_PLAY = 700;
     const int BTN_BACK = 701;
+    const int BTN_SELECT = 702;
 
     static EntryLevelUI _instance;
     public static EntryLevelUI Instance {
@@ -27,6 +28,7 @@ public class EntryLevelUI : UILogic
         transform.FindChild("txtTask3").GetComponent<UILabel>().text = oLevelTask.GetTaskDescribe_3();
         Init(transform.FindChild("BtnPlay").gameObject, BTN_PLAY);
         Init(transform.FindChild("BtnBack").gameObject, BTN_BACK);
+        Init(transform.FindChild("BtnSelect").gameObject, BTN_SELECT);
     }
 
     void Start()
@@ -45,20 +47,29 @@ public class EntryLevelUI : UILogic
         UISceneAudio.Instance.PlayAudio(EuAudioType.eu_button);
         switch (obj.iSign) {
             case BTN_PLAY:
-                if (!m_oGameData.UseEnergy()) {
-                    UIMgr.Instance.ActiveErrorFrameUI("No energy left");
-                    return;
-                }
-                // The entry path may have moved g_SelectLevelId on: its scene and track follow.
-                SelectLevelUI.SelectLevel(SelectLevelUI.g_SelectLevelId);
-                ShiftSceneMgr.g_bVRMode = false;
-                ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
-                Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);
+                PlayLevel();
                 break;
             case BTN_BACK:
                 CloseToBackUI();
                 break;
+            case BTN_SELECT:
+                UIMgr.Instance.ActiveSelectUI();
+                break;
         }
+    }
+
+    // Play, and the choice screen's Go: one energy, then the shift scene to the game scene.
+    public void PlayLevel()
+    {
+        if (!m_oGameData.UseEnergy()) {
+            UIMgr.Instance.ActiveErrorFrameUI("No energy left");
+            return;
+        }
+        // The entry path may have moved g_SelectLevelId on: its scene and track follow.
+        SelectLevelUI.SelectLevel(SelectLevelUI.g_SelectLevelId);
+        ShiftSceneMgr.g_bVRMode = false;
+        ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
+        Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);
     }
 
     void OnDestroy()

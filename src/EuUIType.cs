@@ -10,4 +10,5 @@ public enum EuUIType
     enum_exit,
     enum_vr_no_support_hint,
     enum_pause_ui,
+    enum_select_roler,
 }

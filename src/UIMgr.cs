@@ -64,6 +64,15 @@ public class UIMgr
     }
 
     public void ActiveEntryLevelUI() { ActiveUI("EntryLevelUI"); }
+
+    // The rider, vehicle and accessory choice, over the entry screen, and the tuning screen it opens.
+    public void ActiveSelectUI()
+    {
+        m_euTopUI = EuUIType.enum_select_roler;
+        ActiveUI("SelectUI");
+    }
+    public DataAdjust ActiveDataAdjustUI() { return ActiveUI("DataAdjust").GetComponent<DataAdjust>(); }
+
     public void ActiveShopUI() { ActiveUI("ShopUI"); }
     public void ActiveDailyBonusUI() { ActiveUI("DailyBonusUI"); }
     public void ActiveTutorialUI() { ActiveUI("TutorialUI"); }

@@ -85,7 +85,7 @@ public class RolerDataTests : GameTest
 
         Host.Tap("BtnAdd");
         Assert.Equal("MaxSpeed:50", maxSpeed.text);
-        Assert.Equal("RolerName:girl", Engine.Find("LabelName").GetComponent<UILabel>().text);
+        Assert.Equal("RolerName:boy", Engine.Find("LabelName").GetComponent<UILabel>().text);
 
         Host.Tap("LabelMaxSpeed");
         Assert.Equal(Color.red, maxSpeed.color);
