@@ -69,14 +69,14 @@ public static class Program
                 Console.WriteLine(string.Format("[host] {0:F2}s screens: {1}", Time.realtimeSinceStartup, strNow));
                 strScreens = strNow;
                 // Each screen that came up, with its texts.
-                var shown = new HashSet<string>();
+                var shown = new HashSet<Transform>();
                 GameObject root = GameObject.Find(CommonData.UI_ROOT_NAME);
                 if (root != null)
                     foreach (Transform trs in root.transform)
                     {
                         if (!trs.gameObject.activeInHierarchy) continue;
-                        shown.Add(trs.name);
-                        if (!g_setShown.Contains(trs.name) && trs.GetComponentsInChildren<UIWidget>().Length > 0)
+                        shown.Add(trs);
+                        if (!g_setShown.Contains(trs) && trs.GetComponentsInChildren<UIWidget>().Length > 0)
                             Console.WriteLine("[host] " + trs.name + ": " + Texts(trs.gameObject));
                     }
                 g_setShown = shown;
@@ -91,7 +91,7 @@ public static class Program
         return 0;
     }
 
-    static HashSet<string> g_setShown = new HashSet<string>();
+    static HashSet<Transform> g_setShown = new HashSet<Transform>();
 
     // A dialog's labels and sprites, as the player reads them.
     static string Texts(GameObject obj)

@@ -75,6 +75,13 @@ public class CGameDataMgr
         get { return PlayerPrefs.GetInt("Diamond"); }
     }
 
+    // An endless or special run's coins and diamonds go to the player's.
+    public void AddCoinAndDiamond(int iCoin, int iDiamond)
+    {
+        PlayerPrefs.SetInt("Coin", CoinCount + iCoin);
+        PlayerPrefs.SetInt("Diamond", DiamondCount + iDiamond);
+    }
+
     // A level's best score and best time (seconds), and its three tasks done as the bits 1, 2, 4;
     // iLevelIndex counts from 0.
     public int GetLevelScore(int iLevelIndex)
@@ -167,6 +174,17 @@ public class CGameDataMgr
             PlayerPrefs.SetString(KEY_SPECIAL_DATE, Today());
             PlayerPrefs.SetInt(KEY_SPECIAL_PLAYED, 0);
         }
+    }
+
+    // One special level a day, coin or gems.
+    public bool IsSpecialLevelPlayed()
+    {
+        return PlayerPrefs.GetInt(KEY_SPECIAL_PLAYED) > 0;
+    }
+
+    public void CountSpecialLevelPlayed()
+    {
+        PlayerPrefs.SetInt(KEY_SPECIAL_PLAYED, PlayerPrefs.GetInt(KEY_SPECIAL_PLAYED) + 1);
     }
 
     // The level bought for a vehicle or accessory (index from 0), 1 to 3.

@@ -133,7 +133,11 @@ public class ComponentData : MonoBehaviour
             if (arrItem.Length < 4 || ConvertType.ToInt(arrItem[0]) != (int)GameMgr.g_euSceneType) continue;
             int iTrack = ConvertType.ToInt(arrItem[2]);
             List<Vector3> track = iTrack == 0 ? listVerticesLeft : (iTrack == 2 ? listVerticesRight : listVerticesMid);
-            GameObject objTool = PropPrefabMgr.Instance.CreateProp(ConvertType.ToInt(arrItem[1]), pipeIndex);
+            // The coin and gems levels put their own prop wherever the track has one.
+            int iProp = ConvertType.ToInt(arrItem[1]);
+            if (GameMgr.g_euLevelType == EuLevelType.eu_special_level_coin) iProp = (int)EuProp.eu_prop_coin;
+            else if (GameMgr.g_euLevelType == EuLevelType.eu_special_level_gems) iProp = (int)EuProp.eu_prop_diamond;
+            GameObject objTool = PropPrefabMgr.Instance.CreateProp(iProp, pipeIndex);
             if (objTool != null) objTool.transform.position = transform.TransformPoint(track[ConvertType.ToInt(arrItem[3])]);
         }
     }

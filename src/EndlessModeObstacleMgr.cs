@@ -197,6 +197,7 @@ public class EndlessModeObstacleMgr : ObstacleMgr {
         }
         int easyCount, normalCount, hardCount;
         HardCount(step, validePipeCount, out easyCount, out normalCount, out hardCount);
+        Debug.Log(string.Format("[endless] step {0}: {1} easy, {2} normal, {3} hard", step, easyCount, normalCount, hardCount));
         while (easyCount-- > 0 ) 
         {
             m_obstacleHardQueue.Enqueue(EuEndlessHard.eu_easy);

@@ -43,17 +43,25 @@ public class EntryLevelUI : UILogic
         UISceneAudio.Instance.PlayAudio(EuAudioType.eu_button);
         switch (obj.iSign) {
             case BTN_PLAY:
-                if (!m_oGameData.UseEnergy()) {
-                    UIMgr.Instance.ActiveErrorFrameUI("No energy left");
-                    return;
-                }
                 // The entry path may have moved g_SelectLevelId on: its scene and track follow.
                 SelectLevelUI.SelectLevel(SelectLevelUI.g_SelectLevelId);
-                ShiftSceneMgr.g_bVRMode = false;
-                ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
-                Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);
+                Play();
                 break;
         }
+    }
+
+    // A play spends one energy and leaves through the shift scene for the game scene; with none
+    // left it does not start.
+    public static bool Play()
+    {
+        if (!CGameDataMgr.Instance.UseEnergy()) {
+            UIMgr.Instance.ActiveErrorFrameUI("No energy left");
+            return false;
+        }
+        ShiftSceneMgr.g_bVRMode = false;
+        ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
+        Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);
+        return true;
     }
 
     void OnDestroy()

@@ -121,7 +121,7 @@ public class GameControlUI : UILogic
         if (InputAndroidEscape()) Pause();
     }
 
-    void Pause()
+    public void Pause()
     {
         if (m_oGameMgr.m_euGameState == EU_GAME_STATE.enum_game_state_running) {
             m_oGameMgr.m_euGameState = EU_GAME_STATE.enum_game_state_pause;

@@ -13,6 +13,11 @@ public class GameMgr : MonoBehaviour
     const int INIT_HEIGHT = 300;
     // Pipes this many layers behind the rider go back to their pools.
     const int RECOVER_LAYER_BEHIND = 2;
+    // Endless mode's pieces: those Data/EndlessObstacleData gives obstacles and those the endless
+    // code names (4, 7 and 11 without obstacles, forest's caves 14-16), but the fork 10, as a batch
+    // has no second branch. A batch draws this many.
+    static readonly int[] ENDLESS_PIPE_ID = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 11, 12, 13, 14, 15, 16, 23 };
+    const int ENDLESS_BATCH_PIPES = 10;
 
     static GameMgr _instance;
     public static GameMgr Instance {
@@ -24,6 +29,8 @@ public class GameMgr : MonoBehaviour
     SceneMgr m_oSceneMgr;
     // The pipes whose scenery is placed, by pipe index.
     bool[] m_arrDressed;
+    // Endless mode's batches so far; the obstacles' difficulty rises with each.
+    int m_iEndlessStep;
 
     Common.ActionDelegate m_dgReviveEvent;
     Dictionary<EuAudioType, AudioSource> m_dictAudio = new Dictionary<EuAudioType, AudioSource>();
@@ -34,13 +41,15 @@ public class GameMgr : MonoBehaviour
         Time.timeScale = 1f;
         // The track is built a pipe ahead of the rider: the start platform and the first two now.
         // The level's track is the scene's own level, counted from 1.
+        // Endless mode's track is its first batch.
         int iLevelId = SelectUI.m_iSelectLevelIndex + 1;
-        int[] arrPipeNum = LoadPipeNum(g_euSceneType, iLevelId);
+        bool bEndless = g_euLevelType == EuLevelType.eu_endless_level;
+        int[] arrPipeNum = bEndless ? NextEndlessBatch() : LoadPipeNum(g_euSceneType, iLevelId);
         m_oPipeMgr = new PipeMgr(INIT_HEIGHT, arrPipeNum, g_euSceneType);
         m_oSceneMgr = new SceneMgr((int)g_euSceneType, iLevelId, SceneMgr.LoadCaveData(g_euSceneType, iLevelId));
-        // Endless mode mixes its obstacles' difficulty over the track's pipes.
-        if (g_euLevelType == EuLevelType.eu_endless_level) {
-            m_oSceneMgr.ResetEndlessObstacleHard(arrPipeNum, 0);
+        // Endless mode mixes its obstacles' difficulty over the batch's pipes.
+        if (bEndless) {
+            m_oSceneMgr.ResetEndlessObstacleHard(arrPipeNum, m_iEndlessStep);
         }
         m_arrDressed = new bool[m_oPipeMgr.GetPipeCount()];
         DressNewPipes();
@@ -49,6 +58,15 @@ public class GameMgr : MonoBehaviour
         }
         UIMgr.Instance.InitUIParent();
         UIMgr.Instance.ActiveGameControlUI();
+        // Endless mode and the special levels show their own screen over the run, with its pause
+        // button; the run's end shows it again without.
+        if (bEndless) {
+            EndlessModeUI.m_bShowPauseBtn = true;
+            UIMgr.Instance.ActiveEndlessModeEndUI();
+        } else if (g_euLevelType == EuLevelType.eu_special_level_coin || g_euLevelType == EuLevelType.eu_special_level_gems) {
+            SpecialLevelUI.m_bShowPauseBtn = true;
+            UIMgr.Instance.ActivesSpecialLevelUI();
+        }
         Debug.Log(string.Format("[game] level {0}: {1} level {2}, {3} pipes", SelectLevelUI.g_SelectLevelId, g_euSceneType, iLevelId, m_oPipeMgr.GetPipeCount()));
     }
 
@@ -62,6 +80,18 @@ public class GameMgr : MonoBehaviour
             arrPipeNum[i] = ConvertType.ToInt(arrId[i].Trim());
         }
         return arrPipeNum;
+    }
+
+    // The next endless batch, drawn from the pieces; it counts one step up.
+    int[] NextEndlessBatch()
+    {
+        int[] arrBatch = new int[ENDLESS_BATCH_PIPES];
+        for (int i = 0; i < arrBatch.Length; i++) {
+            arrBatch[i] = ENDLESS_PIPE_ID[Random.Range(0, ENDLESS_PIPE_ID.Length)];
+        }
+        m_iEndlessStep++;
+        Debug.Log(string.Format("[game] endless step {0}: pipes {1} appended", m_iEndlessStep, string.Join(",", arrBatch)));
+        return arrBatch;
     }
 
     void OnDestroy()
@@ -83,6 +113,13 @@ public class GameMgr : MonoBehaviour
         Debug.Log(string.Format("[game] pipe {0}_{1}_{2} entered", iIndex, iId, iLayer));
         m_oPipeMgr.CreateNextPipe(iIndex);
         DressNewPipes();
+        // Endless mode: once a batch's last pipe is built, the next batch follows it.
+        if (g_euLevelType == EuLevelType.eu_endless_level && iIndex + 2 >= m_oPipeMgr.GetPipeCount()) {
+            int[] arrBatch = NextEndlessBatch();
+            m_oPipeMgr.AppendPipeNum(arrBatch);
+            m_oSceneMgr.ResetEndlessObstacleHard(arrBatch, m_iEndlessStep);
+            System.Array.Resize(ref m_arrDressed, m_oPipeMgr.GetPipeCount());
+        }
         LayerPipeIndex oldPipes;
         if (!m_oPipeMgr.m_dictPipeIndexOfLayerData.TryGetValue(iLayer - RECOVER_LAYER_BEHIND, out oldPipes)) {
             return;

@@ -623,6 +623,12 @@ public class PipeMgr
     {
         return m_iPipePartCount;
     }
+    // Endless mode: the next batch of pipe ids, built after the last as the rider goes on.
+    public void AppendPipeNum(int[] arrPipeNum)
+    {
+        listPipeNum.AddRange(arrPipeNum);
+        m_iPipePartCount = listPipeNum.Count;
+    }
     /// <summary>
     /// Drops the pipe pool and two lookups; calling most other methods after this throws.
     /// </summary>
