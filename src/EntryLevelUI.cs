@@ -58,19 +58,27 @@ public class EntryLevelUI : UILogic
         }
     }
 
-    // Play, and the choice screen's Go: one energy, then the shift scene to the game scene.
+    // Play, and the choice screen's Go: the level chosen, as a normal level.
     public void PlayLevel()
     {
-        if (!m_oGameData.UseEnergy()) {
-            UIMgr.Instance.ActiveErrorFrameUI("No energy left");
-            return;
-        }
         // The entry path may have moved g_SelectLevelId on: its scene and track follow.
         SelectLevelUI.SelectLevel(SelectLevelUI.g_SelectLevelId);
         GameMgr.g_euLevelType = EuLevelType.eu_normal_level;
+        Play();
+    }
+
+    // A play spends one energy and leaves through the shift scene for the game scene; with none
+    // left it does not start.
+    public static bool Play()
+    {
+        if (!CGameDataMgr.Instance.UseEnergy()) {
+            UIMgr.Instance.ActiveErrorFrameUI("No energy left");
+            return false;
+        }
         ShiftSceneMgr.g_bVRMode = false;
         ShiftSceneMgr.g_euToSceneType = EuToSceneType.eu_game_scene;
         Application.LoadLevel(CommonData.SHIFT_SCENE_NAME);
+        return true;
     }
 
     void OnDestroy()
