@@ -3,16 +3,16 @@ using UnityEngine;
 // The run's combo counter: the coins taken in a row, shown from the second on.
 public class ComboMgr : MonoBehaviour
 {
-    UILabel m_lblCount;
+    UILabel m_labelCount;
 
     void Awake()
     {
-        m_lblCount = GetComponent<UILabel>();
-        m_lblCount.text = "";
+        m_labelCount = GetComponent<UILabel>();
+        m_labelCount.text = "";
     }
 
     public void UpdateCount(int iCount)
     {
-        m_lblCount.text = iCount > 1 ? iCount + " COMBO" : "";
+        m_labelCount.text = iCount > 1 ? iCount + " COMBO" : "";
     }
 }

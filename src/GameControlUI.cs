@@ -22,8 +22,8 @@ public class GameControlUI : UILogic
     public ComboMgr m_oComboMgr;
     public Transform m_trsShiftViewBtn;
     Transform m_trsShieldBtn;
-    UILabel m_lblCoin;
-    UILabel m_lblCountdown;
+    UILabel m_labelCoin;
+    UILabel m_labelCountdown;
     GameObject m_objBallWarning;
     GameMgr m_oGameMgr;
 
@@ -31,8 +31,8 @@ public class GameControlUI : UILogic
     {
         _instance = this;
         m_oGameMgr = GameMgr.Instance;
-        m_lblCoin = transform.FindChild("txtCoin").GetComponent<UILabel>();
-        m_lblCountdown = transform.FindChild("txtCountdown").GetComponent<UILabel>();
+        m_labelCoin = transform.FindChild("txtCoin").GetComponent<UILabel>();
+        m_labelCountdown = transform.FindChild("txtCountdown").GetComponent<UILabel>();
         m_oComboMgr = transform.FindChild("Combo").GetComponent<ComboMgr>();
         m_objBallWarning = transform.FindChild("BallWarning").gameObject;
         m_objBallWarning.SetActive(false);
@@ -66,7 +66,7 @@ public class GameControlUI : UILogic
 
     public void UpdateCoin()
     {
-        m_lblCoin.text = Player.GetInstance().CoinCount.ToString();
+        m_labelCoin.text = Player.GetInstance().CoinCount.ToString();
     }
 
     public void ResetComboState()
@@ -83,11 +83,11 @@ public class GameControlUI : UILogic
     IEnumerator Countdown()
     {
         for (int i = 3; i > 0; i--) {
-            m_lblCountdown.text = i.ToString();
+            m_labelCountdown.text = i.ToString();
             Debug.Log("[game] countdown " + i);
             yield return new WaitForSeconds(1f);
         }
-        m_lblCountdown.text = "";
+        m_labelCountdown.text = "";
         Debug.Log("[game] GO");
         m_oGameMgr.m_euGameState = EU_GAME_STATE.enum_game_state_running;
         Player.GetInstance().ResetPhysicProperty(false, true);

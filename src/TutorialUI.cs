@@ -14,7 +14,7 @@ public class TutorialUI : MonoBehaviour
     public bool m_bActiveRotateUI;
     GameObject m_objBackground;
     GameObject m_objRotate;
-    UILabel m_lblText;
+    UILabel m_labelText;
 
     void Awake()
     {
@@ -23,7 +23,7 @@ public class TutorialUI : MonoBehaviour
         m_trsFinger.gameObject.SetActive(false);
         m_objBackground = transform.FindChild("Background").gameObject;
         m_objRotate = transform.FindChild("Rotate").gameObject;
-        m_lblText = transform.FindChild("Text").GetComponent<UILabel>();
+        m_labelText = transform.FindChild("Text").GetComponent<UILabel>();
         m_objBackground.SetActive(false);
         m_objRotate.SetActive(false);
     }
@@ -36,7 +36,7 @@ public class TutorialUI : MonoBehaviour
         m_objRotate.GetComponent<UISprite>().spriteName = strArrow;
         m_objRotate.SetActive(true);
         m_objBackground.SetActive(true);
-        m_lblText.text = strText;
+        m_labelText.text = strText;
         m_bActiveRotateUI = true;
         Debug.Log("[tutorial] " + strText);
     }
@@ -56,13 +56,13 @@ public class TutorialUI : MonoBehaviour
     void InactiveRotate()
     {
         m_objRotate.SetActive(false);
-        m_lblText.text = "";
+        m_labelText.text = "";
     }
 
     // Puts the finger on the target at its local position.
     public void ActiveFinger(Vector3 v3LocalPos, Transform trsTarget, string strText = "")
     {
-        m_lblText.text = strText;
+        m_labelText.text = strText;
         m_trsFinger.parent = trsTarget.parent;
         m_trsFinger.localPosition = v3LocalPos;
         m_trsFinger.gameObject.SetActive(true);

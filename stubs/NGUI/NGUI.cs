@@ -1,5 +1,5 @@
 // Stand-in for NGUI's widgets and tweens: UILabel and UISprite keep their values; TweenScale and
-// TweenPosition move their value from `from` to `to` over `duration` in Update, as Once, Loop or
+// TweenPosition move their value from `from` to `to` over `duration` in Update, as Once or
 // PingPong, once PlayForward has started them. A tap reaches a button the way NGUI's camera
 // delivers it: the host sends OnPress/OnClick to the button's GameObject.
 using UnityEngine;
@@ -21,7 +21,7 @@ public class UISprite : UIWidget
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style = Style.Once;
     public float duration = 1f;
@@ -44,7 +44,6 @@ public abstract class UITweener : MonoBehaviour
             m_iDirection = 0;
             enabled = false;
         }
-        else if (style == Style.Loop && m_fFactor > 1f) m_fFactor -= 1f;
         else if (style == Style.PingPong && (m_fFactor > 1f || m_fFactor < 0f))
         {
             m_fFactor = m_fFactor > 1f ? 2f - m_fFactor : -m_fFactor;

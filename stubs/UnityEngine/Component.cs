@@ -30,12 +30,6 @@ namespace UnityEngine
             set { m_obj.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_obj.tag; }
-            set { m_obj.tag = value; }
-        }
-
         public T GetComponent<T>() where T : class { return m_obj.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : class { return m_obj.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return m_obj.GetComponentsInChildren<T>(); }

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Acceleration, Impulse, VelocityChange }
 
     public struct LayerMask
     {
@@ -382,7 +382,6 @@ namespace UnityEngine
         {
             switch (mode)
             {
-                case ForceMode.Force: m_v3Accel += force / mass; break;
                 case ForceMode.Acceleration: m_v3Accel += force; break;
                 case ForceMode.Impulse: m_v3VelocityChange += force / mass; break;
                 case ForceMode.VelocityChange: m_v3VelocityChange += force; break;
