@@ -34,11 +34,6 @@ public class EndUI : UILogic
         objNext.SetActive(SelectLevelUI.g_SelectLevelId < SelectLevelUI.LevelCount);
     }
 
-    void SetText(string strName, string strText)
-    {
-        transform.FindChild(strName).GetComponent<UILabel>().text = strText;
-    }
-
     public override void OnBtnClick(BaseButton obj)
     {
         StartSceneGameMgr.g_euShowUIType = obj.iSign == BTN_NEXT ? EuUIType.enum_entry_level : EuUIType.enum_select_level;

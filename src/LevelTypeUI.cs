@@ -36,11 +36,6 @@ public abstract class LevelTypeUI : UILogic
         ShowFigures(Player.GetInstance());
     }
 
-    protected void SetText(string strName, object value)
-    {
-        transform.FindChild(strName).GetComponent<UILabel>().text = value.ToString();
-    }
-
     public override void OnBtnClick(BaseButton obj)
     {
         if (obj.iSign == BTN_PAUSE) {

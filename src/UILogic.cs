@@ -26,6 +26,12 @@ public abstract class UILogic : MonoBehaviour
         Destroy(gameObject);
     }
 
+    // The text of this screen's label of that name.
+    protected void SetText(string strName, object value)
+    {
+        transform.FindChild(strName).GetComponent<UILabel>().text = value.ToString();
+    }
+
     // A button that no longer reacts to taps.
     protected void InactiveUI(GameObject obj)
     {

@@ -15,11 +15,6 @@ public class VRModeResultUI : UILogic
         Init(transform.FindChild("BtnBack").gameObject, BTN_BACK);
     }
 
-    void SetText(string strName, string strText)
-    {
-        transform.FindChild(strName).GetComponent<UILabel>().text = strText;
-    }
-
     public override void OnBtnClick(BaseButton obj)
     {
         ShiftSceneMgr.g_bVRMode = false;
