@@ -112,6 +112,7 @@ public static class Host
     public static void GameFrame()
     {
         if (g_keyHeld != KeyCode.None && Time.realtimeSinceStartup >= g_fKeyUpTime) { Input.SetKey(g_keyHeld, false); g_keyHeld = KeyCode.None; }
+        if (Input.acceleration.y != 0f && Time.realtimeSinceStartup >= g_fTiltEndTime) Input.acceleration = Vector3.zero;
         Player player = Player.GetInstance();
         if (GameMgr.Instance == null || player == null) return;
         EU_GAME_STATE state = GameMgr.Instance.m_euGameState;
@@ -131,6 +132,15 @@ public static class Host
         System.Console.WriteLine(string.Format("[host] {0:F2}s {1} at ({2:F1}, {3:F1}, {4:F1}) speed {5:F1} pipe {6} lean {7} coins {8} camera {9:F1}{10}{11}",
             Time.realtimeSinceStartup, state.ToString().Substring(16), pos.x, pos.y, pos.z, slide.m_fSpeed, slide.iCurPosPipeIndex,
             slide.m_euRotateState.ToString().Substring(8), player.CoinCount, fCameraZ, strShield, player.ExistCarrier ? " on vehicle" : ""));
+    }
+
+    // The phone tilted sideways (Input.acceleration.y, to the left above 0) for some seconds.
+    static float g_fTiltEndTime;
+
+    public static void Tilt(float fSideways, float fSeconds)
+    {
+        Input.acceleration = new Vector3(0f, fSideways, 0f);
+        g_fTiltEndTime = Time.realtimeSinceStartup + fSeconds;
     }
 
     // A key held down for some seconds while the frames go on.

@@ -2,9 +2,9 @@
 // the command line to the stand-in engine at their times, and prints the log.
 //
 //   start [ui=first|select|loading|shop|entry] [seconds=S] [tap=T:Name[:held seconds] ...]
-//         [key=T:Escape ...] [tutorial=done] [prefs=FILE] [gyro=on]
+//         [key=T:Escape ...] [tilt=T:sideways:held seconds ...] [tutorial=done] [prefs=FILE] [gyro=on]
 //   game [level=N] [scene=forest|glacier|desert|city] [seconds=S] [key=T:A[:held seconds] ...]
-//        [tap=T:BtnPause|BtnResume|BtnQuit|TapScreen|BtnShield ...] [tutorial=done|new]
+//        [tap=T:BtnPause|BtnResume|BtnQuit|TapScreen|BtnShield ...] [tutorial=done]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,26 +27,31 @@ public static class Program
             {
                 case "ui": StartSceneGameMgr.g_euShowUIType = UIType(kv[1]); break;
                 case "seconds": fSeconds = Num(kv[1]); break;
-                // The level as the level list chooses it; a scene given beside it plays that
-                // scene's track of the same number.
+                // The level as the level list numbers it; with a scene beside it, the number counts
+                // within that scene.
                 case "scene": strScene = kv[1]; break;
                 case "level": SelectLevelUI.SelectLevel(int.Parse(kv[1])); break;
-                // A player who has been through the tutorial (the pause dialog's Quit is off before), or
-                // a new one who has just tapped Start on the first screen, the level's hints ahead.
-                case "tutorial": PlayerPrefs.SetInt("TutorialStep", (int)(kv[1] == "done" ? EuTutorialTask.eu_finish : EuTutorialTask.eu_to_leftrotate)); break;
+                // A player who has been through the tutorial (the pause dialog's Quit is off before).
+                case "tutorial": if (kv[1] == "done") PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish); break;
                 // The phone's saved values, kept from one launch to the next in this file.
                 case "prefs": strPrefs = kv[1]; PlayerPrefs.LoadFile(strPrefs); break;
                 // A phone with a gyroscope, held upright in the headset.
                 case "gyro": SystemInfo.supportsGyroscope = kv[1] == "on"; Input.gyro.attitude = Quaternion.Euler(90f, 0f, 0f); break;
                 case "tap":
                 case "key":
+                case "tilt":
                     string[] tv = kv[1].Split(new[] { ':' }, 2);
                     events.Add(new KeyValuePair<float, string>(Num(tv[0]), kv[0] + ":" + tv[1]));
                     break;
             }
         }
         events.Sort((a, b) => a.Key.CompareTo(b.Key));
-        if (strScene != null) GameMgr.g_euSceneType = (EuSceneType)Enum.Parse(typeof(EuSceneType), "eu_scene_" + (strScene == "glacier" ? "glacier_jokul" : strScene));
+        if (strScene != null)
+        {
+            var euScene = (EuSceneType)Enum.Parse(typeof(EuSceneType), "eu_scene_" + (strScene == "glacier" ? "glacier_jokul" : strScene));
+            int iIndex = SelectUI.m_iSelectLevelIndex;
+            for (int id = 1; GameMgr.g_euSceneType != euScene || SelectUI.m_iSelectLevelIndex != iIndex; id++) SelectLevelUI.SelectLevel(id);
+        }
 
         Host.RegisterScenes();
         if (scene != "start" && scene != "game") { Console.WriteLine("unknown scene " + scene); return 2; }
@@ -64,6 +69,7 @@ public static class Program
                 string[] ev = events[iEvent++].Value.Split(':');
                 Console.WriteLine(string.Format("[host] {0:F2}s {1} {2}", Time.realtimeSinceStartup, ev[0], ev[1]));
                 if (ev[0] == "tap") { if (!Host.Tap(ev[1], ev.Length > 2 ? Num(ev[2]) : 0f)) Console.WriteLine("[host] no " + ev[1] + " to tap"); }
+                else if (ev[0] == "tilt") Host.Tilt(Num(ev[1]), Num(ev[2]));
                 else if (ev.Length > 2) Host.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), ev[1]), Num(ev[2]));
                 else Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), ev[1]));
             }
