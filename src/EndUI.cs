@@ -36,7 +36,6 @@ public class EndUI : UILogic
 
     public override void OnBtnClick(BaseButton obj)
     {
-        StartSceneGameMgr.g_euShowUIType = obj.iSign == BTN_NEXT ? EuUIType.enum_entry_level : EuUIType.enum_select_level;
-        Application.LoadLevel(CommonData.START_SCENE_NAME);
+        UIMgr.Instance.LoadStartScene(obj.iSign == BTN_NEXT ? EuUIType.enum_entry_level : EuUIType.enum_select_level);
     }
 }

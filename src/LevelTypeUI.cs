@@ -42,8 +42,7 @@ public abstract class LevelTypeUI : UILogic
             GameControlUI.Instance.Pause();
             return;
         }
-        StartSceneGameMgr.g_euShowUIType = EuUIType.enum_select_level;
-        Application.LoadLevel(CommonData.START_SCENE_NAME);
+        UIMgr.Instance.LoadStartScene(EuUIType.enum_select_level);
     }
 
     void OnDestroy()

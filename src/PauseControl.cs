@@ -28,7 +28,6 @@ public class PauseControl
     public void DealQuit()
     {
         Time.timeScale = 1f;
-        StartSceneGameMgr.g_euShowUIType = EuUIType.enum_select_level;
-        Application.LoadLevel(CommonData.START_SCENE_NAME);
+        UIMgr.Instance.LoadStartScene(EuUIType.enum_select_level);
     }
 }

@@ -115,6 +115,13 @@ public class UIMgr
     public void ActiveEndlessModeEndUI() { ActiveUI("EndlessModeUI"); }
     public void ActiveVRModeResultUI() { ActiveUI("VRModeResultUI"); }
 
+    // Leaves the run for the start scene, which opens that screen.
+    public void LoadStartScene(EuUIType euShowUI)
+    {
+        StartSceneGameMgr.g_euShowUIType = euShowUI;
+        Application.LoadLevel(CommonData.START_SCENE_NAME);
+    }
+
     // iLevelIndex counts from 0; the selection is kept 1-based, its scene and track following.
     public void SetSelectLevelData(int iLevelIndex)
     {

@@ -18,7 +18,6 @@ public class VRModeResultUI : UILogic
     public override void OnBtnClick(BaseButton obj)
     {
         ShiftSceneMgr.g_bVRMode = false;
-        StartSceneGameMgr.g_euShowUIType = EuUIType.enum_first_ui;
-        Application.LoadLevel(CommonData.START_SCENE_NAME);
+        UIMgr.Instance.LoadStartScene(EuUIType.enum_first_ui);
     }
 }
