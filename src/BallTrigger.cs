@@ -53,6 +53,12 @@ public class BallTrigger : MonoBehaviour {
         GameMgr.Instance.AddEventDelegate(Reset);
     }
 
+    // Between the drop and the ball's end, while its pipe may already be recovered.
+    public bool IsRunning()
+    {
+        return m_bTriggerRun;
+    }
+
 
     void OnDisable()
     {

@@ -989,6 +989,7 @@ public class CameraFollow : MonoBehaviour
 		m_fShakeCD = 0.3f;
 
 		m_bShake = true;
+		Debug.Log("[game] camera shakes");
 	}
 	
 	public void OrganShake()
@@ -1003,6 +1004,7 @@ public class CameraFollow : MonoBehaviour
         if (g_bFirstPersonFollow)
             return;
 
+		if(m_bShake) Debug.Log("[game] camera shake ends");
 	    m_bShake = false;
 	}
 

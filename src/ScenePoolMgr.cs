@@ -81,7 +81,8 @@ public class ScenePoolMgr
 	bool PushUnlessBusy(Elem elem)
 	{
 		LaserTrigger laser = elem.m_obj.GetComponent<LaserTrigger>() ;
-		if(null != laser && laser.IsRunning())
+		BallTrigger ball = elem.m_obj.GetComponent<BallTrigger>() ;
+		if((null != laser && laser.IsRunning()) || (null != ball && ball.IsRunning()))
 		{
 			return false ;
 		}

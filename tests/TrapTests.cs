@@ -124,6 +124,23 @@ public class TrapTests : GameTest, IDisposable
         Assert.False(laser.gameObject.activeSelf);
     }
 
+    // Forest level 1 steered past the axe and the ball: the ball drops behind the rider, rolls
+    // past it and off the end of the built track, and its pipe goes back meanwhile. The ball runs
+    // on until 8 s off the pipes end it, and with it the camera's shake.
+    [Fact]
+    public void ADodgedBallOutlivesItsPipeAndItsEndEndsTheShake()
+    {
+        PlayerPrefs.SetInt("TutorialStep", (int)EuTutorialTask.eu_finish);
+        Load(EuSceneType.eu_scene_forest, 1);
+        Run(7.2f);
+        Steer(KeyCode.A, 0.3f);
+        Run(2.5f);
+        Steer(KeyCode.D, 0.6f);
+        Assert.Equal(1, Logged("[game] camera shakes", 3f));
+        Assert.Equal(EU_GAME_STATE.enum_game_state_running, GameMgr.Instance.m_euGameState);
+        Assert.Equal(1, Logged("[game] camera shake ends", 10f));
+    }
+
     // Desert level 2: the coffin stands in pipe 3 and the mummy runs out as the rider passes.
     [Fact]
     public void TheMummyRisesAsTheRiderPassesItsCoffin()
