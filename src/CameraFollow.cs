@@ -137,6 +137,8 @@ public class CameraFollow : MonoBehaviour
 		m_oMainCamera = Camera.mainCamera;
 		// Layer 14 is excluded so the main camera does not draw it.
 		m_oMainCamera.cullingMask = ~(1 << 14);  ////Everything 就是 -1   该字段是排除几个角色层，角色往画面跑时不会把自己也照进去
+		// The phone's configuration sets the fields of view before they are used.
+		camera.layerCullDistances = SetCameraCullDistance();
 		m_oMainCamera.fieldOfView = MAIN_CAMERA_INIT_VIEW;
 		m_oRolerCamera.fieldOfView = MAIN_CAMERA_INIT_VIEW;
 
@@ -148,10 +150,6 @@ public class CameraFollow : MonoBehaviour
 		else
 			m_dgFollow = FollowBeforeStart;
 
-	
-		// Called after the field of view is set above, so small phones start from the default 100
-		// and only later fields use the lowered values.
-		camera.layerCullDistances = SetCameraCullDistance();
 		
 		// The curve gets keys at 0 and FLY_DURATION_TIME so the fly blend runs from 0 to 1 over
 		// 1.5 seconds.
@@ -465,22 +463,22 @@ public class CameraFollow : MonoBehaviour
             // same values are shifted by a further glider_height_off.
             upLimitHeight = Mathf.Lerp(upLimitHeight, m_oCameraData.UpHillHeightOff + 1, 2f * Time.deltaTime);
             upLimitDis = Mathf.Lerp(upLimitDis, m_oCameraData.UpHillDisOff + 4, 2f * Time.deltaTime);
-            downLimitHeight = Mathf.Lerp(upLimitHeight, m_oCameraData.DownHillHeightOff + 1, 2f * Time.deltaTime);
-            downLimitDis = Mathf.Lerp(upLimitDis, m_oCameraData.DownHillDisOff + 4, 2f * Time.deltaTime);
+            downLimitHeight = Mathf.Lerp(downLimitHeight, m_oCameraData.DownHillHeightOff + 1, 2f * Time.deltaTime);
+            downLimitDis = Mathf.Lerp(downLimitDis, m_oCameraData.DownHillDisOff + 4, 2f * Time.deltaTime);
         }
         else if (m_bExistGlider)
         {
             upLimitHeight = Mathf.Lerp(upLimitHeight, m_oCameraData.UpHillHeightOff + 1 + glider_height_off, 2f * Time.deltaTime);
             upLimitDis = Mathf.Lerp(upLimitDis, m_oCameraData.UpHillDisOff + 4 + glider_height_off, 2f * Time.deltaTime);
-            downLimitHeight = Mathf.Lerp(upLimitHeight, m_oCameraData.DownHillHeightOff + 1 + glider_height_off, 2f * Time.deltaTime);
-            downLimitDis = Mathf.Lerp(upLimitDis, m_oCameraData.DownHillDisOff + 4 + glider_height_off, 2f * Time.deltaTime);
+            downLimitHeight = Mathf.Lerp(downLimitHeight, m_oCameraData.DownHillHeightOff + 1 + glider_height_off, 2f * Time.deltaTime);
+            downLimitDis = Mathf.Lerp(downLimitDis, m_oCameraData.DownHillDisOff + 4 + glider_height_off, 2f * Time.deltaTime);
         }
         else
         {
             upLimitHeight = Mathf.Lerp(upLimitHeight, m_oCameraData.UpHillHeightOff, 2f * Time.deltaTime);
             upLimitDis = Mathf.Lerp(upLimitDis, m_oCameraData.UpHillDisOff, 2f * Time.deltaTime);
-            downLimitHeight = Mathf.Lerp(upLimitHeight, m_oCameraData.DownHillHeightOff, 2f * Time.deltaTime);
-            downLimitDis = Mathf.Lerp(upLimitDis, m_oCameraData.DownHillDisOff, 2f * Time.deltaTime);
+            downLimitHeight = Mathf.Lerp(downLimitHeight, m_oCameraData.DownHillHeightOff, 2f * Time.deltaTime);
+            downLimitDis = Mathf.Lerp(downLimitDis, m_oCameraData.DownHillDisOff, 2f * Time.deltaTime);
         }
 
         if (m_fFollowPosPercent >= 0)
@@ -531,7 +529,7 @@ public class CameraFollow : MonoBehaviour
             // Casts from the rider back toward the camera on the pipe layer; if the pipe lies
             // between them, the camera is raised to at least the hit height so the rider stays
             // visible.
-            if (Physics.Raycast(m_oPlayer.m_trsfrmRoler.position, (m_oPlayer.m_trsfrmRoler.position - vtCamerPos).normalized, out hit, fCameraPosY, (int)CommonData.layerMaskPipeBody))
+            if (Physics.Raycast(m_oPlayer.m_trsfrmRoler.position, (vtCamerPos - m_oPlayer.m_trsfrmRoler.position).normalized, out hit, fCameraPosY, (int)CommonData.layerMaskPipeBody))
             {
                 if (fCameraThidPersonHeight < hit.point.y)
                 {
@@ -1189,7 +1187,7 @@ public class CameraFollow : MonoBehaviour
         else
         {
             Vector3 vtfinalPos = m_oPlayer.m_trsfrmRoler.position + new Vector3(0, 2, 0);
-            vtfinalPos -= m_oPlayer.m_trsfrmRoler.rotation * m_oPlayer.m_trsfrmRoler.forward * m_fCurTailOff;
+            vtfinalPos -= m_oPlayer.m_trsfrmRoler.forward * m_fCurTailOff;
 
             transform.position = Vector3.Lerp(transform.position, vtfinalPos, 6f * Time.deltaTime);
         }

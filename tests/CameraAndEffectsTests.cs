@@ -144,4 +144,18 @@ public class CameraAndEffectsTests : GameTest
         Assert.Equal(bTap, Vector3.Distance(vtTarget, Rider().transform.position) < 3f);
         Assert.False(Rider().rigidbody.isKinematic);
     }
+
+    // The speed-up state takes the third-person camera to its downhill tail, which for the rider
+    // on foot is the normal 2.8 (the uphill tail is a unit longer).
+    [Fact]
+    public void TheSpeedUpBringsTheCameraToItsDownhillTail()
+    {
+        StartRun();
+        Run(3f);
+        Rider().m_oToolMgr.DealTool(EuProp.eu_prop_speedup);
+        Run(4.5f);
+        Vector3 vtOff = Rider().transform.position - CameraFollow.GetInstance().transform.position;
+        vtOff.y = 0;
+        Assert.True(vtOff.magnitude < 2.9f);
+    }
 }
