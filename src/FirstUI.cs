@@ -204,8 +204,10 @@ public class FirstUI : UILogic {
         switch (obj.iSign) {
             case 790:
                 // Pausing the idle ping-pong pulse while Start is pressed; OnBtnLeave turns it
-                // back on.
-                m_oStartScale.enabled = false;
+                // back on. Before the pulse is added (0.1 s after the buttons) there is none to pause.
+                if (m_oStartScale != null) {
+                    m_oStartScale.enabled = false;
+                }
                 break;
         }
     }
@@ -230,7 +232,10 @@ public class FirstUI : UILogic {
             case 790:
                 if (!m_oGameData.IsFinishTutorial()) {
                     if (m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_enter_level) {   // 转到选关卡界面
-                        TutorialUI.Instance.InactiveFinger();
+                        // The finger comes only 0.5 s after the buttons, so an earlier click finds none.
+                        if (TutorialUI.Instance != null) {
+                            TutorialUI.Instance.InactiveFinger();
+                        }
                         m_oGameData.m_oTutorialControl.SetNextStepTask();
                     }
                 }
@@ -286,8 +291,10 @@ public class FirstUI : UILogic {
     public override void OnBtnLeave(BaseButton obj) {
         switch (obj.iSign) {
             case 790:
-                m_oStartScale.enabled = true;
-                m_oStartScale.PlayForward();
+                if (m_oStartScale != null) {
+                    m_oStartScale.enabled = true;
+                    m_oStartScale.PlayForward();
+                }
                 break;
         }
     }
