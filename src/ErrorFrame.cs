@@ -19,6 +19,7 @@ public class ErrorFrame : MonoBehaviour
     private void EndPrompt()
     {
         m_label.text = string.Empty;
-        UIMgr.Instance.InactiveErrorFrameUI();
+        // Closes this frame: UIMgr's current one may be a later error's, still within its second.
+        Destroy(gameObject);
     }
 }
