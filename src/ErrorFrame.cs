@@ -19,7 +19,6 @@ public class ErrorFrame : MonoBehaviour
     private void EndPrompt()
     {
         m_label.text = string.Empty;
-        // Closes this frame: UIMgr's current one may be a later error's, still within its second.
-        Destroy(gameObject);
+        UIMgr.Instance.InactiveErrorFrameUI();
     }
 }

@@ -98,10 +98,12 @@ public class UIMgr
     // The run's pause dialog; it closes itself on resume (PauseControl.DealResume).
     public void ActivePauseUI() { ActiveUI("PauseUI"); }
 
-    // An error text that shows for a second, then closes itself through InactiveErrorFrameUI.
+    // An error text that shows for a second, then closes itself through InactiveErrorFrameUI; a
+    // new text closes the frame before it, with its pending close.
     ErrorFrame m_oErrorFrame;
     public void ActiveErrorFrameUI(string strInfo)
     {
+        InactiveUI(m_oErrorFrame);
         m_oErrorFrame = ActiveUI("ErrorFrame").GetComponent<ErrorFrame>();
         m_oErrorFrame.ShowErrorInfo(strInfo);
     }

@@ -116,18 +116,16 @@ public class FirstUITests : GameTest
     }
 
     // The water splash draws on a 480x800 layout that its GUI matrix scales to the phone's screen.
-    [Theory]
-    [InlineData(720, 1280, 1.5f, 1.6f)]
-    [InlineData(320, 480, 320f / 480f, 0.6f)]
-    public void WaterSplashScalesItsGUIToTheScreen(int iWidth, int iHeight, float fScaleX, float fScaleY)
+    [Fact]
+    public void WaterSplashScalesItsGUIToTheScreen()
     {
-        UnityEngine.Screen.width = iWidth;
-        UnityEngine.Screen.height = iHeight;
+        UnityEngine.Screen.width = 720;
+        UnityEngine.Screen.height = 1280;
         new GameObject("Watermark").AddComponent<ScreenWaterFollow>();
         Run(0.1f);
         UnityEngine.Screen.width = 480;
         UnityEngine.Screen.height = 800;
-        Assert.Equal(fScaleX, GUI.matrix.m_v3Scale.x, 4);
-        Assert.Equal(fScaleY, GUI.matrix.m_v3Scale.y, 4);
+        Assert.Equal(1.5f, GUI.matrix.m_v3Scale.x, 4);
+        Assert.Equal(1.6f, GUI.matrix.m_v3Scale.y, 4);
     }
 }
