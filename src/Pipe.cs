@@ -487,11 +487,10 @@ public class Pipe : CPropFactory {
             }
             if (m_strPipeName.Equals("NewComponent23"))
             {
-                // Adds one fixed end point at y -15, z -161 for this segment; left uses vertex 5's
-                // x rather than 3's.
+                // Adds one fixed end point at y -15, z -161 for this segment.
                 Vector3 newPostion = new Vector3(0, -15, -161);
-                m_listLeftPos.Add(new Vector3(arrVert[5].x, newPostion.y, newPostion.z));
-                m_listMidPos.Add(new Vector3(startPostion.x, newPostion.y, newPostion.z));
+                m_listLeftPos.Add(new Vector3(startPostion.x, newPostion.y, newPostion.z));
+                m_listMidPos.Add(new Vector3(arrVert[5].x, newPostion.y, newPostion.z));
                 m_listRightPos.Add(new Vector3(arrVert[7].x, newPostion.y, newPostion.z));
             }
         }
@@ -514,9 +513,7 @@ public class Pipe : CPropFactory {
                 else
                 {
                     x = 100 - count * 10;
-                    // After the peak z restarts from (count-5)*32.6 without the base z offset of
-                    // vertex 8.
-                    absZ = (count - 5) * 32.6f;
+                    absZ = z + count * 32.6f;
                 }
 
                 Vector3 newPosition = new Vector3(x, y, absZ);

@@ -597,9 +597,9 @@ public class PipeMgr
 
     public Vector3 GetNextPoint(int pipeIndex, int pipeLayer)
     {
-        if (pipeIndex < 0 || pipeIndex >= m_iPipePartCount) return Vector3.zero;
+        if (pipeIndex < 0 || pipeIndex >= m_iPipePartCount || !m_oDictComponentData.ContainsKey(pipeIndex)) return Vector3.zero;
         // When this pipe has no next point, looks in the following pipe; the recursion stops at
-        // the range check.
+        // the range check or at an index with no pipe built (a 99 or one not yet reached).
         if (ExistNextPoint(pipeIndex))
             return m_oDictComponentData[pipeIndex].GetNextPoint();
         else return GetNextPoint(pipeIndex + 1, pipeLayer + 1);

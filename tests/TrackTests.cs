@@ -73,6 +73,39 @@ public class TrackTests : GameTest
         for (int i = 0; i < 3; i++) mgr.GetNextPoint(2, 2);
         Assert.False(mgr.ExistNextPoint(2));
         Near(vtFork + slope * new Vector3(-4, 0, 40), mgr.GetNextPoint(2, 2));
+
+        // Past the last point of the branch's last pipe the end (a 99) has no point: none is given.
+        while (mgr.ExistNextPoint(4)) mgr.GetNextPoint(4, 4);
+        Assert.Equal(Vector3.zero, mgr.GetNextPoint(4, 4));
+    }
+
+    // A pipe piece whose model has vertices x = -3, 0, 3 at 3, 5, 7 and 6, 4 at 4, 8, ending at
+    // vertex 14's z of -10; Pop reads its tracks from them.
+    static ComponentData Popped(string strName)
+    {
+        GameObject prefab = new GameObject(strName);
+        prefab.AddComponent<ComponentData>();
+        Vector3[] arrVert = new Vector3[15];
+        arrVert[3] = new Vector3(-3, 0, 0); arrVert[5] = Vector3.zero; arrVert[7] = new Vector3(3, 0, 0);
+        arrVert[4] = new Vector3(4, 0, 0); arrVert[6] = new Vector3(-4, 0, 0); arrVert[8] = new Vector3(0, 0, 5);
+        arrVert[14] = new Vector3(0, 0, -10);
+        prefab.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = arrVert };
+        return new Pipe("Pipe/" + strName, prefab).Pop().GetComponent<ComponentData>();
+    }
+
+    [Fact]
+    public void PipeTracksReadFromTheModelKeepTheirSidesAndGoOn()
+    {
+        // The switch's end: the middle track goes out to x 50 and back, always forward.
+        List<Vector3> mid = Popped("NewComponent22").listVerticesMid;
+        Assert.Equal(11, mid.Count);
+        for (int i = 1; i < mid.Count; i++) Assert.True(mid[i].z > mid[i - 1].z, "point " + i + " " + mid[i]);
+
+        // The connecting straight's fixed end point keeps each track on its own side.
+        ComponentData data = Popped("NewComponent23");
+        Assert.Equal(-3f, data.listVerticesLeft.Last().x);
+        Assert.Equal(0f, data.listVerticesMid.Last().x);
+        Assert.Equal(3f, data.listVerticesRight.Last().x);
     }
 
     [Fact]
