@@ -133,7 +133,7 @@ public class GlacierScene : Scene
 		}		
 		CreateCaveOrGround(pipeIndex, pipeId, pipeData.gameObject) ;		
 		//雪坑创建树
-		if( 2 != m_arrCaveData[pipeIndex] )
+		if( 2 != GetCreateSceneElemFlagInLevelMode(pipeIndex) )
 		{
 			return ;
 		}

@@ -146,6 +146,11 @@ public class SceneryTests : GameTest
         Assert.True(Active("rock2").Concat(Active("pine_tree2")).All(t => t.position.x < 500));
         RecoverAll(glacier, 3);
         Assert.Equal(strBefore, Census());
+
+        // A pipe past the end of the cave data gets no ground and no rocks or pines.
+        ComponentData extra = Pipe(3, 2, new Vector3(3000, Height(), 0));
+        glacier.GenerateSceneElement(3, 2, extra);
+        Assert.Equal(0, Count("snowfield") + Count("rock2") + Count("pine_tree2"));
     }
 
     [Fact]
