@@ -47,14 +47,14 @@ public abstract class ConvertData {
 
     /// <summary>
     /// Keeps three decimals and rounds on the fourth: 1.23456 gives j=234, fourth digit 5 rounds
-    /// up, result 1.235. Negative values truncate toward zero first.
+    /// up, result 1.235; -1.23456 gives -1.235 the same way.
     /// </summary>
     public static float FormatFloat(float d) {
 
         int i = (int)d;
         int j = (int)((d - i) * 1000);
         int k = (int)((d - i) * 10000) %10;
-        int l = k>=5 ? 1 : 0;
+        int l = k>=5 ? 1 : (k<=-5 ? -1 : 0);
         k = l;
         float f = (i + ((float)(j + k) / 1000));
         return f;
