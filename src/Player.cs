@@ -2068,9 +2068,8 @@ public class Player : MonoBehaviour
         float rayLen = 50f;
         Vector3 beginPos = GetRayBeginPos();
         // This only counts as out of the pipe when the player is more than 10 units below the last
-        // pipe height and the reverse cast also misses. The cast uses -dir, which points up along
-        // the roler, not down.
-        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, -dir, out h, rayLen, (int)CommonData.layerMaskPipeBody))
+        // pipe height and the cast down along the roler also misses.
+        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, dir, out h, rayLen, (int)CommonData.layerMaskPipeBody))
         {
             if (m_euSlideState == EuSlideState.eu_qte_slide)
             {

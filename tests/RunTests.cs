@@ -175,6 +175,18 @@ public class RunTests : GameTest, IDisposable
         }
     }
 
+    // Dropped below its pipe, with the pipe still over it, the rider is out of the pipe all the same.
+    [Fact]
+    public void FallingBelowThePipeEndsTheRun()
+    {
+        Player player = Load();
+        Run(8.5f);
+        player.transform.position -= player.transform.up * 20f;
+        Run(0.5f);
+        Assert.Equal(EU_GAME_STATE.enum_game_state_end, State());
+        Assert.NotNull(Engine.Find("ReviveUI"));
+    }
+
     [Fact]
     public void OnLevelOneATutorialHintHoldsTheRunUntilThePlayerSteers()
     {
