@@ -124,6 +124,10 @@ public class Player : MonoBehaviour
 
     private static Player m_oInstance;
 
+    // The tool durations before any rider's or accessory's attribute scales them.
+    private static readonly float g_fToolTimeSpeedDown = CommonData.TOOL_TIME_SPEEDDOWN;
+    private static readonly float g_fToolTimeReverseControl = CommonData.TOOL_TIME_REVERSE_CONTROL;
+
     private void Awake()
     {
         m_oInstance = this;
@@ -332,7 +336,9 @@ public class Player : MonoBehaviour
         m_oRotateControl = new ControlRotate(this, slideData);
         m_oControlSlide = new ControlSlide(this, slideData);
         // Attribute handlers can multiply the static CommonData tool durations. Those values are
-        // shared, so each Awake compounds the scaling onto whatever the previous run left.
+        // shared, so each Awake first sets them back to their first values.
+        CommonData.TOOL_TIME_SPEEDDOWN = g_fToolTimeSpeedDown;
+        CommonData.TOOL_TIME_REVERSE_CONTROL = g_fToolTimeReverseControl;
         storageRolerIngameData.RolerAttributeDeal(m_euRoler, SpecialAttributeFun);
         storageRolerIngameData.OrnamentAttributeDeal(m_euOrnament, SpecialAttributeFun);
     }
@@ -359,7 +365,7 @@ public class Player : MonoBehaviour
                 CommonData.TOOL_TIME_REVERSE_CONTROL *= param;
                 break;
             case EuAttributeType.eu_reduce_slow_down_effect_to:
-                CommonData.TOOL_TIME_REVERSE_CONTROL *= param;
+                CommonData.TOOL_TIME_SPEEDDOWN *= param;
                 break;
             case EuAttributeType.eu_scores:
                 bBonusScores = true;

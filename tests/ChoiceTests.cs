@@ -56,6 +56,19 @@ public class ChoiceTests : GameTest
         Assert.InRange(CameraBehind(player), 3.4f, 3.8f);
     }
 
+    // Rico halves the speed down, run after run; Shawn after him has the full times.
+    [Fact]
+    public void ASlowDownAttributeShortensTheSpeedDownInEachRunAndOnlyForItsRider()
+    {
+        foreach (string strRoler in new[] { "BtnRoler4", "BtnRoler4", "BtnRoler0" }) {
+            CToolMgr tools = Ride(2, 1f, strRoler).m_oToolMgr;
+            tools.DealTool(EuProp.eu_prop_speeddown);
+            tools.DealTool(EuProp.eu_prop_reverse);
+            Assert.Equal(strRoler == "BtnRoler4" ? 2.5f : 5f, tools.fSpeedDownTime);
+            Assert.Equal(5f, tools.fReverseTime);
+        }
+    }
+
     [Fact]
     public void TheChosenVehicleIsLostOnTheAxeAndTheRiderSlidesOnWithoutIt()
     {
