@@ -284,10 +284,10 @@ public class ControlRotate
                     GameControlUI.Instance.ReSetPauseState();
                 }
             }
-            else if(tUI.m_bActiveFingerUI)
+            else if(tUI.m_bActiveFingerUI && SubTutorial.Instance != null)
             {
                 // 增加一个手指提示开启护盾 20130425
-                if(zentenia_instance.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_use_shield_tool )
+                if(SubTutorial.Instance.m_euNextGuide == EuTutorialTask.eu_use_shield_tool )
                 {
                     tUI.InactiveFinger();
                     SubTutorial.Instance.SetNextStepTask();

@@ -1414,7 +1414,7 @@ public class Player : MonoBehaviour
         // tapped.
         if (GameMgr.Instance.m_euGameState != EU_GAME_STATE.enum_game_state_running && !
             (!m_oGameData.IsFinishTutorial() && m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_use_shield_tool
-            || SubTutorial.g_bGuidInOneLevel && SubTutorial.Instance.m_euNextGuide == EuTutorialTask.eu_use_shield_tool))
+            || SubTutorial.g_bGuidInOneLevel && SubTutorial.Instance != null && SubTutorial.Instance.m_euNextGuide == EuTutorialTask.eu_use_shield_tool))
         {
             return;
         }

@@ -163,6 +163,32 @@ public class PlayTests : GameTest
         Assert.True(CGameDataMgr.Instance.IsFinishTutorial());
     }
 
+    // The level-1 guides replayed from the settings: on level 2 a shield tapped before the slide
+    // is ignored; on level 1 a steer ends the shield hint, as in the tutorial, and with it the guides.
+    [Fact]
+    public void AReplayedShieldHintEndsWithASteer()
+    {
+        SubTutorial.g_bGuidInOneLevel = true;
+        Load(EuSceneType.eu_scene_forest, 2);
+        Run(1f);
+        Assert.True(Host.Tap("BtnShield"));
+        Assert.True(Player.GetInstance().m_oToolMgr.fShieldTime <= 0f);
+
+        Load(EuSceneType.eu_scene_city, 1);
+        while (true)
+        {
+            RunUntil(() => State() == EU_GAME_STATE.enum_game_state_pause);
+            if (!TutorialUI.Instance.m_bActiveRotateUI) break;
+            Host.Tap(SubTutorial.Instance.m_euNextGuide == EuTutorialTask.eu_to_rightrotate ? "BtnRight" : "BtnLeft");
+            Engine.Step(Host.FRAME);
+        }
+        Assert.True(TutorialUI.Instance.m_bActiveFingerUI);
+        Host.Tap("BtnLeft");
+        Assert.False(TutorialUI.Instance.m_bActiveFingerUI);
+        Assert.False(SubTutorial.g_bGuidInOneLevel);
+        Assert.Equal(EU_GAME_STATE.enum_game_state_running, State());
+    }
+
     // The ink starts hidden; a new player who misses the jump is revived, which wipes it.
     [Fact]
     public void TheInkStartsHiddenAndARevivalStillWipesIt()
