@@ -40,7 +40,7 @@ public class CapeAnim : MonoBehaviour {
 		if(euCapeAnim == EuCapeAnim.eu_sit_from_run)
 		{
 			// Starting at the clip's end time skips the fall-up motion, and flutter is scheduled
-			// after the clip length.
+			// after the clip length, unless another animation is requested before then.
 			animation[strAnimName[1]].time = m_fFallUpAnimLength;
 			animation.Play(strAnimName[1]);
 
@@ -54,6 +54,7 @@ public class CapeAnim : MonoBehaviour {
 
 	private void PlayFlutter()
 	{
-		PlayAnim( EuCapeAnim.eu_normal_flutter );
+		if(m_euLastAnim == EuCapeAnim.eu_sit_from_run)
+			PlayAnim( EuCapeAnim.eu_normal_flutter );
 	}
 }

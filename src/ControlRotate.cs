@@ -183,7 +183,7 @@ public class ControlRotate
         else if (Input.acceleration.y < -0.1f)
         {
             TutorialLeftRight();
-            BeginRight( FunBuff( -Input.acceleration.y + Accelerate ) );
+            BeginRight( FunBuff( -Input.acceleration.y - Accelerate ) );
         }
         else
         {

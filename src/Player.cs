@@ -86,14 +86,13 @@ public class Player : MonoBehaviour
 
     private int m_iMaxComboCount = 0;
     /// <summary>
-    /// A combo still in progress counts on top of the banked best. It is added, not compared, so
-    /// the result can exceed any single combo.
+    /// A combo still in progress counts when it is longer than the banked best.
     /// </summary>
     public int MaxComboCount
     {
         get
         {
-            return m_iMaxComboCount + m_iCurComboCount;
+            return m_iCurComboCount > m_iMaxComboCount ? m_iCurComboCount : m_iMaxComboCount;
         }
     }
 
