@@ -86,14 +86,13 @@ public class Player : MonoBehaviour
 
     private int m_iMaxComboCount = 0;
     /// <summary>
-    /// A combo still in progress counts on top of the banked best. It is added, not compared, so
-    /// the result can exceed any single combo.
+    /// A combo still in progress counts when it is longer than the banked best.
     /// </summary>
     public int MaxComboCount
     {
         get
         {
-            return m_iMaxComboCount + m_iCurComboCount;
+            return m_iCurComboCount > m_iMaxComboCount ? m_iCurComboCount : m_iMaxComboCount;
         }
     }
 
@@ -123,6 +122,10 @@ public class Player : MonoBehaviour
     private VehicleFall m_oVehicleFall = null;
 
     private static Player m_oInstance;
+
+    // The tool durations before any rider's or accessory's attribute scales them.
+    private static readonly float g_fToolTimeSpeedDown = CommonData.TOOL_TIME_SPEEDDOWN;
+    private static readonly float g_fToolTimeReverseControl = CommonData.TOOL_TIME_REVERSE_CONTROL;
 
     private void Awake()
     {
@@ -332,7 +335,9 @@ public class Player : MonoBehaviour
         m_oRotateControl = new ControlRotate(this, slideData);
         m_oControlSlide = new ControlSlide(this, slideData);
         // Attribute handlers can multiply the static CommonData tool durations. Those values are
-        // shared, so each Awake compounds the scaling onto whatever the previous run left.
+        // shared, so each Awake first sets them back to their first values.
+        CommonData.TOOL_TIME_SPEEDDOWN = g_fToolTimeSpeedDown;
+        CommonData.TOOL_TIME_REVERSE_CONTROL = g_fToolTimeReverseControl;
         storageRolerIngameData.RolerAttributeDeal(m_euRoler, SpecialAttributeFun);
         storageRolerIngameData.OrnamentAttributeDeal(m_euOrnament, SpecialAttributeFun);
     }
@@ -359,7 +364,7 @@ public class Player : MonoBehaviour
                 CommonData.TOOL_TIME_REVERSE_CONTROL *= param;
                 break;
             case EuAttributeType.eu_reduce_slow_down_effect_to:
-                CommonData.TOOL_TIME_REVERSE_CONTROL *= param;
+                CommonData.TOOL_TIME_SPEEDDOWN *= param;
                 break;
             case EuAttributeType.eu_scores:
                 bBonusScores = true;
@@ -1408,7 +1413,7 @@ public class Player : MonoBehaviour
         // tapped.
         if (GameMgr.Instance.m_euGameState != EU_GAME_STATE.enum_game_state_running && !
             (!m_oGameData.IsFinishTutorial() && m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_use_shield_tool
-            || SubTutorial.g_bGuidInOneLevel && SubTutorial.Instance.m_euNextGuide == EuTutorialTask.eu_use_shield_tool))
+            || SubTutorial.g_bGuidInOneLevel && SubTutorial.Instance != null && SubTutorial.Instance.m_euNextGuide == EuTutorialTask.eu_use_shield_tool))
         {
             return;
         }
@@ -2068,9 +2073,8 @@ public class Player : MonoBehaviour
         float rayLen = 50f;
         Vector3 beginPos = GetRayBeginPos();
         // This only counts as out of the pipe when the player is more than 10 units below the last
-        // pipe height and the reverse cast also misses. The cast uses -dir, which points up along
-        // the roler, not down.
-        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, -dir, out h, rayLen, (int)CommonData.layerMaskPipeBody))
+        // pipe height and the cast down along the roler also misses.
+        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, dir, out h, rayLen, (int)CommonData.layerMaskPipeBody))
         {
             if (m_euSlideState == EuSlideState.eu_qte_slide)
             {
