@@ -28,7 +28,6 @@ public class ScreenWaterFollow : MonoBehaviour
     // 根据分辨率自动计算GUI坐标变换矩阵
 	private float scaleY = Screen.height / 800f;
 	private float scaleX = Screen.width / 480f;	
-	private bool bSetGUIMatrix = true;	
 
     public void Update()
     {
@@ -52,10 +51,8 @@ public class ScreenWaterFollow : MonoBehaviour
 
 	public void OnGUI(){
 		// The GUI matrix is reset for each OnGUI call, so it is set on every call; never in VR mode.
-		if(bSetGUIMatrix){
-			if (!ShiftSceneMgr.g_bVRMode) {
-				GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (scaleX, scaleY, 1));
-			}
+		if (!ShiftSceneMgr.g_bVRMode) {
+			GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (scaleX, scaleY, 1));
 		}
 		
 		GUI.DrawTexture(new Rect(xPos, yPos, wid, hei), splatTextures, ScaleMode.ScaleToFit);
