@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class FirstUI : UILogic {
 
@@ -318,8 +317,6 @@ public class FirstUI : UILogic {
     static FirstUI _instance;
 
     GameObject objNoBtnPanel;
-
-    static Dictionary<string, int> gd;
 
     public bool isFirstOpen;
 }

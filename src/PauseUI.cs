@@ -172,5 +172,4 @@ public class PauseUI : UILogic {
                 break;
         }
     }
-    static System.Collections.Generic.Dictionary<string, int> gm;
 }
