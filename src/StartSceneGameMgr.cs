@@ -24,8 +24,7 @@ public class StartSceneGameMgr : MonoBehaviour
 		oUIMgr.m_euTopUI = EuUIType.enum_first_ui;
         oUIMgr.ActiveFirstUI();
 
-	    UISceneAudio oUISceneAudio = UISceneAudio.Instance;
-	    oUISceneAudio.PlayAudio(EuAudioType.eu_main_background);
+	    UISceneAudio.Instance.PlayAudio(EuAudioType.eu_main_background);
 
         Debug.Log("+++ StartSceneGameMgr.DelayActiveFirstUI()");
         Adunion4Unity.Instance.ShowFullScreenAd("10");
@@ -120,8 +119,7 @@ public class StartSceneGameMgr : MonoBehaviour
         // The loading path plays this music later, in DelayActiveFirstUI.
         if (g_euShowUIType != EuUIType.enum_loading_ui)
         {
-            UISceneAudio oUISceneAudio = UISceneAudio.Instance;
-            oUISceneAudio.PlayAudio(EuAudioType.eu_main_background);
+            UISceneAudio.Instance.PlayAudio(EuAudioType.eu_main_background);
         }
         // Energy restores every second, starting one second after Start.
         InvokeRepeating("RecoveryEnergy", 1.0f, 1.0f);
