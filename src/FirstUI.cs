@@ -60,8 +60,7 @@ public class FirstUI : UILogic {
         
         // Unity returns this object's own Transform here, so the loop walks only its direct
         // children.
-        Transform trs = transform.GetComponentInChildren<Transform>();
-        foreach (Transform tr in trs) {
+        foreach (Transform tr in transform.GetComponentInChildren<Transform>()) {
             GameObject obj = tr.gameObject;
             switch (tr.name) {
                 case "BtnMoregame":
@@ -157,8 +156,7 @@ public class FirstUI : UILogic {
             UIMgr.Instance.ActiveTutorialUI();
         }
 
-        Vector3 v3FingerPos = objStart.transform.localPosition;
-        TutorialUI.Instance.ActiveFinger(v3FingerPos, objStart.transform);
+        TutorialUI.Instance.ActiveFinger(objStart.transform.localPosition, objStart.transform);
 
         if (m_oGameData.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_enter_level) {
             m_oGameData.m_oTutorialControl.EnableToNextStepTask();

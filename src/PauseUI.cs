@@ -75,8 +75,7 @@ public class PauseUI : UILogic {
                     m_labelTime = trans.GetComponent<UILabel>();
                     break;
                 case "titleground":
-                    UILabel tempLabel = trans.GetComponent<UILabel>();
-                    tempLabel.text = string.Format("[i]LEVEL {0}[/i]", SelectLevelUI.g_SelectLevelId);
+                    trans.GetComponent<UILabel>().text = string.Format("[i]LEVEL {0}[/i]", SelectLevelUI.g_SelectLevelId);
                     break;
                 default:
                     break;
