@@ -245,7 +245,7 @@ public class CameraFollow : MonoBehaviour
         m_dgFollow();
     }
 	
-	private void BulerEffect()
+	private void BlurEffect()
 	{
 		if(m_bActiveBlurFlag)
 		{
@@ -330,7 +330,7 @@ public class CameraFollow : MonoBehaviour
 
 	private void SlideFollow()
 	{
-		BulerEffect();
+		BlurEffect();
 
 		NormalSlideFollow();
 
