@@ -57,7 +57,7 @@ public class CameraFollow : MonoBehaviour
 	private bool m_bShake = false;
 	private Common.ActionDelegate m_dgFollow;
 	
-	private float m_fShakeCD = 0.001f;
+	private float m_fShakeRange = 0.001f;
     private int MAIN_CAMERA_INIT_VIEW = 100;
     private int MAIN_CAMERA_SLIDE_VIEW = 140;
     private int ROLER_CAMERA_VIEW = 85;
@@ -969,9 +969,9 @@ public class CameraFollow : MonoBehaviour
 		{
 			// Each shake amplitude set by BeginShake or OrganShake decays toward 0.035 instead of
 			// stopping, until EndShake is called.
-			m_fShakeCD = Mathf.Lerp(m_fShakeCD,0.035f,Time.deltaTime);
+			m_fShakeRange = Mathf.Lerp(m_fShakeRange,0.035f,Time.deltaTime);
 			
-			float fShakeOff = Random.Range(-m_fShakeCD,m_fShakeCD);
+			float fShakeOff = Random.Range(-m_fShakeRange,m_fShakeRange);
 			// The same random offset is used on all three axes, so the camera jitters along a
 			// diagonal.
 			transform.position += new Vector3(fShakeOff,fShakeOff,fShakeOff);
@@ -984,7 +984,7 @@ public class CameraFollow : MonoBehaviour
         if (g_bFirstPersonFollow)
             return;
 
-		m_fShakeCD = 0.3f;
+		m_fShakeRange = 0.3f;
 
 		m_bShake = true;
 		Debug.Log("[game] camera shakes");
@@ -992,7 +992,7 @@ public class CameraFollow : MonoBehaviour
 	
 	public void OrganShake()
 	{
-        m_fShakeCD = 0.5f;
+        m_fShakeRange = 0.5f;
 		
 		m_bShake = true;
 	}
