@@ -523,13 +523,13 @@ public class CameraFollow : MonoBehaviour
             vtCamerPos -= qFollowDir * Vector3.forward * m_fDelayDistance;
 
             RaycastHit hit;
-            float fCameraPosY;
+            float fRayDistance;
 
-            fCameraPosY = (m_oPlayer.m_trsfrmRoler.position - vtCamerPos).magnitude;
+            fRayDistance = (m_oPlayer.m_trsfrmRoler.position - vtCamerPos).magnitude;
             // Casts from the rider back toward the camera on the pipe layer; if the pipe lies
             // between them, the camera is raised to at least the hit height so the rider stays
             // visible.
-            if (Physics.Raycast(m_oPlayer.m_trsfrmRoler.position, (vtCamerPos - m_oPlayer.m_trsfrmRoler.position).normalized, out hit, fCameraPosY, (int)CommonData.layerMaskPipeBody))
+            if (Physics.Raycast(m_oPlayer.m_trsfrmRoler.position, (vtCamerPos - m_oPlayer.m_trsfrmRoler.position).normalized, out hit, fRayDistance, CommonData.layerMaskPipeBody))
             {
                 if (fCameraThidPersonHeight < hit.point.y)
                 {
@@ -540,7 +540,7 @@ public class CameraFollow : MonoBehaviour
             vtCamerPos.y = fCameraThidPersonHeight;
 
             // Keeps the camera at least 1.2 units above any pipe surface within 20 units below it.
-            if (Physics.Raycast(vtCamerPos, -Vector3.up, out hit, 20f, (int)CommonData.layerMaskPipeBody))
+            if (Physics.Raycast(vtCamerPos, -Vector3.up, out hit, 20f, CommonData.layerMaskPipeBody))
             {
                 float distance = vtCamerPos.y - hit.point.y;
                 if (distance < 1.2f)
