@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class speedLine : MonoBehaviour {
 
-	private float random;
-	private float xx;
+	private float fOffsetStep;
+	private float fTextureOffset;
 	public float speed ;
 	public Renderer wave;
 	
@@ -39,17 +39,17 @@ public class speedLine : MonoBehaviour {
 			colorWave.a = aph;
 			wave.material.color = colorWave;
 	
-			random = player.m_oControlSlide.m_fSpeed/15*Time.deltaTime;
+			fOffsetStep = player.m_oControlSlide.m_fSpeed/15*Time.deltaTime;
 			// Offset scrolls in the negative direction at speed/15 per second and is wrapped back
 			// into -1..1 to keep it small.
-			xx += -random;
-			if (xx > 1.0){
-				xx --;
+			fTextureOffset += -fOffsetStep;
+			if (fTextureOffset > 1.0){
+				fTextureOffset --;
 			}
-			else if (xx < -1.0){
-				xx ++;
+			else if (fTextureOffset < -1.0){
+				fTextureOffset ++;
 			}
-			wave.material.mainTextureOffset = new Vector2 (xx, 0);
+			wave.material.mainTextureOffset = new Vector2 (fTextureOffset, 0);
 		}else{
 				bPlayWind = true;
 		}
