@@ -13,7 +13,7 @@ public class speedLine : MonoBehaviour {
 	
 	private float fOffSet;
 
-	private float dmp;
+	private float fAlphaFactor;
 	// Use this for initialization
 	void Start () {
 		player = Player.GetInstance();
@@ -34,8 +34,8 @@ public class speedLine : MonoBehaviour {
 			}
 			// Alpha is zero until speed reaches 90% of max, then rises to 1 at max speed; Lerp
 			// clamps below. Example: max 20, speed 19 gives 1-(0.05*10)=0.5.
-			dmp = 1 -( (1-player.m_oControlSlide.m_fSpeed/player.GetMaxSpeed()) * 10);
-			aph = Mathf.Lerp(0,1,dmp);
+			fAlphaFactor = 1 -( (1-player.m_oControlSlide.m_fSpeed/player.GetMaxSpeed()) * 10);
+			aph = Mathf.Lerp(0,1,fAlphaFactor);
 			colorWave.a = aph;
 			wave.material.color = colorWave;
 	
