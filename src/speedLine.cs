@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class speedLine : MonoBehaviour {
 
-	private float random;
-	private float xx;
+	private float fOffsetStep;
+	private float fTextureOffset;
 	public float speed ;
 	public Renderer wave;
 	
@@ -13,7 +13,7 @@ public class speedLine : MonoBehaviour {
 	
 	private float fOffSet;
 
-	private float dmp;
+	private float fAlphaFactor;
 	// Use this for initialization
 	void Start () {
 		player = Player.GetInstance();
@@ -34,22 +34,22 @@ public class speedLine : MonoBehaviour {
 			}
 			// Alpha is zero until speed reaches 90% of max, then rises to 1 at max speed; Lerp
 			// clamps below. Example: max 20, speed 19 gives 1-(0.05*10)=0.5.
-			dmp = 1 -( (1-player.m_oControlSlide.m_fSpeed/player.GetMaxSpeed()) * 10);
-			aph = Mathf.Lerp(0,1,dmp);
+			fAlphaFactor = 1 -( (1-player.m_oControlSlide.m_fSpeed/player.GetMaxSpeed()) * 10);
+			aph = Mathf.Lerp(0,1,fAlphaFactor);
 			colorWave.a = aph;
 			wave.material.color = colorWave;
 	
-			random = player.m_oControlSlide.m_fSpeed/15*Time.deltaTime;
+			fOffsetStep = player.m_oControlSlide.m_fSpeed/15*Time.deltaTime;
 			// Offset scrolls in the negative direction at speed/15 per second and is wrapped back
 			// into -1..1 to keep it small.
-			xx += -random;
-			if (xx > 1.0){
-				xx --;
+			fTextureOffset += -fOffsetStep;
+			if (fTextureOffset > 1.0){
+				fTextureOffset --;
 			}
-			else if (xx < -1.0){
-				xx ++;
+			else if (fTextureOffset < -1.0){
+				fTextureOffset ++;
 			}
-			wave.material.mainTextureOffset = new Vector2 (xx, 0);
+			wave.material.mainTextureOffset = new Vector2 (fTextureOffset, 0);
 		}else{
 				bPlayWind = true;
 		}
