@@ -230,10 +230,10 @@ public class ControlRotate
     {
         // finish tutorial
         TutorialControl con = CGameDataMgr.Instance.m_oTutorialControl;
-        CGameDataMgr zentenia_instance = CGameDataMgr.Instance;
+        CGameDataMgr oDataMgr = CGameDataMgr.Instance;
         // Main tutorial runs until finished; afterwards the per-level guide takes over when its
         // flag is set.
-        if(!zentenia_instance.IsFinishTutorial())
+        if(!oDataMgr.IsFinishTutorial())
         {
             TutorialUI tUI = TutorialUI.Instance;
             if(tUI == null)
@@ -243,9 +243,9 @@ public class ControlRotate
 
             if( tUI.m_bActiveRotateUI )
             {
-                if(zentenia_instance.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_to_leftrotate ||
-                    zentenia_instance.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_to_rightrotate ||
-                    zentenia_instance.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_to_leftavoid)
+                if(oDataMgr.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_to_leftrotate ||
+                    oDataMgr.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_to_rightrotate ||
+                    oDataMgr.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_to_leftavoid)
                 {
                     tUI.HideBackground();
                     tUI.DelayInactiveRotate( 1.5f );
@@ -256,7 +256,7 @@ public class ControlRotate
             else if(tUI.m_bActiveFingerUI)
             {
                 // 增加一个手指提示开启护盾 20130425
-                if(zentenia_instance.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_use_shield_tool )
+                if(oDataMgr.m_oTutorialControl.m_euTutorialNextStep == EuTutorialTask.eu_use_shield_tool )
                 {
                     tUI.InactiveFinger();
                     con.SetNextStepTask();
