@@ -117,21 +117,21 @@ public class RolerData
                     strSignalLineData[n] = "0";
                 }
             }
-            int normalSpeed = ConvertType.ToInt(strSignalLineData[1]);
-            int rotateCtrlFactor = ConvertType.ToInt(strSignalLineData[2]);
-            int soarCtrlArea = ConvertType.ToInt(strSignalLineData[3]);
+            int minSpeed = ConvertType.ToInt(strSignalLineData[1]);
+            int normalSpeed = ConvertType.ToInt(strSignalLineData[2]);
+            int maxSpeed = ConvertType.ToInt(strSignalLineData[3]);
 
-            float soarCtrlForce = ConvertType.ToFloat(strSignalLineData[4]);
-            float rotateCtrlForce = ConvertType.ToFloat(strSignalLineData[5]);
-            float controlFactor = ConvertType.ToFloat(strSignalLineData[6]);
+            float timeFactor = ConvertType.ToFloat(strSignalLineData[4]);
+            float rotateMinForce = ConvertType.ToFloat(strSignalLineData[5]);
+            float rotateMaxForce = ConvertType.ToFloat(strSignalLineData[6]);
 
-            int water = ConvertType.ToInt(strSignalLineData[7]);
-            int snow = ConvertType.ToInt(strSignalLineData[8]);
-            int rock = ConvertType.ToInt(strSignalLineData[9]);
+            int runAcceleration = ConvertType.ToInt(strSignalLineData[7]);
+            int initAcceleration = ConvertType.ToInt(strSignalLineData[8]);
+            int downAcceleration = ConvertType.ToInt(strSignalLineData[9]);
 
             // Arguments are passed by position into the nine-value constructor. Columns 1 to 9
             // fill its parameters in order, whatever the local names suggest.
-            SlideData slideData = new SlideData(normalSpeed, rotateCtrlFactor, soarCtrlArea, soarCtrlForce, rotateCtrlForce, controlFactor, water, snow, rock);
+            SlideData slideData = new SlideData(minSpeed, normalSpeed, maxSpeed, timeFactor, rotateMinForce, rotateMaxForce, runAcceleration, initAcceleration, downAcceleration);
             slideData.strName = strSignalLineData[0];
             slideData.iPrice = ConvertType.ToInt(strSignalLineData[10]);
             slideData.euUnit = (EuCurrencyUnit)ConvertType.ToInt(strSignalLineData[11]);
