@@ -531,10 +531,10 @@ internal class CameraDataMgr
         float lookAtOff = 1.1f;
         float followTailOff = 3.0f;
         float followHeightOff;
-        float iHeightOffFirst = 0f;
-        float iDisOffFirst = 1.5f;
-        float iLookforwardOffFirst = 2.0f;
-        float iLookUpOffFirst = 1.0f;
+        float fDisOffFirst = 0f;
+        float fHeightOffFirst = 1.5f;
+        float fLookForwardOffFirst = 2.0f;
+        float fLookUpOffFirst = 1.0f;
         // Every branch, including default, sets followHeightOff. That is why it needs no initial
         // value.
         switch (euRoler)
@@ -573,10 +573,10 @@ internal class CameraDataMgr
                 lookAtOff = 1.5f;
                 followTailOff = 3.0f;
                 followHeightOff = 1.8f;
-                iHeightOffFirst = 1.2f;
-                iDisOffFirst = 2f;
-                iLookforwardOffFirst = 3f;
-                iLookUpOffFirst = 2f;
+                fDisOffFirst = 1.2f;
+                fHeightOffFirst = 2f;
+                fLookForwardOffFirst = 3f;
+                fLookUpOffFirst = 2f;
                 break;
         }
 
@@ -592,7 +592,7 @@ internal class CameraDataMgr
            nearFollowPos, runPos, farFollowPos);
         // Arguments are passed by position into disOff, heightOff, lookForwardOff and lookUpOff.
         // The locals fill those parameters in that order.
-        camData.InitFirstPersonFollowData(iHeightOffFirst, iDisOffFirst, iLookforwardOffFirst, iLookUpOffFirst);
+        camData.InitFirstPersonFollowData(fDisOffFirst, fHeightOffFirst, fLookForwardOffFirst, fLookUpOffFirst);
         return camData;
     }
 }
