@@ -109,7 +109,7 @@ public class RolerData
             strSignalLineData = strDataList[i].Split(new char[] { ',' });
             for (int n = 0; n < strSignalLineData.Length; n++)
             {
-                strSignalLineData[n] = strSignalLineData[n].ToString().Trim();
+                strSignalLineData[n] = strSignalLineData[n].Trim();
                 // Blank cells become "0", so an empty numeric cell reads as zero instead of
                 // failing to convert.
                 if (strSignalLineData[n] == string.Empty)
@@ -155,7 +155,7 @@ public class RolerData
         strSignalLineData = strDataList[objectDataLength].Split(new char[] { ',' });
         for (int n = 0; n < strSignalLineData.Length; n++)
         {
-            strSignalLineData[n] = strSignalLineData[n].ToString().Trim();
+            strSignalLineData[n] = strSignalLineData[n].Trim();
             if (strSignalLineData[n] == string.Empty)
             {
                 strSignalLineData[n] = "0";
