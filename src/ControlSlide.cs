@@ -382,7 +382,7 @@ public class ControlSlide
 		{
 			rigidbody.AddRelativeForce(new Vector3(0f, 0f, 15f), ForceMode.Acceleration);
 		}
-		if ((double)m_oPlayer.m_oToolMgr.fSpeedUpTime > 0.0)
+		if (m_oPlayer.m_oToolMgr.fSpeedUpTime > 0f)
 		{
 			m_euFollowState = EuCameraFollowState.enum_camera_speedup;
 		}
@@ -395,12 +395,12 @@ public class ControlSlide
 	private void SlideStateLogicDeal()
 	{
 		float num = Vector3.Angle(Vector3.up, m_vtStandForward);
-		if ((double)num < 89.0)
+		if (num < 89f)
 		{
 			m_euToDirection = EuDirection.enum_direction_up;
 			m_euFollowState = EuCameraFollowState.enum_camera_speeddown;
 		}
-		else if ((double)num > 95.0)
+		else if (num > 95f)
 		{
 			m_euToDirection = EuDirection.enum_direction_down;
 			m_euFollowState = EuCameraFollowState.enum_camera_speedup;
@@ -431,7 +431,7 @@ public class ControlSlide
 			Debug.Log("[game] uphill: the speed eases to " + m_iMinSpeed);
 		}
 		LerpCurSpeedLimit(m_iMinSpeed);
-		if ((double)m_fSpeed < (double)fCurSpeedLimit)
+		if (m_fSpeed < fCurSpeedLimit)
 		{
 			fOffSpeed = FunSpeed(Time.time - fTime);
 			SetRigidbodySpeed(vtPowerDir * (fPower + fOffSpeed));
@@ -466,7 +466,7 @@ public class ControlSlide
 		switch (m_euSpeedAdjust)
 		{
 		case EuSpeedAdjust.enum_adjust_normal:
-			if ((double)m_fSpeed < (double)fCurSpeedLimit)
+			if (m_fSpeed < fCurSpeedLimit)
 			{
 				SetRigidbodySpeed(vtPowerDir * fPower);
 			}
@@ -476,7 +476,7 @@ public class ControlSlide
 			}
 			break;
 		case EuSpeedAdjust.enum_adjust_increase:
-			if ((double)m_fSpeed < (double)fCurSpeedLimit)
+			if (m_fSpeed < fCurSpeedLimit)
 			{
 				fOffSpeed = FunSpeed(Time.time - fTime);
 				SetRigidbodySpeed(vtPowerDir * (fPower + fOffSpeed));
@@ -485,7 +485,7 @@ public class ControlSlide
 			// Once the limit is reached the mode returns to normal and the usual push-or-brake
 			// rule applies in the same step.
 			m_euSpeedAdjust = EuSpeedAdjust.enum_adjust_normal;
-			if ((double)m_fSpeed < (double)fCurSpeedLimit)
+			if (m_fSpeed < fCurSpeedLimit)
 			{
 				SetRigidbodySpeed(vtPowerDir * fPower);
 			}
@@ -495,14 +495,14 @@ public class ControlSlide
 			}
 			break;
 		case EuSpeedAdjust.enum_adjust_decrease:
-			if ((double)m_fSpeed > (double)fCurSpeedLimit)
+			if (m_fSpeed > fCurSpeedLimit)
 			{
 				fOffSpeed = FunToNormal(Time.time - fTime);
 				SetRigidbodySpeed(vtRigidbodyVelocityDir * (0f - fOffSpeed));
 				break;
 			}
 			m_euSpeedAdjust = EuSpeedAdjust.enum_adjust_normal;
-			if ((double)m_fSpeed < (double)fCurSpeedLimit)
+			if (m_fSpeed < fCurSpeedLimit)
 			{
 				SetRigidbodySpeed(vtPowerDir * fPower);
 			}
@@ -520,8 +520,8 @@ public class ControlSlide
 	/// </summary>
 	private float FunSpeed(float t)
 	{
-		float num = t * (float)iFunKey;
-		if ((double)num > 10.0)
+		float num = t * iFunKey;
+		if (num > 10f)
 		{
 			return 10f;
 		}
@@ -534,7 +534,7 @@ public class ControlSlide
 	/// </summary>
 	private float FunToNormal(float t)
 	{
-		return (float)m_oSlideSpeed.iMaxSpeed * 0.05f;
+		return m_oSlideSpeed.iMaxSpeed * 0.05f;
 	}
 
 	private void ToDown()
@@ -549,7 +549,7 @@ public class ControlSlide
 		// The limit is eased toward max, but the check below compares against m_iMaxSpeed
 		// directly.
 		LerpCurSpeedLimit(m_iMaxSpeed);
-		if ((double)m_fSpeed < (double)m_iMaxSpeed)
+		if (m_fSpeed < m_iMaxSpeed)
 		{
 			fOffSpeed = FunSpeed(Time.time - fTime);
 			SetRigidbodySpeed(vtPowerDir * (fPower + fOffSpeed));
@@ -621,15 +621,15 @@ public class ControlSlide
 		}
 		// A target within 4 units, or one behind the roler, counts as reached and the next point
 		// is fetched.
-		if ((double)Vector3.Distance(m_trsfrmRoler.position, vtTargetPos) < 4.0)
+		if (Vector3.Distance(m_trsfrmRoler.position, vtTargetPos) < 4f)
 		{
 			UpdateTargetPoint(false);
 		}
 		Vector3 toTarget = vtTargetPos - m_trsfrmRoler.position;
-		if ((double)Vector3.Dot(m_trsfrmRoler.forward, toTarget.normalized) < 0.0)
+		if (Vector3.Dot(m_trsfrmRoler.forward, toTarget.normalized) < 0f)
 		{
 			UpdateTargetPoint(false);
-			((Component)m_oPlayer).transform.position += ((Component)m_oPlayer).transform.forward * Time.deltaTime * m_fSpeed;
+			m_oPlayer.transform.position += m_oPlayer.transform.forward * Time.deltaTime * m_fSpeed;
 		}
 		else
 		{
@@ -638,7 +638,7 @@ public class ControlSlide
 			vtVelocity += toTarget;
 			vtVelocity += m_trsfrmRoler.forward.normalized * Time.deltaTime;
 			vtVelocity.Normalize();
-			if ((double)m_oPlayer.m_oToolMgr.fAutoFlyTime > 1.0)
+			if (m_oPlayer.m_oToolMgr.fAutoFlyTime > 1f)
 			{
 				// Above 1 second of remaining auto-fly the speed eases toward 100; in the last
 				// second it falls back toward normal speed.
@@ -675,12 +675,12 @@ public class ControlSlide
 	private void MoveToTarget()
 	{
 		m_fSpeed = rigidbody.velocity.magnitude;
-		if ((double)Vector3.Distance(m_trsfrmRoler.position, vtTargetPos) < 4.0)
+		if (Vector3.Distance(m_trsfrmRoler.position, vtTargetPos) < 4f)
 		{
 			UpdateTargetPoint(true);
 		}
 		Vector3 toTarget = vtTargetPos - m_trsfrmRoler.position;
-		if ((double)Vector3.Dot(m_trsfrmRoler.forward, toTarget.normalized) < 0.0)
+		if (Vector3.Dot(m_trsfrmRoler.forward, toTarget.normalized) < 0f)
 		{
 			UpdateTargetPoint(true);
 			rigidbody.velocity = Vector3.Lerp(rigidbody.velocity, m_vtStandForward * fSharkSpeed, 8f * Time.deltaTime);
@@ -692,7 +692,7 @@ public class ControlSlide
 		vtVelocity += rigidbody.velocity.normalized * Time.deltaTime;
 		vtVelocity += m_trsfrmRoler.forward.normalized * Time.deltaTime;
 		vtVelocity.Normalize();
-		if ((double)m_oPlayer.m_oToolMgr.fSharkTime > 1.0)
+		if (m_oPlayer.m_oToolMgr.fSharkTime > 1f)
 		{
 			// Shark speed heads toward 55 while more than 1 second remains, then back toward
 			// normal speed.
@@ -720,7 +720,7 @@ public class ControlSlide
 
 	public void SetCurSlideVelocityDir()
 	{
-		vtVelocity = ((Component)m_oPlayer).transform.forward;
+		vtVelocity = m_oPlayer.transform.forward;
 	}
 
 	private void InitControlData()
@@ -815,7 +815,7 @@ public class ControlSlide
 		RaycastHit hitInfo;
 		if (Physics.Raycast(m_trsfrmRoler.position, -Vector3.up, out hitInfo, 20f, CommonData.layerMaskPipeBody))
 		{
-			if ((double)Vector3.Angle(vtStandRight.normalized, hitInfo.normal) < 90.0)
+			if (Vector3.Angle(vtStandRight.normalized, hitInfo.normal) < 90f)
 			{
 				bInLeftSide = true;
 			}
@@ -833,7 +833,7 @@ public class ControlSlide
 		m_fSpeed = Vector3.Dot(rigidbody.velocity, m_trsfrmRoler.forward);
 		if (!rigidbody.isKinematic)
 		{
-			if ((double)Vector3.Dot(rigidbody.velocity.normalized, StandForward) > 0.0 && (double)m_fSpeed > 0.0)
+			if (Vector3.Dot(rigidbody.velocity.normalized, StandForward) > 0f && m_fSpeed > 0f)
 			{
 				SetRigidbodySpeed(StandForward * (0f - m_fSpeed) * 3f);
 			}
