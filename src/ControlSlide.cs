@@ -299,8 +299,7 @@ public class ControlSlide
 	{
 		if (m_oPlayer.m_oToolMgr.fSharkTime < 0f || m_oPlayer.m_oToolMgr.fAutoFlyTime < 0f)
 		{
-			Vector3 vector = GameMgr.Instance.GetCurStandDir(iCurPosPipeIndex, iCurPosPipeLayer, out vtStandRight);
-			m_vtStandForward += vector;
+			m_vtStandForward += GameMgr.Instance.GetCurStandDir(iCurPosPipeIndex, iCurPosPipeLayer, out vtStandRight);
 			m_vtStandForward.Normalize();
 		}
 	}
@@ -325,7 +324,6 @@ public class ControlSlide
 			bInitForce = false;
 			return;
 		}
-		float num = 0f;
 		if (m_vtStandForward != Vector3.zero)
 		{
 			RaycastHit hitInfo;
@@ -333,7 +331,6 @@ public class ControlSlide
 			// up instead of the pipe surface.
 			Quaternion quaternion = (Physics.Raycast(m_trsfrmRoler.position + m_trsfrmRoler.up, -m_trsfrmRoler.up, out hitInfo, 4f, CommonData.layerMaskPipeBody) ? Quaternion.LookRotation(m_vtStandForward, hitInfo.normal) : Quaternion.LookRotation(m_vtStandForward, Vector3.up));
 			m_trsfrmRoler.rotation = Quaternion.Lerp(m_trsfrmRoler.rotation, quaternion, 2.5f * Time.deltaTime);
-			num = Vector3.Angle(hitInfo.normal, Vector3.up);
 		}
 		else
 		{
@@ -837,8 +834,7 @@ public class ControlSlide
 			{
 				SetRigidbodySpeed(StandForward * (0f - m_fSpeed) * 3f);
 			}
-			float y = -m_oSlideSpeed.iMaxSpeed;
-			rigidbody.AddRelativeForce(new Vector3(0f, y, 0f), ForceMode.Acceleration);
+			rigidbody.AddRelativeForce(new Vector3(0f, -m_oSlideSpeed.iMaxSpeed, 0f), ForceMode.Acceleration);
 		}
 	}
 }
