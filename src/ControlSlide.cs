@@ -391,13 +391,13 @@ public class ControlSlide
 	/// </summary>
 	private void SlideStateLogicDeal()
 	{
-		float num = Vector3.Angle(Vector3.up, m_vtStandForward);
-		if (num < 89f)
+		float fAngle = Vector3.Angle(Vector3.up, m_vtStandForward);
+		if (fAngle < 89f)
 		{
 			m_euToDirection = EuDirection.enum_direction_up;
 			m_euFollowState = EuCameraFollowState.enum_camera_speeddown;
 		}
-		else if (num > 95f)
+		else if (fAngle > 95f)
 		{
 			m_euToDirection = EuDirection.enum_direction_down;
 			m_euFollowState = EuCameraFollowState.enum_camera_speedup;
@@ -517,12 +517,12 @@ public class ControlSlide
 	/// </summary>
 	private float FunSpeed(float t)
 	{
-		float num = t * iFunKey;
-		if (num > 10f)
+		float fSpeedUp = t * iFunKey;
+		if (fSpeedUp > 10f)
 		{
 			return 10f;
 		}
-		return num;
+		return fSpeedUp;
 	}
 
 	/// <summary>
