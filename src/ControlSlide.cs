@@ -768,11 +768,11 @@ public class ControlSlide
 		m_iMinSpeed = SlideData.ClampMinSpeed(m_iMinSpeed);
 	}
 
-	public void QTEReadyData(Vector3 forceDir, Vector3 up, Vector3 pos, Vector3 forward)
+	public void QTEReadyData(Vector3 forceDir, Vector3 up, Vector3 pos, Vector3 flyTargetPos)
 	{
 		if (m_oQTE != null)
 		{
-			m_oQTE.QTEReadyData(forceDir, up, pos, forward);
+			m_oQTE.QTEReadyData(forceDir, up, pos, flyTargetPos);
 		}
 	}
 
