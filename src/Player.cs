@@ -1793,7 +1793,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public void EndLeft()
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1810,7 +1810,7 @@ public class Player : MonoBehaviour
 
     public void Left(float buff)
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1841,7 +1841,7 @@ public class Player : MonoBehaviour
 
     public void EndRight()
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1858,7 +1858,7 @@ public class Player : MonoBehaviour
 
     public void Right(float buff)
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1942,7 +1942,7 @@ public class Player : MonoBehaviour
 
 
         RaycastHit gInfo;
-        if (Physics.Raycast(rayBeginPos, -base.transform.up * 2f, out gInfo, rayLen, (int)CommonData.layerMaskPipeBody))
+        if (Physics.Raycast(rayBeginPos, -base.transform.up * 2f, out gInfo, rayLen, CommonData.layerMaskPipeBody))
         {
             this.m_iFailCheckCount = 0;
             if (gInfo.transform != null)
@@ -2074,7 +2074,7 @@ public class Player : MonoBehaviour
         Vector3 beginPos = GetRayBeginPos();
         // This only counts as out of the pipe when the player is more than 10 units below the last
         // pipe height and the cast down along the roler also misses.
-        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, dir, out h, rayLen, (int)CommonData.layerMaskPipeBody))
+        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, dir, out h, rayLen, CommonData.layerMaskPipeBody))
         {
             if (m_euSlideState == EuSlideState.eu_qte_slide)
             {
