@@ -2057,8 +2057,7 @@ public class Player : MonoBehaviour
     {
         // The rays start one unit above the player along its own up direction, so a cast down
         // along it passes through the pipe floor.
-        Vector3 v = m_trsfrmRoler.position + m_trsfrmRoler.up;
-        return v;
+        return m_trsfrmRoler.position + m_trsfrmRoler.up;
     }
 
     private float m_fLastHeight;
@@ -2222,9 +2221,7 @@ public class Player : MonoBehaviour
              ResetPhysicProperty(true, false);
          }
 
-        CGameDataMgr oDataMgr = CGameDataMgr.Instance;
-
-        oDataMgr.DiedTimes++;
+        CGameDataMgr.Instance.DiedTimes++;
         
         ResetComboData();
     }
