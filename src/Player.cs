@@ -848,7 +848,7 @@ public class Player : MonoBehaviour
             ResetCarrierPos();
             foreach (Transform t in m_objCarrier.GetComponentsInChildren<Transform>())
             {
-                t.gameObject.layer = 14;
+                t.gameObject.layer = (int)EuGameLayerDefine.GameLayer_Plyaer;
             }
         }
 

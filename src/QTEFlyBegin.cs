@@ -14,7 +14,7 @@ public class QTEFlyBegin : MonoBehaviour
 			return;
 		}
 
-		if (other.gameObject.layer == 14)
+		if (other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer)
 		{
 			Player.GetInstance().QTEFlyBeginFlag(this.collider);
 		}
