@@ -51,8 +51,7 @@ public class CFlyQTE : CQTE
     
     public override void FixedUpdateQTE()
     {
-        Vector3 vel = rigidbody.velocity;
-        float fSpeed = vel.magnitude;
+        float fSpeed = rigidbody.velocity.magnitude;
         
         m_oPlayer.m_oControlSlide.m_euFollowState = EuCameraFollowState.enum_camera_speedup;
 
