@@ -1308,9 +1308,9 @@ public class Player : MonoBehaviour
         // midpoint, so the path is effectively straight.
         Vector3 endPos = m_objCarrier.transform.position + m_trsfrmRoler.forward * 160f + Vector3.up * (-40f);
         Vector3 middlePos = (beginPos + endPos) * 0.5f;
-        Bezier beizer = new Bezier(beginPos, middlePos, endPos);
+        Bezier bezier = new Bezier(beginPos, middlePos, endPos);
 
-        m_oVehicleFall.SetVehicleFallData(beizer, 2f);
+        m_oVehicleFall.SetVehicleFallData(bezier, 2f);
         StartCoroutine(VehicleFallCoroutine());
     }
 
