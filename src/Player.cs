@@ -848,7 +848,7 @@ public class Player : MonoBehaviour
             ResetCarrierPos();
             foreach (Transform t in m_objCarrier.GetComponentsInChildren<Transform>())
             {
-                t.gameObject.layer = 14;
+                t.gameObject.layer = (int)EuGameLayerDefine.GameLayer_Plyaer;
             }
         }
 
@@ -1308,9 +1308,9 @@ public class Player : MonoBehaviour
         // midpoint, so the path is effectively straight.
         Vector3 endPos = m_objCarrier.transform.position + m_trsfrmRoler.forward * 160f + Vector3.up * (-40f);
         Vector3 middlePos = (beginPos + endPos) * 0.5f;
-        Bezier beizer = new Bezier(beginPos, middlePos, endPos);
+        Bezier bezier = new Bezier(beginPos, middlePos, endPos);
 
-        m_oVehicleFall.SetVehicleFallData(beizer, 2f);
+        m_oVehicleFall.SetVehicleFallData(bezier, 2f);
         StartCoroutine(VehicleFallCoroutine());
     }
 
@@ -1793,7 +1793,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public void EndLeft()
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1810,7 +1810,7 @@ public class Player : MonoBehaviour
 
     public void Left(float buff)
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1841,7 +1841,7 @@ public class Player : MonoBehaviour
 
     public void EndRight()
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1858,7 +1858,7 @@ public class Player : MonoBehaviour
 
     public void Right(float buff)
     {
-        if ((int)m_euSlideState == (int)EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
+        if (m_euSlideState == EuSlideState.eu_normal || m_euSlideState == EuSlideState.eu_qte_slide)
         {
             if (!m_bShortForbidRotate)
             {
@@ -1942,7 +1942,7 @@ public class Player : MonoBehaviour
 
 
         RaycastHit gInfo;
-        if (Physics.Raycast(rayBeginPos, -base.transform.up * 2f, out gInfo, rayLen, (int)CommonData.layerMaskPipeBody))
+        if (Physics.Raycast(rayBeginPos, -base.transform.up * 2f, out gInfo, rayLen, CommonData.layerMaskPipeBody))
         {
             this.m_iFailCheckCount = 0;
             if (gInfo.transform != null)
@@ -2057,8 +2057,7 @@ public class Player : MonoBehaviour
     {
         // The rays start one unit above the player along its own up direction, so a cast down
         // along it passes through the pipe floor.
-        Vector3 v = m_trsfrmRoler.position + m_trsfrmRoler.up;
-        return v;
+        return m_trsfrmRoler.position + m_trsfrmRoler.up;
     }
 
     private float m_fLastHeight;
@@ -2074,7 +2073,7 @@ public class Player : MonoBehaviour
         Vector3 beginPos = GetRayBeginPos();
         // This only counts as out of the pipe when the player is more than 10 units below the last
         // pipe height and the cast down along the roler also misses.
-        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, dir, out h, rayLen, (int)CommonData.layerMaskPipeBody))
+        if (m_fCurPosHeight - m_trsfrmRoler.position.y > 10f && !Physics.Raycast(beginPos, dir, out h, rayLen, CommonData.layerMaskPipeBody))
         {
             if (m_euSlideState == EuSlideState.eu_qte_slide)
             {
@@ -2222,9 +2221,7 @@ public class Player : MonoBehaviour
              ResetPhysicProperty(true, false);
          }
 
-        CGameDataMgr oDataMgr = CGameDataMgr.Instance;
-
-        oDataMgr.DiedTimes++;
+        CGameDataMgr.Instance.DiedTimes++;
         
         ResetComboData();
     }

@@ -109,7 +109,7 @@ public class RolerData
             strSignalLineData = strDataList[i].Split(new char[] { ',' });
             for (int n = 0; n < strSignalLineData.Length; n++)
             {
-                strSignalLineData[n] = strSignalLineData[n].ToString().Trim();
+                strSignalLineData[n] = strSignalLineData[n].Trim();
                 // Blank cells become "0", so an empty numeric cell reads as zero instead of
                 // failing to convert.
                 if (strSignalLineData[n] == string.Empty)
@@ -117,21 +117,21 @@ public class RolerData
                     strSignalLineData[n] = "0";
                 }
             }
-            int normalSpeed = ConvertType.ToInt(strSignalLineData[1]);
-            int rotateCtrlFactor = ConvertType.ToInt(strSignalLineData[2]);
-            int soarCtrlArea = ConvertType.ToInt(strSignalLineData[3]);
+            int minSpeed = ConvertType.ToInt(strSignalLineData[1]);
+            int normalSpeed = ConvertType.ToInt(strSignalLineData[2]);
+            int maxSpeed = ConvertType.ToInt(strSignalLineData[3]);
 
-            float soarCtrlForce = ConvertType.ToFloat(strSignalLineData[4]);
-            float rotateCtrlForce = ConvertType.ToFloat(strSignalLineData[5]);
-            float controlFactor = ConvertType.ToFloat(strSignalLineData[6]);
+            float timeFactor = ConvertType.ToFloat(strSignalLineData[4]);
+            float rotateMinForce = ConvertType.ToFloat(strSignalLineData[5]);
+            float rotateMaxForce = ConvertType.ToFloat(strSignalLineData[6]);
 
-            int water = ConvertType.ToInt(strSignalLineData[7]);
-            int snow = ConvertType.ToInt(strSignalLineData[8]);
-            int rock = ConvertType.ToInt(strSignalLineData[9]);
+            int runAcceleration = ConvertType.ToInt(strSignalLineData[7]);
+            int initAcceleration = ConvertType.ToInt(strSignalLineData[8]);
+            int downAcceleration = ConvertType.ToInt(strSignalLineData[9]);
 
             // Arguments are passed by position into the nine-value constructor. Columns 1 to 9
             // fill its parameters in order, whatever the local names suggest.
-            SlideData slideData = new SlideData(normalSpeed, rotateCtrlFactor, soarCtrlArea, soarCtrlForce, rotateCtrlForce, controlFactor, water, snow, rock);
+            SlideData slideData = new SlideData(minSpeed, normalSpeed, maxSpeed, timeFactor, rotateMinForce, rotateMaxForce, runAcceleration, initAcceleration, downAcceleration);
             slideData.strName = strSignalLineData[0];
             slideData.iPrice = ConvertType.ToInt(strSignalLineData[10]);
             slideData.euUnit = (EuCurrencyUnit)ConvertType.ToInt(strSignalLineData[11]);
@@ -155,7 +155,7 @@ public class RolerData
         strSignalLineData = strDataList[objectDataLength].Split(new char[] { ',' });
         for (int n = 0; n < strSignalLineData.Length; n++)
         {
-            strSignalLineData[n] = strSignalLineData[n].ToString().Trim();
+            strSignalLineData[n] = strSignalLineData[n].Trim();
             if (strSignalLineData[n] == string.Empty)
             {
                 strSignalLineData[n] = "0";
@@ -531,10 +531,10 @@ internal class CameraDataMgr
         float lookAtOff = 1.1f;
         float followTailOff = 3.0f;
         float followHeightOff;
-        float iHeightOffFirst = 0f;
-        float iDisOffFirst = 1.5f;
-        float iLookforwardOffFirst = 2.0f;
-        float iLookUpOffFirst = 1.0f;
+        float fDisOffFirst = 0f;
+        float fHeightOffFirst = 1.5f;
+        float fLookForwardOffFirst = 2.0f;
+        float fLookUpOffFirst = 1.0f;
         // Every branch, including default, sets followHeightOff. That is why it needs no initial
         // value.
         switch (euRoler)
@@ -573,10 +573,10 @@ internal class CameraDataMgr
                 lookAtOff = 1.5f;
                 followTailOff = 3.0f;
                 followHeightOff = 1.8f;
-                iHeightOffFirst = 1.2f;
-                iDisOffFirst = 2f;
-                iLookforwardOffFirst = 3f;
-                iLookUpOffFirst = 2f;
+                fDisOffFirst = 1.2f;
+                fHeightOffFirst = 2f;
+                fLookForwardOffFirst = 3f;
+                fLookUpOffFirst = 2f;
                 break;
         }
 
@@ -592,7 +592,7 @@ internal class CameraDataMgr
            nearFollowPos, runPos, farFollowPos);
         // Arguments are passed by position into disOff, heightOff, lookForwardOff and lookUpOff.
         // The locals fill those parameters in that order.
-        camData.InitFirstPersonFollowData(iHeightOffFirst, iDisOffFirst, iLookforwardOffFirst, iLookUpOffFirst);
+        camData.InitFirstPersonFollowData(fDisOffFirst, fHeightOffFirst, fLookForwardOffFirst, fLookUpOffFirst);
         return camData;
     }
 }
