@@ -220,30 +220,30 @@ public class PipeMgr
     /***************************/
     protected Material GetSceneMaterial(EuSceneType sceneType)
     {
-        Material mateiralTmp;
+        Material material;
         switch (sceneType)
         {
             case EuSceneType.eu_scene_city:
-                mateiralTmp = Resources.Load("Pipe/Materials/notransparent") as Material;
+                material = Resources.Load("Pipe/Materials/notransparent") as Material;
                 break;
             case EuSceneType.eu_scene_forest:
-                mateiralTmp = Resources.Load("Pipe/Materials/wood") as Material;
+                material = Resources.Load("Pipe/Materials/wood") as Material;
                 // Changing the shader edits the loaded shared asset, so every user of this
                 // material sees the change.
-                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) mateiralTmp.shader = Shader.Find("Mobile/Diffuse");
-                else mateiralTmp.shader = Shader.Find("LONG/Diffuse");
+                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) material.shader = Shader.Find("Mobile/Diffuse");
+                else material.shader = Shader.Find("LONG/Diffuse");
                 break;
             case EuSceneType.eu_scene_desert:
-                mateiralTmp = Resources.Load("Pipe/Materials/palace") as Material;
-                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) mateiralTmp.shader = Shader.Find("Mobile/Diffuse");
-                else mateiralTmp.shader = Shader.Find("LONG/Diffuse");
+                material = Resources.Load("Pipe/Materials/palace") as Material;
+                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) material.shader = Shader.Find("Mobile/Diffuse");
+                else material.shader = Shader.Find("LONG/Diffuse");
                 break;
             default:
-                mateiralTmp = Resources.Load("Pipe/Materials/glacier") as Material;
-                mateiralTmp.shader = Shader.Find("Mobile/Diffuse");
+                material = Resources.Load("Pipe/Materials/glacier") as Material;
+                material.shader = Shader.Find("Mobile/Diffuse");
                 break;
         }
-        return mateiralTmp;
+        return material;
     }
     /// <summary>
     /// 创建小车行走的河流路线
@@ -399,9 +399,9 @@ public class PipeMgr
         }
         else
         {
-            LayerPipeIndex tightPipeIndex = new LayerPipeIndex();
-            tightPipeIndex.Add(i);
-            m_dictPipeIndexOfLayerData.Add(iCurBranchLayer, tightPipeIndex);
+            LayerPipeIndex layerPipeIndex = new LayerPipeIndex();
+            layerPipeIndex.Add(i);
+            m_dictPipeIndexOfLayerData.Add(iCurBranchLayer, layerPipeIndex);
         }
         // Null for type 23.
         return partMaterial;
@@ -414,8 +414,8 @@ public class PipeMgr
         int i = 0;
         for (int j = arrPipeNum.Length; i < j; i++)
         {
-            int iTmmp = arrPipeNum[i];
-            if (iTmmp == 99)
+            int pipeId = arrPipeNum[i];
+            if (pipeId == 99)
             {
                 // A null placeholder keeps index 99 in m_dictPipePart while giving it no pipe.
                 m_dictPipePart.Add(i, null);
@@ -429,7 +429,7 @@ public class PipeMgr
             m_oDictStepPos.Add(iKey, curEndNode.m_trsfrmNext.position + curEndNode.m_trsfrmNext.forward * 1.0f);
             m_oDictStepAngle.Add(iKey, curEndNode.m_trsfrmNext.forward);
             //从当前分支上的池子里pop对应的管道
-            GameObject objPipePart = m_oPipePool.Pop((EuPipeNum)iTmmp);
+            GameObject objPipePart = m_oPipePool.Pop((EuPipeNum)pipeId);
             //加入分支层
             m_dictPipePart.Add(i, objPipePart);
             //设置管道位置
@@ -442,7 +442,7 @@ public class PipeMgr
                 m_oQueEndNode.Enqueue(new EndNode(layerPipe, end));
             }
             objPipePart.transform.parent = objRootPipe.transform;
-            objPipePart.name = i + "_" + iTmmp + "_" + layerPipe;
+            objPipePart.name = i + "_" + pipeId + "_" + layerPipe;
             //为当前管道添加脚本数据
             ComponentData curPipeComponentData = objPipePart.GetComponent<ComponentData>();
             foreach (Transform child in objPipePart.GetComponentInChildren<Transform>())
@@ -456,7 +456,7 @@ public class PipeMgr
                 }
             }
             //改变管道颜色
-            if(iTmmp != 23) curPipeComponentData.gameObject.renderer.material = m_pipeMaterial;
+            if(pipeId != 23) curPipeComponentData.gameObject.renderer.material = m_pipeMaterial;
             m_oDictComponentData.Add(iKey, curPipeComponentData);
             if (m_dictPipeIndexOfLayerData.ContainsKey(layerPipe))
             {
@@ -465,9 +465,9 @@ public class PipeMgr
             }
             else
             {
-                LayerPipeIndex tightPipeIndex = new LayerPipeIndex();
-                tightPipeIndex.Add(i);
-                m_dictPipeIndexOfLayerData.Add(layerPipe, tightPipeIndex);
+                LayerPipeIndex layerPipeIndex = new LayerPipeIndex();
+                layerPipeIndex.Add(i);
+                m_dictPipeIndexOfLayerData.Add(layerPipe, layerPipeIndex);
             }
             // Layer rises per pipe along a branch and restarts from the branch's queued exit layer
             // after each 99.
@@ -710,9 +710,9 @@ public class PipeMgr
         {
             if (component == null) continue;
             string[] strNameItem = component.transform.name.Split('_');
-            int pipeId = int.Parse(strNameItem[0]);
-            int pipeLayer = int.Parse(strNameItem[1]);
-            sceneMgr.GenerateSceneElement(pipeId, pipeLayer, component);
+            int pipeIndex = int.Parse(strNameItem[0]);
+            int pipeId = int.Parse(strNameItem[1]);
+            sceneMgr.GenerateSceneElement(pipeIndex, pipeId, component);
         }
     }
 }
