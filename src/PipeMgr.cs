@@ -377,7 +377,7 @@ public class PipeMgr
         //改变管道颜色
         Renderer partMaterial = null;
         // Type 23 keeps its own material; other pipes get the scene material.
-        if (id != 23)
+        if (id != (int)EuPipeType.eu_add)
         {//除了reward管道的碰撞管道，其余进行变换
             partMaterial = curPipeComponentData.gameObject.renderer;
             // Random.Range(1,10) gives 1 to 9, so 3, 6 or 9 picks transparent: about one pipe in
@@ -456,7 +456,7 @@ public class PipeMgr
                 }
             }
             //改变管道颜色
-            if(pipeId != 23) curPipeComponentData.gameObject.renderer.material = m_pipeMaterial;
+            if(pipeId != (int)EuPipeType.eu_add) curPipeComponentData.gameObject.renderer.material = m_pipeMaterial;
             m_oDictComponentData.Add(iKey, curPipeComponentData);
             if (m_dictPipeIndexOfLayerData.ContainsKey(layerPipe))
             {
