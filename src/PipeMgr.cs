@@ -164,8 +164,7 @@ public class PipeMgr
         go.renderer.enabled = false;
         go.transform.position = trsfrmExit.position;
         go.transform.forward = trsfrmExit.forward;
-        Vector3 scale = new Vector3(20f, 20f, 3f);
-        go.transform.localScale = scale;
+        go.transform.localScale = new Vector3(20f, 20f, 3f);
         BoxCollider bc = go.GetComponent<BoxCollider>();
         bc.isTrigger = true;
         go.name = "EndLine";
@@ -350,8 +349,7 @@ public class PipeMgr
             go.renderer.enabled = false;
             go.transform.position = pos;
             go.transform.rotation = qua;
-            Vector3 scale = new Vector3(20f, 20f, 3f);
-            go.transform.localScale = scale;
+            go.transform.localScale = new Vector3(20f, 20f, 3f);
             BoxCollider bc = go.GetComponent<BoxCollider>();
             bc.isTrigger = true;
             go.name = "TutorialStep" + iCurBranchLayer;
@@ -561,8 +559,7 @@ public class PipeMgr
         if (partPipeNum == 99) { return; }
         if (m_oDictComponentData.ContainsKey(pipeIndex))
         {
-            ComponentData tampCompenentData = m_oDictComponentData[pipeIndex];
-            tampCompenentData.RecoverTool(pipeIndex);
+            m_oDictComponentData[pipeIndex].RecoverTool(pipeIndex);
         }
         if (pipeIndex == 0)
         {

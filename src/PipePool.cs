@@ -46,8 +46,7 @@ public class PipePool
         int iKey = (int)pipeNum;
         // An unknown type gives null, and callers then fail on the transform.
         if (iKey < 0 || iKey >= m_arrPipe.Length) return null;
-        GameObject goPipe = m_arrPipe[iKey].Pop();
-        return goPipe;
+        return m_arrPipe[iKey].Pop();
     }
     public void Clear()
     {
