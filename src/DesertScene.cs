@@ -81,7 +81,7 @@ public class DesertScene : Scene
             // "Scene/Palace/torch".
             aEgyptName[i] = string.Format("Scene/Palace/{0}", aEgyptName[i]);
         }
-        m_oSceneFileDataEelmMgr = new ScenePoolMgr(aEgyptName, filePath);
+        m_oSceneFileDataElemMgr = new ScenePoolMgr(aEgyptName, filePath);
     }
 	
 	/// <summary>

@@ -83,7 +83,7 @@ public class ForestScene : Scene
             // Prefixes each name with the forest resource folder.
             aForestName[i] = string.Format("Scene/Forest/{0}" , aForestName[i]);
         }
-        m_oSceneFileDataEelmMgr = new ScenePoolMgr(aForestName , filePath);
+        m_oSceneFileDataElemMgr = new ScenePoolMgr(aForestName , filePath);
     } 
 
 #region 从提示岩洞管道的2端生成场景元素

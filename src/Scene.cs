@@ -15,7 +15,7 @@ public abstract class Scene
 	protected Dictionary<int, ElemInPipe> m_dictUsingAutoCreateElemInScene ;	
 	
 	//手动添加
-	protected ScenePoolMgr  m_oSceneFileDataEelmMgr ;
+	protected ScenePoolMgr  m_oSceneFileDataElemMgr ;
 	
 	//障碍物相关信息处理类
 	protected ObstacleMgr	m_oObstacleMgr ;	
@@ -170,16 +170,16 @@ public abstract class Scene
 		
 		protected void CreateManualElem(int pipeIndex)
 		{
-			if(null != m_oSceneFileDataEelmMgr)
+			if(null != m_oSceneFileDataElemMgr)
 			{
-				m_oSceneFileDataEelmMgr.CreateElem(pipeIndex) ;
+				m_oSceneFileDataElemMgr.CreateElem(pipeIndex) ;
 			}
 		}
 		protected void RecoverManualOpElem(int pipeIndex)
 		{
-			if(null != m_oSceneFileDataEelmMgr)
+			if(null != m_oSceneFileDataElemMgr)
 			{
-				m_oSceneFileDataEelmMgr.RecoverElem(pipeIndex) ;
+				m_oSceneFileDataElemMgr.RecoverElem(pipeIndex) ;
 			}
 		}
 	#endregion	
