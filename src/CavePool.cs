@@ -22,7 +22,7 @@ public class CavePool
 		Debug.Log("[scene] cave over pipe " + pipeIndex) ;
 	}
 
-	public void RecoveCave(int pipeIndex)
+	public void RecoverCave(int pipeIndex)
 	{
 		PipeGroundPool.Recover(m_oPool, m_dictUsingCave, pipeIndex) ;
 	}

@@ -578,7 +578,7 @@ public class PipeMgr
         }
         if(m_oCavePool != null)
         {
-            m_oCavePool.RecoveCave(pipeIndex);
+            m_oCavePool.RecoverCave(pipeIndex);
         }
     }
     //获取小车位置和前进方向

@@ -128,7 +128,7 @@ public abstract class Scene
 			}
 			if(null != m_oCavePool)
 			{
-				m_oCavePool.RecoveCave(pipeIndex) ;
+				m_oCavePool.RecoverCave(pipeIndex) ;
 			}
 		}
 		//回收
