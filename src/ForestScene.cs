@@ -152,7 +152,7 @@ public class ForestScene : Scene
 	}
 	
 	//当前雨林的某个类型的管道是横梁形
-	private void BinaryPipeCreateTree(int pipeId, ComponentData pipeData)
+	private void BinaryPipeCreateTree(int pipeIndex, ComponentData pipeData)
 	{
 		ElemInPipe elemInPipe = new ElemInPipe();
 		
@@ -200,9 +200,9 @@ public class ForestScene : Scene
 			CreateElem(startIndex, i, leftPos, rightPos, bCreateLeftTree, bCreateRightTree, toLeft, forward, elemInPipe);
 		}
 		
-		// This is keyed by the value the caller passes, which is pipeIndex in both callers despite
-		// the parameter name. Add throws if that key is already present.
-		m_dictUsingAutoCreateElemInScene.Add(pipeId, elemInPipe);
+		// This is keyed by the pipe index the caller passes. Add throws if that key is already
+		// present.
+		m_dictUsingAutoCreateElemInScene.Add(pipeIndex, elemInPipe);
 	}
 
 #endregion

@@ -246,7 +246,7 @@ public class GlacierScene : Scene
 		m_dictUsingAutoCreateElemInScene.Add(pipeIndex, elemInPipe) ;	
 	}
 	//------------------binary pipe create tree---------------
-	void BinaryPipeCreateTree(int pipeId, ComponentData pipeData )
+	void BinaryPipeCreateTree(int pipeIndex, ComponentData pipeData )
 	{
 		ElemInPipe elemInPipe = new ElemInPipe() ;
 		Transform trsfrmPipe = pipeData.transform ;		
@@ -288,7 +288,7 @@ public class GlacierScene : Scene
 			Vector3 rightPos = trsfrmPipe.TransformPoint( arrPosRight[i] ) ;
 			CreateElem(iWhich, i, leftPos, rightPos, bCreateRightTree, bCreateLeftTree, rightLeftVector, forward, elemInPipe) ;
 		}
-		m_dictUsingAutoCreateElemInScene.Add(pipeId, elemInPipe) ;			
+		m_dictUsingAutoCreateElemInScene.Add(pipeIndex, elemInPipe) ;			
 	}
 	/// <summary>
 	/// The vertices must have at least as many right points as left points. If both sides are
