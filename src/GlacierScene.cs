@@ -159,16 +159,16 @@ public class GlacierScene : Scene
 	protected override void GenerateSceneElementInEndlessMode(int pipeIndex, int pipeId,  ComponentData pipeData)
 	{
 		m_oObstacleMgr.CreateObstacle( pipeIndex, pipeId, pipeData.transform ) ;	
-		int constValue = 2 ;
+		int flag = 2 ;
 		// This is true only for pipe 14, so only pipe 14 gets a cave and every other pipe gets a
 		// snowfield.
 		if(pipeId == 14 && pipeId <= 17)
 		{
-			constValue = 1 ;
+			flag = 1 ;
 		}
-		CreateRifterSnowfield(constValue, pipeIndex, pipeId, pipeData.gameObject) ;
+		CreateRifterSnowfield(flag, pipeIndex, pipeId, pipeData.gameObject) ;
 		//雪坑创建树
-		if( 2 != constValue )
+		if( 2 != flag )
 		{
 			return ;
 		}
