@@ -360,7 +360,7 @@ public class GlacierScene : Scene
 	/// <summary>
 	/// Distance outward from the track edge: rocks 2-3 units, trees 3-5 units, anything else 1.
 	/// </summary>
-	float ForestElemOffDis(EuGalacierElem euElem)
+	float GlacierElemOffDis(EuGalacierElem euElem)
 	{
 		switch(euElem)
 		{
@@ -381,7 +381,7 @@ public class GlacierScene : Scene
 		{
 			// toLeft is not normalised, so the offset grows with track width. For a width of 4 and
 			// an offset of 2.5, the rock sits 10 units out.
-			Vector3 rockleftPos = leftPos + toLeft * ForestElemOffDis(EuGalacierElem.eu_galacier_rock) ;
+			Vector3 rockleftPos = leftPos + toLeft * GlacierElemOffDis(EuGalacierElem.eu_galacier_rock) ;
 			rockleftPos.y += UnityEngine.Random.Range(-3.0f,-2.0f) ;
 			GameObject obj = CreateItem(itemIndex, rockleftPos, forward, elemInPipe) ;
 			// CreateItem can return null when the pool has nothing, and that would throw here.
@@ -390,7 +390,7 @@ public class GlacierScene : Scene
 		if(bCreateRightTree)
 		{
 			itemIndex = UnityEngine.Random.Range(0, 2);
-			Vector3 rockRightPos = rightPos + (-toLeft) * ForestElemOffDis(EuGalacierElem.eu_galacier_rock) ;
+			Vector3 rockRightPos = rightPos + (-toLeft) * GlacierElemOffDis(EuGalacierElem.eu_galacier_rock) ;
 			rockRightPos.y += UnityEngine.Random.Range(-3.0f,-2.0f) ;
 			GameObject obj = CreateItem(itemIndex, rockRightPos, forward, elemInPipe) ;	
 			obj.transform.Rotate(Vector3.up, UnityEngine.Random.Range(90, 160) ) ;
@@ -406,7 +406,7 @@ public class GlacierScene : Scene
 		int itemIndex = UnityEngine.Random.Range(2, 4);
 		if(bCreateLeftTree)
 		{
-			Vector3 leftTreePos = leftPos + toLeft * ForestElemOffDis(EuGalacierElem.eu_galacier_tree) ;
+			Vector3 leftTreePos = leftPos + toLeft * GlacierElemOffDis(EuGalacierElem.eu_galacier_tree) ;
 			leftTreePos.y += -2.0f ;
 			GameObject obj = CreateItem(itemIndex, leftTreePos, forward, elemInPipe) ;
 			obj.transform.Rotate(Vector3.up, UnityEngine.Random.Range(0, 180) ) ;
@@ -415,7 +415,7 @@ public class GlacierScene : Scene
 		{
 			//即使同一棵树，左右两棵树还是要分开,左右各增加一棵树
 			itemIndex = UnityEngine.Random.Range(2, 4);
-			Vector3 rightTreePos = rightPos + (-toLeft) * ForestElemOffDis(EuGalacierElem.eu_galacier_tree) ;
+			Vector3 rightTreePos = rightPos + (-toLeft) * GlacierElemOffDis(EuGalacierElem.eu_galacier_tree) ;
 			rightTreePos.y += -2.0f ;
 			GameObject obj = CreateItem(itemIndex, rightTreePos, forward, elemInPipe) ;
 			// Right-side trees turn the opposite way to left-side trees, which mirrors the two
