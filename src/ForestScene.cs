@@ -465,13 +465,13 @@ public class ForestScene : Scene
         // Flattening forward keeps the props upright on sloped pipes.
         forward.y = 0;
 		
-        int m_id = 5;     
+        int itemIndex = 5;     
         if(bCreateLeftTree)
         {  
             Vector3 Lpos = leftPos + toLeft * ForestElemOffDis(EuForestElem.eu_forest_rock);
             // Random.Range with floats includes both ends, so the rock sinks 2 to 3 units.
             Lpos.y += UnityEngine.Random.Range(-3f , -2f);
-            GameObject Lobj = CreateItem(m_id, Lpos, forward, elemInPipe);
+            GameObject Lobj = CreateItem(itemIndex, Lpos, forward, elemInPipe);
             Lobj.transform.Rotate( Vector3.up,UnityEngine.Random.Range( 0, 160) );
         }
 
@@ -479,7 +479,7 @@ public class ForestScene : Scene
         {
             Vector3 Rpos = rightPos + -toLeft * ForestElemOffDis(EuForestElem.eu_forest_rock);
             Rpos.y += UnityEngine.Random.Range(-3f , -2f);
-            GameObject Robj = CreateItem(m_id, Rpos, forward, elemInPipe);
+            GameObject Robj = CreateItem(itemIndex, Rpos, forward, elemInPipe);
             Robj.transform.Rotate(Vector3.up,UnityEngine.Random.Range( 0, 160) );
         }
     }
@@ -547,21 +547,21 @@ public class ForestScene : Scene
 		
         forward.y = 0;
         // The int max is excluded, so the index is 1 or 2, one of the close trees.
-        int m_id = UnityEngine.Random.Range(1, 3);
+        int itemIndex = UnityEngine.Random.Range(1, 3);
         if(bCreateLeftTree)
         {  
             Vector3 Lpos = leftPos + toLeft * ForestElemOffDis(EuForestElem.eu_forest_closetree);     
             Lpos.y += UnityEngine.Random.Range(-3f , -2f);
-            GameObject Lobj = CreateItem(m_id, Lpos, forward, elemInPipe);
+            GameObject Lobj = CreateItem(itemIndex, Lpos, forward, elemInPipe);
             Lobj.transform.Rotate(Vector3.up, UnityEngine.Random.Range( 90, 160) );
         }
 
         if(bCreateRightTree)
         {
-            m_id = UnityEngine.Random.Range(1, 3);
+            itemIndex = UnityEngine.Random.Range(1, 3);
             Vector3 Rpos = rightPos + -toLeft * ForestElemOffDis(EuForestElem.eu_forest_closetree);
             Rpos.y += UnityEngine.Random.Range(-3f , -2f);
-            GameObject Robj = CreateItem(m_id, Rpos, forward, elemInPipe);
+            GameObject Robj = CreateItem(itemIndex, Rpos, forward, elemInPipe);
             Robj.transform.Rotate(Vector3.up, UnityEngine.Random.Range( 90, 160) );
         }
     }
@@ -575,21 +575,21 @@ public class ForestScene : Scene
 		
         forward.y = 0;
         // The index is 3 or 4, one of the medium trees, and each is sunk 6 units.
-        int m_id = UnityEngine.Random.Range(3, 5);
+        int itemIndex = UnityEngine.Random.Range(3, 5);
         if(bCreateLeftTree)
         {  
             Vector3 Lpos = leftPos + toLeft * ForestElemOffDis(EuForestElem.eu_forest_mediumtree);  
             Lpos.y += -6;
-            GameObject Lobj = CreateItem(m_id, Lpos, forward, elemInPipe);
+            GameObject Lobj = CreateItem(itemIndex, Lpos, forward, elemInPipe);
             Lobj.transform.Rotate(Vector3.up, 290);
         }
 
         if(bCreateRightTree)
         {
-            m_id = UnityEngine.Random.Range(3, 5);
+            itemIndex = UnityEngine.Random.Range(3, 5);
             Vector3 Rpos = rightPos + -toLeft * ForestElemOffDis(EuForestElem.eu_forest_mediumtree);    
             Rpos.y += -6;
-            GameObject Robj = CreateItem(m_id, Rpos, forward, elemInPipe);
+            GameObject Robj = CreateItem(itemIndex, Rpos, forward, elemInPipe);
             Robj.transform.Rotate(Vector3.up, -22);
         }
     }
@@ -600,13 +600,13 @@ public class ForestScene : Scene
     //mushroom
     private void CreateMushroom(Vector3 leftPos, Vector3 rightPos, bool bCreateLeftTree, bool bCreateRightTree, Vector3 toLeft, Vector3 forward, ElemInPipe elemInPipe)
     {
-        int m_id = 8;
+        int itemIndex = 8;
 
         if(bCreateLeftTree)
         {  
             Vector3 Lpos = leftPos + toLeft * ForestElemOffDis(EuForestElem.eu_forest_mushroom) ;  
             Lpos.y += -2;
-            GameObject Lobj = CreateItem(m_id, Lpos, forward, elemInPipe);
+            GameObject Lobj = CreateItem(itemIndex, Lpos, forward, elemInPipe);
             Lobj.transform.Rotate(Vector3.up, UnityEngine.Random.Range( 0, 120) );
         }
 
@@ -614,7 +614,7 @@ public class ForestScene : Scene
         {
             Vector3 Rpos = rightPos + -toLeft * ForestElemOffDis(EuForestElem.eu_forest_mushroom);       
             Rpos.y += -2;
-            GameObject Robj = CreateItem(m_id, Rpos, forward, elemInPipe);
+            GameObject Robj = CreateItem(itemIndex, Rpos, forward, elemInPipe);
             Robj.transform.Rotate( Vector3.up, -UnityEngine.Random.Range( 0, 120) );
         }
     }
@@ -622,12 +622,12 @@ public class ForestScene : Scene
     private void CreateDeadTree(Vector3 leftPos, Vector3 rightPos, bool bCreateLeftTree, bool bCreateRightTree, Vector3 toLeft, Vector3 forward, ElemInPipe elemInPipe)
     {
         // The index is 6 or 7, one of the dead trees.
-        int m_id = UnityEngine.Random.Range(6 , 8);
+        int itemIndex = UnityEngine.Random.Range(6 , 8);
         if(bCreateLeftTree)
         {  
             Vector3 Lpos = leftPos + toLeft * ForestElemOffDis(EuForestElem.eu_forest_deadtree) ; 
             Lpos.y += -2;
-            GameObject Lobj = CreateItem(m_id, Lpos, forward, elemInPipe);
+            GameObject Lobj = CreateItem(itemIndex, Lpos, forward, elemInPipe);
             Lobj.transform.Rotate(Vector3.up, UnityEngine.Random.Range(0, 180) );
         }
 
@@ -635,7 +635,7 @@ public class ForestScene : Scene
         {
             Vector3 Rpos = rightPos + -toLeft * ForestElemOffDis(EuForestElem.eu_forest_deadtree); 
             Rpos.y += -2;
-            GameObject Robj = CreateItem(m_id, Rpos, forward, elemInPipe);       
+            GameObject Robj = CreateItem(itemIndex, Rpos, forward, elemInPipe);       
             Robj.transform.Rotate(Vector3.up ,  -UnityEngine.Random.Range( 00 , 180) ); 
         }
     }
