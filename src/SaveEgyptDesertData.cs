@@ -10,7 +10,7 @@ public class SaveEgyptDesertData  : SceneDataRelativePipe
 	/// </summary>
 	void Awake()
 	{
-		string sData = GetForestScenceData() ;		
+		string sData = GetRelativePipeData() ;		
 		string sPath = string.Format("./Assets/Resources/Data/SceneData/{0}.txt", "EgyptDesertRelativePipeData") ;
 		WriteFile.StoreData(sPath, sData) ;			
 	}

@@ -11,7 +11,7 @@ public class SaveRelicsData : SceneDataRelativePipe
 	/// </summary>
 	void Awake()
 	{
-		string sData = GetForestScenceData() ;		
+		string sData = GetRelativePipeData() ;		
 		string sPath = string.Format("./Assets/Resources/Data/SceneData/{0}.txt", "GroundRelativePosData") ;
 		WriteFile.StoreData(sPath, sData) ;			
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public  abstract class SceneDataRelativePipe : MonoBehaviour 
 {	
-	protected string GetForestScenceData()
+	protected string GetRelativePipeData()
 	{
 		string sData ;	
 		string sNeedData = string.Empty ;
