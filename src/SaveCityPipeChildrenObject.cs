@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 public class SaveCityPipeChildrenObject : MonoBehaviour 
 {
-	static Dictionary<string, int> el ;
-
 	/// <summary>
 	/// Editor export: on Awake it overwrites CitePipeObjectData.txt under Assets/Resources with the
 	/// prop placements.

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 public class SaveEgyptDesertData  : SceneDataRelativePipe
 {
-	static Dictionary<string, int> em ;
-
 	/// <summary>
 	/// Editor export: on Awake it overwrites EgyptDesertRelativePipeData.txt.
 	/// </summary>

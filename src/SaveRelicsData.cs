@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 public class SaveRelicsData : SceneDataRelativePipe
 {
-	static Dictionary<string, int> en ;
-
 	/// <summary>
 	/// Editor export: on Awake it writes GroundRelativePosData.txt, which GroundDependPipeElemMgr
 	/// loads.
