@@ -81,7 +81,7 @@ public class ConvertSceneData : ConvertData {
                 return GetEgyptSceneData(parent);
             // Any other scene type, including glacier, uses the city layout with no section id.
             default:
-                return GatGlacierSceneData(parent);
+                return GetGlacierSceneData(parent);
 
         }
     }
@@ -118,7 +118,7 @@ public class ConvertSceneData : ConvertData {
         return GetForestSceneData(parent);
     }
 
-    private string GatGlacierSceneData(Transform parent) {
+    private string GetGlacierSceneData(Transform parent) {
         return GetCitySceneData(parent);
     }
 
