@@ -56,8 +56,7 @@ public abstract class ConvertData {
         int k = (int)((d - i) * 10000) %10;
         int l = k>=5 ? 1 : (k<=-5 ? -1 : 0);
         k = l;
-        float f = (i + ((float)(j + k) / 1000));
-        return f;
+        return (i + ((float)(j + k) / 1000));
     }
 }
 
@@ -178,13 +177,11 @@ public class ConvertSceneData : ConvertData {
     }
 
     public override string GetFilePath(string fileName) {
-        string path = string.Format("./Assets/Resources/Data/SceneData/{0}.txt", fileName);
-        return path;
+        return string.Format("./Assets/Resources/Data/SceneData/{0}.txt", fileName);
     }
 
     public string GetObstacleFilePath(string name) {
-        string path = string.Format("./Assets/Resources/Data/SceneData/Obstacle{0}.txt", name);
-        return path;
+        return string.Format("./Assets/Resources/Data/SceneData/Obstacle{0}.txt", name);
     }
 }
 
@@ -221,8 +218,7 @@ public class ConvertToolData : ConvertData {
     }
 
     public override string GetFilePath(string fileName) {
-        string path = string.Format("./Assets/Resources/Data/ToolData/{0}.txt", fileName);
-        return path;
+        return string.Format("./Assets/Resources/Data/ToolData/{0}.txt", fileName);
     }
 }
 
