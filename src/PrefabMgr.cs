@@ -161,11 +161,11 @@ public class PrefabMgr : MonoBehaviour
 			obj = Instantiate(m_CarrierSwinRing2) as GameObject;
 			if (level == 2)
 			{
-				Transform yiajian = obj.transform.FindChild("yazi_lingjian");
+				Transform duckPart = obj.transform.FindChild("yazi_lingjian");
 				// Detached before Destroy so the returned object no longer lists the child during
 				// this frame, since Destroy only takes effect at frame end.
-				yiajian.parent = null;
-				Destroy(yiajian.gameObject);
+				duckPart.parent = null;
+				Destroy(duckPart.gameObject);
 			}
 		}
 		return obj;
@@ -188,9 +188,9 @@ public class PrefabMgr : MonoBehaviour
 			obj = Instantiate(m_CarrierSurfboard2) as GameObject;
 			if (level == 2)
 			{
-				Transform pen = obj.transform.FindChild("chonglangban3");
-				pen.parent = null;
-				Destroy(pen.gameObject);
+				Transform boardPart = obj.transform.FindChild("chonglangban3");
+				boardPart.parent = null;
+				Destroy(boardPart.gameObject);
 			}
 		}
 		return obj;
