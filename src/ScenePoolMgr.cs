@@ -104,12 +104,12 @@ public class ScenePoolMgr
 	/// Puts the obstacles laid on pipe obstacleIndex of this file's level onto the endless pipe,
 	/// and tells whether they include a warning board.
 	/// </summary>
-	public void CreateObstacleInEndless(int obstacleIndex, int pipeId, Transform trsPipe, int pipeIndex, out bool isExistWarnbord)
+	public void CreateObstacleInEndless(int obstacleIndex, int pipeId, Transform trsPipe, int pipeIndex, out bool isExistWarnBoard)
 	{
-		isExistWarnbord = false ;
+		isExistWarnBoard = false ;
 		foreach(Elem elem in CreateSection(obstacleIndex, pipeIndex, trsPipe).m_listUsingGameObject)
 		{
-			isExistWarnbord |= WARN_BOARD_PATH == m_arrPrefabPath[elem.m_iobjIndex] ;
+			isExistWarnBoard |= WARN_BOARD_PATH == m_arrPrefabPath[elem.m_iobjIndex] ;
 		}
 	}
 
