@@ -164,8 +164,7 @@ public class PipeMgr
         go.renderer.enabled = false;
         go.transform.position = trsfrmExit.position;
         go.transform.forward = trsfrmExit.forward;
-        Vector3 scale = new Vector3(20f, 20f, 3f);
-        go.transform.localScale = scale;
+        go.transform.localScale = new Vector3(20f, 20f, 3f);
         BoxCollider bc = go.GetComponent<BoxCollider>();
         bc.isTrigger = true;
         go.name = "EndLine";
@@ -220,30 +219,30 @@ public class PipeMgr
     /***************************/
     protected Material GetSceneMaterial(EuSceneType sceneType)
     {
-        Material mateiralTmp;
+        Material material;
         switch (sceneType)
         {
             case EuSceneType.eu_scene_city:
-                mateiralTmp = Resources.Load("Pipe/Materials/notransparent") as Material;
+                material = Resources.Load("Pipe/Materials/notransparent") as Material;
                 break;
             case EuSceneType.eu_scene_forest:
-                mateiralTmp = Resources.Load("Pipe/Materials/wood") as Material;
+                material = Resources.Load("Pipe/Materials/wood") as Material;
                 // Changing the shader edits the loaded shared asset, so every user of this
                 // material sees the change.
-                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) mateiralTmp.shader = Shader.Find("Mobile/Diffuse");
-                else mateiralTmp.shader = Shader.Find("LONG/Diffuse");
+                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) material.shader = Shader.Find("Mobile/Diffuse");
+                else material.shader = Shader.Find("LONG/Diffuse");
                 break;
             case EuSceneType.eu_scene_desert:
-                mateiralTmp = Resources.Load("Pipe/Materials/palace") as Material;
-                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) mateiralTmp.shader = Shader.Find("Mobile/Diffuse");
-                else mateiralTmp.shader = Shader.Find("LONG/Diffuse");
+                material = Resources.Load("Pipe/Materials/palace") as Material;
+                if (CGameDataMgr.g_euPhoneConfig == EuPhoneConfiguration.eu_config_smallphone) material.shader = Shader.Find("Mobile/Diffuse");
+                else material.shader = Shader.Find("LONG/Diffuse");
                 break;
             default:
-                mateiralTmp = Resources.Load("Pipe/Materials/glacier") as Material;
-                mateiralTmp.shader = Shader.Find("Mobile/Diffuse");
+                material = Resources.Load("Pipe/Materials/glacier") as Material;
+                material.shader = Shader.Find("Mobile/Diffuse");
                 break;
         }
-        return mateiralTmp;
+        return material;
     }
     /// <summary>
     /// 创建小车行走的河流路线
@@ -350,8 +349,7 @@ public class PipeMgr
             go.renderer.enabled = false;
             go.transform.position = pos;
             go.transform.rotation = qua;
-            Vector3 scale = new Vector3(20f, 20f, 3f);
-            go.transform.localScale = scale;
+            go.transform.localScale = new Vector3(20f, 20f, 3f);
             BoxCollider bc = go.GetComponent<BoxCollider>();
             bc.isTrigger = true;
             go.name = "TutorialStep" + iCurBranchLayer;
@@ -377,7 +375,7 @@ public class PipeMgr
         //改变管道颜色
         Renderer partMaterial = null;
         // Type 23 keeps its own material; other pipes get the scene material.
-        if (id != 23)
+        if (id != (int)EuPipeType.eu_add)
         {//除了reward管道的碰撞管道，其余进行变换
             partMaterial = curPipeComponentData.gameObject.renderer;
             // Random.Range(1,10) gives 1 to 9, so 3, 6 or 9 picks transparent: about one pipe in
@@ -399,9 +397,9 @@ public class PipeMgr
         }
         else
         {
-            LayerPipeIndex tightPipeIndex = new LayerPipeIndex();
-            tightPipeIndex.Add(i);
-            m_dictPipeIndexOfLayerData.Add(iCurBranchLayer, tightPipeIndex);
+            LayerPipeIndex layerPipeIndex = new LayerPipeIndex();
+            layerPipeIndex.Add(i);
+            m_dictPipeIndexOfLayerData.Add(iCurBranchLayer, layerPipeIndex);
         }
         // Null for type 23.
         return partMaterial;
@@ -414,8 +412,8 @@ public class PipeMgr
         int i = 0;
         for (int j = arrPipeNum.Length; i < j; i++)
         {
-            int iTmmp = arrPipeNum[i];
-            if (iTmmp == 99)
+            int pipeId = arrPipeNum[i];
+            if (pipeId == 99)
             {
                 // A null placeholder keeps index 99 in m_dictPipePart while giving it no pipe.
                 m_dictPipePart.Add(i, null);
@@ -429,7 +427,7 @@ public class PipeMgr
             m_oDictStepPos.Add(iKey, curEndNode.m_trsfrmNext.position + curEndNode.m_trsfrmNext.forward * 1.0f);
             m_oDictStepAngle.Add(iKey, curEndNode.m_trsfrmNext.forward);
             //从当前分支上的池子里pop对应的管道
-            GameObject objPipePart = m_oPipePool.Pop((EuPipeNum)iTmmp);
+            GameObject objPipePart = m_oPipePool.Pop((EuPipeNum)pipeId);
             //加入分支层
             m_dictPipePart.Add(i, objPipePart);
             //设置管道位置
@@ -442,7 +440,7 @@ public class PipeMgr
                 m_oQueEndNode.Enqueue(new EndNode(layerPipe, end));
             }
             objPipePart.transform.parent = objRootPipe.transform;
-            objPipePart.name = i + "_" + iTmmp + "_" + layerPipe;
+            objPipePart.name = i + "_" + pipeId + "_" + layerPipe;
             //为当前管道添加脚本数据
             ComponentData curPipeComponentData = objPipePart.GetComponent<ComponentData>();
             foreach (Transform child in objPipePart.GetComponentInChildren<Transform>())
@@ -456,7 +454,7 @@ public class PipeMgr
                 }
             }
             //改变管道颜色
-            if(iTmmp != 23) curPipeComponentData.gameObject.renderer.material = m_pipeMaterial;
+            if(pipeId != (int)EuPipeType.eu_add) curPipeComponentData.gameObject.renderer.material = m_pipeMaterial;
             m_oDictComponentData.Add(iKey, curPipeComponentData);
             if (m_dictPipeIndexOfLayerData.ContainsKey(layerPipe))
             {
@@ -465,9 +463,9 @@ public class PipeMgr
             }
             else
             {
-                LayerPipeIndex tightPipeIndex = new LayerPipeIndex();
-                tightPipeIndex.Add(i);
-                m_dictPipeIndexOfLayerData.Add(layerPipe, tightPipeIndex);
+                LayerPipeIndex layerPipeIndex = new LayerPipeIndex();
+                layerPipeIndex.Add(i);
+                m_dictPipeIndexOfLayerData.Add(layerPipe, layerPipeIndex);
             }
             // Layer rises per pipe along a branch and restarts from the branch's queued exit layer
             // after each 99.
@@ -561,8 +559,7 @@ public class PipeMgr
         if (partPipeNum == 99) { return; }
         if (m_oDictComponentData.ContainsKey(pipeIndex))
         {
-            ComponentData tampCompenentData = m_oDictComponentData[pipeIndex];
-            tampCompenentData.RecoverTool(pipeIndex);
+            m_oDictComponentData[pipeIndex].RecoverTool(pipeIndex);
         }
         if (pipeIndex == 0)
         {
@@ -581,7 +578,7 @@ public class PipeMgr
         }
         if(m_oCavePool != null)
         {
-            m_oCavePool.RecoveCave(pipeIndex);
+            m_oCavePool.RecoverCave(pipeIndex);
         }
     }
     //获取小车位置和前进方向
@@ -710,9 +707,9 @@ public class PipeMgr
         {
             if (component == null) continue;
             string[] strNameItem = component.transform.name.Split('_');
-            int pipeId = int.Parse(strNameItem[0]);
-            int pipeLayer = int.Parse(strNameItem[1]);
-            sceneMgr.GenerateSceneElement(pipeId, pipeLayer, component);
+            int pipeIndex = int.Parse(strNameItem[0]);
+            int pipeId = int.Parse(strNameItem[1]);
+            sceneMgr.GenerateSceneElement(pipeIndex, pipeId, component);
         }
     }
 }

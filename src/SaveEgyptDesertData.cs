@@ -3,14 +3,12 @@ using System.Collections.Generic;
 
 public class SaveEgyptDesertData  : SceneDataRelativePipe
 {
-	static Dictionary<string, int> em ;
-
 	/// <summary>
 	/// Editor export: on Awake it overwrites EgyptDesertRelativePipeData.txt.
 	/// </summary>
 	void Awake()
 	{
-		string sData = GetForestScenceData() ;		
+		string sData = GetRelativePipeData() ;		
 		string sPath = string.Format("./Assets/Resources/Data/SceneData/{0}.txt", "EgyptDesertRelativePipeData") ;
 		WriteFile.StoreData(sPath, sData) ;			
 	}

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 
 public class SaveRelicsData : SceneDataRelativePipe
 {
-	static Dictionary<string, int> en ;
-
 	/// <summary>
 	/// Editor export: on Awake it writes GroundRelativePosData.txt, which GroundDependPipeElemMgr
 	/// loads.
 	/// </summary>
 	void Awake()
 	{
-		string sData = GetForestScenceData() ;		
+		string sData = GetRelativePipeData() ;		
 		string sPath = string.Format("./Assets/Resources/Data/SceneData/{0}.txt", "GroundRelativePosData") ;
 		WriteFile.StoreData(sPath, sData) ;			
 	}
