@@ -130,7 +130,7 @@ public class RolerData
             int downAcceleration = ConvertType.ToInt(strSignalLineData[9]);
 
             // Arguments are passed by position into the nine-value constructor. Columns 1 to 9
-            // fill its parameters in order, whatever the local names suggest.
+            // fill its parameters in order.
             SlideData slideData = new SlideData(minSpeed, normalSpeed, maxSpeed, timeFactor, rotateMinForce, rotateMaxForce, runAcceleration, initAcceleration, downAcceleration);
             slideData.strName = strSignalLineData[0];
             slideData.iPrice = ConvertType.ToInt(strSignalLineData[10]);
