@@ -136,7 +136,7 @@ public class CameraFollow : MonoBehaviour
 		m_oRolerCamera = gameObject.transform.FindChild("LookRolerCamera").gameObject.camera;
 		m_oMainCamera = Camera.mainCamera;
 		// Layer 14 is excluded so the main camera does not draw it.
-		m_oMainCamera.cullingMask = ~(1 << 14);  ////Everything 就是 -1   该字段是排除几个角色层，角色往画面跑时不会把自己也照进去
+		m_oMainCamera.cullingMask = ~(1 << (int)EuGameLayerDefine.GameLayer_Plyaer);  ////Everything 就是 -1   该字段是排除几个角色层，角色往画面跑时不会把自己也照进去
 		// The phone's configuration sets the fields of view before they are used.
 		camera.layerCullDistances = SetCameraCullDistance();
 		m_oMainCamera.fieldOfView = MAIN_CAMERA_INIT_VIEW;
@@ -878,7 +878,7 @@ public class CameraFollow : MonoBehaviour
 
 		m_oRolerCamera.enabled = true;  
 		
-		m_oMainCamera.cullingMask = ~(1 << 14);  ////Everything 就是 -1
+		m_oMainCamera.cullingMask = ~(1 << (int)EuGameLayerDefine.GameLayer_Plyaer);  ////Everything 就是 -1
 		
 		m_oMotionBlur.enabled = true;
 		m_bActiveBlurFlag = true;
@@ -956,7 +956,7 @@ public class CameraFollow : MonoBehaviour
 	{
 		m_oRolerCamera.enabled = true;
 		m_oRolerCamera.fieldOfView = ROLER_CAMERA_VIEW;
-		m_oMainCamera.cullingMask = ~(1 << 14);
+		m_oMainCamera.cullingMask = ~(1 << (int)EuGameLayerDefine.GameLayer_Plyaer);
 	}
 	
 	#endregion
