@@ -125,7 +125,7 @@ public class CameraFollow : MonoBehaviour
     public bool m_bVRMoveFollow = true;
 
     private GameObject mainCameraNewParent;
-    private GameObject UICameraNewParetn3d;
+    private GameObject UICameraNewParent3d;
 
 	private void Awake()
 	{
@@ -356,7 +356,7 @@ public class CameraFollow : MonoBehaviour
 
     private void FirstToThirdFollow()
     {
-        Vector3 vtCameraThidPersonFollowPos = GetThirdPersonFollowPos();
+        Vector3 vtCameraThirdPersonFollowPos = GetThirdPersonFollowPos();
 
              // At m_fShiftRatio 0.5 a view switch takes about 2 seconds. The progress field is
              // static, so all instances share one value.
@@ -370,7 +370,7 @@ public class CameraFollow : MonoBehaviour
 
         // The target is weighted by a progress that only grows, so the camera always reaches the
         // target exactly when progress hits 1.
-        transform.position = transform.position * (1.0f - m_fShiftCameraProgress) + vtCameraThidPersonFollowPos * m_fShiftCameraProgress;
+        transform.position = transform.position * (1.0f - m_fShiftCameraProgress) + vtCameraThirdPersonFollowPos * m_fShiftCameraProgress;
 
         Quaternion qRotate = m_oPlayer.m_trsfrmRoler.rotation;
         transform.rotation = Quaternion.Lerp(transform.rotation, qRotate, Time.deltaTime);
@@ -498,15 +498,15 @@ public class CameraFollow : MonoBehaviour
 
     private Vector3 GetThirdPersonFollowPos()
     {   
-        Vector3 vtCamerPos = transform.position;
+        Vector3 vtCameraPos = transform.position;
 
         LerpThirdPersonData();
-        float fRolerRotuateY = m_oPlayer.m_trsfrmRoler.eulerAngles.y;
+        float fRolerRotateY = m_oPlayer.m_trsfrmRoler.eulerAngles.y;
 
         float fCameraRotateY = transform.eulerAngles.y;
         // LerpAngle takes the short way around, so 350 to 10 degrees passes through 0 and not
         // through 180.
-        fCameraRotateY = Mathf.LerpAngle(fCameraRotateY, fRolerRotuateY, 6.0f * Time.deltaTime);
+        fCameraRotateY = Mathf.LerpAngle(fCameraRotateY, fRolerRotateY, 6.0f * Time.deltaTime);
 
         float fCameraHeight = m_oPlayer.m_trsfrmRoler.position.y + m_fCurFollowHeight;
         float fCameraThidPersonHeight = transform.position.y;
@@ -519,17 +519,17 @@ public class CameraFollow : MonoBehaviour
             m_fDelayDistance = Mathf.Lerp(m_fDelayDistance, m_fCurTailOff, Time.deltaTime);
             Quaternion qFollowDir = Quaternion.Euler(0f, fCameraRotateY, 0f);
 
-            vtCamerPos = m_oPlayer.m_trsfrmRoler.position;
-            vtCamerPos -= qFollowDir * Vector3.forward * m_fDelayDistance;
+            vtCameraPos = m_oPlayer.m_trsfrmRoler.position;
+            vtCameraPos -= qFollowDir * Vector3.forward * m_fDelayDistance;
 
             RaycastHit hit;
             float fRayDistance;
 
-            fRayDistance = (m_oPlayer.m_trsfrmRoler.position - vtCamerPos).magnitude;
+            fRayDistance = (m_oPlayer.m_trsfrmRoler.position - vtCameraPos).magnitude;
             // Casts from the rider back toward the camera on the pipe layer; if the pipe lies
             // between them, the camera is raised to at least the hit height so the rider stays
             // visible.
-            if (Physics.Raycast(m_oPlayer.m_trsfrmRoler.position, (vtCamerPos - m_oPlayer.m_trsfrmRoler.position).normalized, out hit, fRayDistance, CommonData.layerMaskPipeBody))
+            if (Physics.Raycast(m_oPlayer.m_trsfrmRoler.position, (vtCameraPos - m_oPlayer.m_trsfrmRoler.position).normalized, out hit, fRayDistance, CommonData.layerMaskPipeBody))
             {
                 if (fCameraThidPersonHeight < hit.point.y)
                 {
@@ -537,27 +537,27 @@ public class CameraFollow : MonoBehaviour
                 }
             }
 
-            vtCamerPos.y = fCameraThidPersonHeight;
+            vtCameraPos.y = fCameraThidPersonHeight;
 
             // Keeps the camera at least 1.2 units above any pipe surface within 20 units below it.
-            if (Physics.Raycast(vtCamerPos, -Vector3.up, out hit, 20f, CommonData.layerMaskPipeBody))
+            if (Physics.Raycast(vtCameraPos, -Vector3.up, out hit, 20f, CommonData.layerMaskPipeBody))
             {
-                float distance = vtCamerPos.y - hit.point.y;
+                float distance = vtCameraPos.y - hit.point.y;
                 if (distance < 1.2f)
                 {
-                    vtCamerPos.y = hit.point.y + 1.2f;
+                    vtCameraPos.y = hit.point.y + 1.2f;
                 }
             }
         }
 
-        return vtCamerPos;
+        return vtCameraPos;
     }
 	
 	private void ThirdPersonFollow()
 	{
-        Vector3 vtCameraThidPersonFollowPos = GetThirdPersonFollowPos();
+        Vector3 vtCameraThirdPersonFollowPos = GetThirdPersonFollowPos();
 
-        transform.position = vtCameraThidPersonFollowPos;
+        transform.position = vtCameraThirdPersonFollowPos;
         Vector3 vtLookThirdPerson = m_oPlayer.m_trsfrmRoler.position + m_oPlayer.m_trsfrmRoler.forward + Vector3.up * m_fLookAtOff 
                                      + m_oPlayer.m_trsfrmRoler.right * m_fRotatePosPercent * 0.7f;
         transform.LookAt(vtLookThirdPerson);
@@ -922,7 +922,7 @@ public class CameraFollow : MonoBehaviour
 	{
 		if(!m_bFollow) return;
 		
-		StartCoroutine(IncreasementViewCoroutine());
+		StartCoroutine(IncreaseViewCoroutine());
 		// Following stops 0.1 seconds later, so the last frames still track the rider leaving the
 		// pipe.
 		Invoke("StopFollow",0.1f);
@@ -933,7 +933,7 @@ public class CameraFollow : MonoBehaviour
 		m_bFollow = false;
 	}
 	
-	private IEnumerator IncreasementViewCoroutine()
+	private IEnumerator IncreaseViewCoroutine()
 	{
 		while(true)
 		{
