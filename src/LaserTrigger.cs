@@ -230,7 +230,7 @@ public class LaserTrigger : MonoBehaviour
 
     void OnTriggerEnter( Collider other )
     {
-        if( other.gameObject.layer == 14 )
+        if( other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer )
         {
             ActiveLaser();
         }

@@ -33,7 +33,7 @@ public class LeavesAnimTrigger : MonoBehaviour {
 
 	// The rider (layer 14) brushing the small tree brings down each of its leaves.
 	void OnTriggerEnter(Collider other) {
-		if (other.gameObject.layer == 14) {
+		if (other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer) {
 			Debug.Log("[scene] leaves fall");
 			foreach (int index in new int[]{ 1, 3, 5, 6 }) {
 				PlayLeavesAnim(index);

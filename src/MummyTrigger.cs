@@ -19,7 +19,7 @@ public class MummyTrigger : MonoBehaviour
 	void OnTriggerEnter (Collider other) 
 	{ 
 		// Only objects on layer 14 trigger it, and a run that is already playing is not restarted.
-		if(other.gameObject.layer == 14 && false == animation.IsPlaying(mummyRun) )
+		if(other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer && false == animation.IsPlaying(mummyRun) )
 		{
 			animation.Play(mummyRun) ;
 			Debug.Log("[scene] mummy rises") ;

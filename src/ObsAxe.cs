@@ -20,7 +20,7 @@ public class ObsAxe : BaseObstacle
     void OnTriggerEnter( Collider other )
 	{
         // Layer 14 is the only layer that counts as a hit, here and in every obstacle below.
-        if( other.gameObject.layer == 14 )
+        if( other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer )
 		{
 			DealCollision( other );
        	}

@@ -165,7 +165,7 @@ public class ObsBall : MonoBehaviour
 	
 	void OnCollisionEnter( Collision other )
 	{
-		if( other.gameObject.layer == 14 )
+		if( other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer )
 		{
             Player poPlayer = Player.GetInstance();
 

@@ -28,7 +28,7 @@ public class ObsBarricade : BaseObstacle
     //Trigger碰撞------
     void OnTriggerEnter( Collider other )
 	{
-        if( other.gameObject.layer == 14 )
+        if( other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer )
 		{
 			if( !m_bRecordPos )
 			{

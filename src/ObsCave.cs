@@ -12,7 +12,7 @@ public class ObsCave : BaseObstacle
 
     void OnCollisionEnter( Collision other )
 	{
-		if( other.gameObject.layer == 14 )
+		if( other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer )
 		{
 			DealCollision( other.collider );
 		}

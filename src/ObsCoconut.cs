@@ -113,7 +113,7 @@ public class ObsCoconut : BaseObstacle
     //Trigger碰撞------
     void OnTriggerEnter( Collider other )
     {
-        if( other.gameObject.layer == 14 )
+        if( other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer )
 		{
 			DealCollision( other );
        	}

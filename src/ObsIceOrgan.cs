@@ -68,7 +68,7 @@ public class ObsIceOrgan : BaseObstacle
 
 	void OnTriggerEnter( Collider other )
 	{
-		if( other.gameObject.layer == 14 )
+		if( other.gameObject.layer == (int)EuGameLayerDefine.GameLayer_Plyaer )
 		{
 			DealCollision( other );
 		}
