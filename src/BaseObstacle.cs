@@ -114,7 +114,7 @@ public abstract class BaseObstacle : MonoBehaviour {
         {
             symbol = 1;
         }
-        Vector3 tVector1 = (m_oPlayer.m_trsfrmRoler.forward + (float)symbol * m_oPlayer.m_trsfrmRoler.right);
+        Vector3 tVector1 = (m_oPlayer.m_trsfrmRoler.forward + symbol * m_oPlayer.m_trsfrmRoler.right);
         // Blends 30 to 50 percent of the forward-plus-side vector into forward; at 0.5 the path is
         // about 27 degrees off forward.
         float per1 = Random.Range(0.3f, 0.5f);

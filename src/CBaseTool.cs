@@ -27,7 +27,7 @@ public class CBaseTool : MonoBehaviour {
     /// </summary>
     protected void OnEnable() {
 		RaycastHit hit;
-		if(UnityEngine.Physics.Raycast(transform.position+Vector3.up, -Vector3.up, out hit, 20.0f, (int)(CommonData.layerMaskPipeBody))){
+		if(UnityEngine.Physics.Raycast(transform.position+Vector3.up, -Vector3.up, out hit, 20.0f, CommonData.layerMaskPipeBody)){
 			transform.up = hit.normal;
 
 			Transform hitTransform = hit.transform;

@@ -48,7 +48,7 @@ public class CoconutCast : BaseObstacle {
 
         RaycastHit hit;
         // Casts down from just above the first coconut to find the pipe surface for the marker.
-        if (Physics.Raycast(arrCoconut[0].transform.position + Vector3.up, -Vector3.up, out hit, 50f, (int)CommonData.layerMaskPipeBody))
+        if (Physics.Raycast(arrCoconut[0].transform.position + Vector3.up, -Vector3.up, out hit, 50f, CommonData.layerMaskPipeBody))
         {
             // The flag records that a marker was taken from the pool so it is returned only once.
             m_bRecover = true;

@@ -34,7 +34,7 @@ public class IceTrigger : MonoBehaviour {
 
         RaycastHit hit;
         // Casts 20 units down from just above the trigger to place the danger marker on the pipe.
-        if (Physics.Raycast(transform.position + Vector3.up, -Vector3.up, out hit, 20f, (int)CommonData.layerMaskPipeBody))
+        if (Physics.Raycast(transform.position + Vector3.up, -Vector3.up, out hit, 20f, CommonData.layerMaskPipeBody))
         {
             objRevealDanger = RevealDangerMgr.Instance.Pop();
             objRevealDanger.transform.up = hit.normal;

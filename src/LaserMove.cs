@@ -117,13 +117,13 @@ public class LaserMove : MonoBehaviour {
                 bool bLeftHit = false;
                 // Both rays must hit the pipe within 20 units; otherwise the beam keeps its last
                 // placement.
-                if (Physics.Raycast(arrTrsfrmLaser[0].transform.position, arrTrsfrmLaser[0].transform.forward, out hitLeft, 20f, (int)CommonData.layerMaskPipeBody))
+                if (Physics.Raycast(arrTrsfrmLaser[0].transform.position, arrTrsfrmLaser[0].transform.forward, out hitLeft, 20f, CommonData.layerMaskPipeBody))
                 {
                     bLeftHit = true;
                 }
 
                 RaycastHit hitRight;
-                if (Physics.Raycast(arrTrsfrmLaser[1].transform.position, arrTrsfrmLaser[1].transform.forward, out hitRight, 20f, (int)CommonData.layerMaskPipeBody))
+                if (Physics.Raycast(arrTrsfrmLaser[1].transform.position, arrTrsfrmLaser[1].transform.forward, out hitRight, 20f, CommonData.layerMaskPipeBody))
 				{
 					if(bLeftHit)
 					{
@@ -143,13 +143,13 @@ public class LaserMove : MonoBehaviour {
 
                 RaycastHit hitRight;
                 bool bRightHit = false;
-                if (Physics.Raycast(arrTrsfrmLaser[1].transform.position, arrTrsfrmLaser[1].transform.forward, out hitRight, 20f, (int)CommonData.layerMaskPipeBody))
+                if (Physics.Raycast(arrTrsfrmLaser[1].transform.position, arrTrsfrmLaser[1].transform.forward, out hitRight, 20f, CommonData.layerMaskPipeBody))
                 {
                     bRightHit = true;
                 }
 
                 RaycastHit hitLeft;
-                if (Physics.Raycast(arrTrsfrmLaser[0].transform.position, arrTrsfrmLaser[0].transform.forward, out hitLeft, 20f, (int)CommonData.layerMaskPipeBody))
+                if (Physics.Raycast(arrTrsfrmLaser[0].transform.position, arrTrsfrmLaser[0].transform.forward, out hitLeft, 20f, CommonData.layerMaskPipeBody))
 				{
 					if(bRightHit)
 					{
