@@ -110,8 +110,8 @@ public class LaserMove : MonoBehaviour {
             if (!m_bTo)
             {
                 arrTrsfrmLaser[1].transform.forward = (m_oLaserTrigger.transform.position - arrTrsfrmLaser[1].transform.position).normalized;
-                Vector3 rightPos = m_oLaserTrigger.transform.position + standRight * -0.8f;
-                arrTrsfrmLaser[0].transform.forward = (rightPos - arrTrsfrmLaser[0].transform.position).normalized;
+                Vector3 leftPos = m_oLaserTrigger.transform.position + standRight * -0.8f;
+                arrTrsfrmLaser[0].transform.forward = (leftPos - arrTrsfrmLaser[0].transform.position).normalized;
 
                 RaycastHit hitLeft;
                 bool bLeftHit = false;

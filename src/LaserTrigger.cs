@@ -340,10 +340,9 @@ public class LaserTrigger : MonoBehaviour
         transform.forward = Vector3.Lerp(transform.forward, -dir, 10.0f * Time.deltaTime);
         
         //移动--------------------------
-        Vector3 vtResultDir = dir;
         // Speed is the player's velocity along the pipe segment, so the trigger keeps pace with
         // the player down the pipe.
-        vtResultDir = (m_vtTargetPoint - m_vtLastPoint).normalized;
+        Vector3 vtResultDir = (m_vtTargetPoint - m_vtLastPoint).normalized;
 
         float fSpeed = Vector3.Dot(vtResultDir, Player.GetInstance().rigidbody.velocity);
 
@@ -420,10 +419,10 @@ public class LaserTrigger : MonoBehaviour
         Vector3 vtPlayerPos = Player.GetInstance().transform.position;
         vtPlayerPos = m_oCmpData.transform.InverseTransformPoint( vtPlayerPos );
 
-        float fDisSqu1 = Vector3.Distance( vtPlayerPos, m_oCmpData.listVerticesMid[m_iCurPointIndex] );
-        float fDisSqu2 = Vector3.Distance( vtPlayerPos, m_oCmpData.otherVerticesMid[m_iCurPointIndex] );
+        float fDis1 = Vector3.Distance( vtPlayerPos, m_oCmpData.listVerticesMid[m_iCurPointIndex] );
+        float fDis2 = Vector3.Distance( vtPlayerPos, m_oCmpData.otherVerticesMid[m_iCurPointIndex] );
 
-        if ( fDisSqu1 < fDisSqu2 )
+        if ( fDis1 < fDis2 )
         {
             m_listPoint = m_oCmpData.listVerticesMid;
         }
