@@ -114,10 +114,10 @@ public class EndlessModeObstacleMgr : ObstacleMgr {
         // Pools are created only when first needed.
         if (m_arrScenePool[poolIndex] == null)
         {
-            int pipIndex = dataItem.m_iLevelNum - 1;
-            int pipScnceIndex = (int)m_euSceneType;
+            int levelIndex = dataItem.m_iLevelNum - 1;
+            int sceneIndex = (int)m_euSceneType;
             
-            m_arrScenePool[poolIndex] = new ScenePoolMgr(GetObstacleSet(), string.Format("Data/SceneData/Obstacle{0}_{1}", pipScnceIndex, pipIndex + 1));
+            m_arrScenePool[poolIndex] = new ScenePoolMgr(GetObstacleSet(), string.Format("Data/SceneData/Obstacle{0}_{1}", sceneIndex, levelIndex + 1));
         }
 
         bool isExistWarnbord = false;
