@@ -221,16 +221,16 @@ public class EndlessModeObstacleMgr : ObstacleMgr {
         float[] fHardArray = new float[] { 0f,     0f,    0f,     0.1f, 0.1f,   0.2f,  0.2f,   0.3f,   0.4f,   0.5f,    0.6f };
 
         // Step 1 uses column 0; steps past 11 keep using the last column.
-        int minOrder = Mathf.Clamp(step - 1, 0, fEasyArray.Length - 1);
-        float tF = fEasyArray[minOrder] * validPipeCount;
+        int column = Mathf.Clamp(step - 1, 0, fEasyArray.Length - 1);
+        float tF = fEasyArray[column] * validPipeCount;
         easyCount = (int)tF;
 
         // The fraction dropped from each count carries into the next. Step 1 with 5 pipes: easy
         // 3.5 gives 3, normal 1.5 plus 0.5 gives 2, hard 0. A carried sum such as 0.99999994 counts
         // as the whole it stands for, so the counts add up to the pipes.
-        tF = fNormalArray[minOrder] * validPipeCount + (tF - easyCount);
+        tF = fNormalArray[column] * validPipeCount + (tF - easyCount);
         normalCount = (int)(tF + 0.001f);
-        tF = fHardArray[minOrder] * validPipeCount + (tF - normalCount);
+        tF = fHardArray[column] * validPipeCount + (tF - normalCount);
         hardCount = (int)(tF + 0.001f);
     }
 
@@ -371,39 +371,39 @@ public class PipeObstacleData
             return null;
         }
 
-        int minOrder = 0;
+        int column = 0;
         switch (sceneType)
         {
             case EuSceneType.eu_scene_city:
                 if (euHard == EuEndlessHard.eu_hard)
                 {
-                    minOrder = 1;
+                    column = 1;
                 }
                 else
                 {
-                    minOrder = 0;
+                    column = 0;
                 }
                 break;
 
             case EuSceneType.eu_scene_forest:
                 if (euHard == EuEndlessHard.eu_hard)
                 {
-                    minOrder = 3;
+                    column = 3;
                 }
                 else
                 {
-                    minOrder = 2;
+                    column = 2;
                 }
                 break;
 
             case EuSceneType.eu_scene_desert:
                 if (euHard == EuEndlessHard.eu_hard)
                 {
-                    minOrder = 5;
+                    column = 5;
                 }
                 else
                 {
-                    minOrder = 4;
+                    column = 4;
                 }
                 break;
 
@@ -411,15 +411,15 @@ public class PipeObstacleData
                 // Glacier uses columns 7 and 8; column 6 is never read here.
                 if (euHard == EuEndlessHard.eu_hard)
                 {
-                    minOrder = 8;
+                    column = 8;
                 }
                 else
                 {
-                    minOrder = 7;
+                    column = 7;
                 }
                 break;
         }
-        return m_DataMgr[minOrder];
+        return m_DataMgr[column];
     }
 }
 
