@@ -30,8 +30,7 @@ public class CBaseTool : MonoBehaviour {
 		if(UnityEngine.Physics.Raycast(transform.position+Vector3.up, -Vector3.up, out hit, 20.0f, CommonData.layerMaskPipeBody)){
 			transform.up = hit.normal;
 
-			Transform hitTransform = hit.transform;
-			ComponentData csHitData = hitTransform.GetComponent<ComponentData>();
+			ComponentData csHitData = hit.transform.GetComponent<ComponentData>();
 			Vector3 v;
 			// Throws if the hit object has no ComponentData.
 			transform.forward=-csHitData.GetCurDirect(hit.point, out v);

@@ -12,8 +12,7 @@ public class ObsGravel : BaseObstacle
 		// There must be exactly eight child stones.
 		arrChildStone = new GameObject[8];
 		
-		Transform arrTransform = GetComponentInChildren<Transform>();
-		foreach( Transform trans in arrTransform )
+		foreach( Transform trans in GetComponentInChildren<Transform>() )
 		{
 			// Each child name is read from its 7th character as a 1-based number; for example a
 			// suffix of 3 goes into slot 2.
