@@ -120,12 +120,12 @@ public class EndlessModeObstacleMgr : ObstacleMgr {
             m_arrScenePool[poolIndex] = new ScenePoolMgr(GetObstacleSet(), string.Format("Data/SceneData/Obstacle{0}_{1}", sceneIndex, levelIndex + 1));
         }
 
-        bool isExistWarnbord = false;
+        bool isExistWarnBoard = false;
         // The pool reports whether the obstacle carries its own warning board, which is passed on
         // to CreateWarningBoard.
-        m_arrScenePool[poolIndex].CreateObstacleInEndless(dataItem.m_iIndex, pipeID, trsPipe, pipeIndexEndlessLevel, out isExistWarnbord);
+        m_arrScenePool[poolIndex].CreateObstacleInEndless(dataItem.m_iIndex, pipeID, trsPipe, pipeIndexEndlessLevel, out isExistWarnBoard);
         //警示牌对象池
-        m_oEndlessWarnBoardPool.CreateWarningBoard(isExistWarnbord, pipeIndexEndlessLevel, pipeID, trsPipe, WARNING_BOARD_INDEX);
+        m_oEndlessWarnBoardPool.CreateWarningBoard(isExistWarnBoard, pipeIndexEndlessLevel, pipeID, trsPipe, WARNING_BOARD_INDEX);
     }
 
 
